@@ -1,0 +1,61 @@
+using Lorletor.Devices.Common;
+using Lorletor.Devices.Fire.Properties;
+
+
+namespace Lorletor.Devices.Fire
+{
+  /// <summary>
+  /// FireExt device 65.
+  /// </summary>
+  /// <remarks>
+  /// FireExt device 65.
+  /// </remarks>
+  public class FireExt65 : FireExtDevice
+  {
+    /// <summary>
+    /// The parameterless and address-only constructors always pass 65 as the type ID, the first at
+    /// address 0. The two longer constructors pass the caller's typeID as given, so it need not
+    /// equal 65.
+    /// </summary>
+    public const int TYPEID = 65;
+
+
+    /// <summary>
+    /// Create an FireExt65 at address 0. 
+    /// </summary>
+    public FireExt65()
+      : base( 0, FireExt65.TYPEID )
+    {
+    }
+
+    /// <summary>
+    /// Create an FireExt65 with the given address. 
+    /// </summary>
+    public FireExt65( int address )
+      : base( address, FireExt65.TYPEID )
+    {
+    }
+
+    /// <summary>
+    /// FireExt65 device with the given address and typeID. Same as the other non-default constructor.
+    /// </summary>
+    /// <param name="address"></param>
+    /// <param name="typeID"></param>
+    public FireExt65( int address, int typeID )
+      : base( address, typeID )
+    {
+    }
+
+    /// <summary>
+    /// Create an FireExt65 device with the given address, typeID and analog values.
+    /// </summary>
+    /// <param name="address"></param>
+    /// <param name="typeID"></param>
+    /// <param name="av0"></param>
+    /// <param name="av1"></param>
+    public FireExt65( int address, int typeID, int av0, int av1 )
+      : base( address, typeID, av0, av1 )
+    {
+    }
+  }
+}

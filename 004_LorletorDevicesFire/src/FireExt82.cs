@@ -1,0 +1,61 @@
+using Lorletor.Devices.Common;
+using Lorletor.Devices.Fire.Properties;
+
+
+namespace Lorletor.Devices.Fire
+{
+  /// <summary>
+  /// FireExt device 82.
+  /// </summary>
+  /// <remarks>
+  /// FireExt device 82.
+  /// </remarks>
+  public class FireExt82 : FireExtDevice
+  {
+    /// <summary>
+    /// The parameterless and address-only constructors always pass 82 as the type ID, the first at
+    /// address 0. The two longer constructors pass the caller's typeID as given, so it need not
+    /// equal 82.
+    /// </summary>
+    public const int TYPEID = 82;
+
+
+    /// <summary>
+    /// Create an FireExt82 at address 0. 
+    /// </summary>
+    public FireExt82()
+      : base( 0, FireExt82.TYPEID )
+    {
+    }
+
+    /// <summary>
+    /// Create an FireExt82 with the given address. 
+    /// </summary>
+    public FireExt82( int address )
+      : base( address, FireExt82.TYPEID )
+    {
+    }
+
+    /// <summary>
+    /// FireExt82 device with the given address and typeID. Same as the other non-default constructor.
+    /// </summary>
+    /// <param name="address"></param>
+    /// <param name="typeID"></param>
+    public FireExt82( int address, int typeID )
+      : base( address, typeID )
+    {
+    }
+
+    /// <summary>
+    /// Create an FireExt82 device with the given address, typeID and analog values.
+    /// </summary>
+    /// <param name="address"></param>
+    /// <param name="typeID"></param>
+    /// <param name="av0"></param>
+    /// <param name="av1"></param>
+    public FireExt82( int address, int typeID, int av0, int av1 )
+      : base( address, typeID, av0, av1 )
+    {
+    }
+  }
+}

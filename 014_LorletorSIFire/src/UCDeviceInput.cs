@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using Lorletor.SI.Common;
+using Lorletor.SI.Config;
+using Lorletor.SI.Common.Defines;
+using Lorletor.Utils.XML;
+using Lorletor.Devices.Common;
+using Lorletor.Panels.Common;
+using Lorletor.SI.Fire.Properties;
+
+namespace Lorletor.SI.Fire
+{
+    public partial class UCDeviceInput : System.Windows.Forms.UserControl
+    {
+        private bool mIgnore;
+        private readonly SISettings.FireSite mSiteSettings;
+        private readonly SISettings.FirePanel mPanelSettings;
+        private readonly SISettings.FireLoop mLoopSettings;
+        private readonly SISettings.FireInput mSettings;
+        private readonly Device mDevice;
+        private readonly Panel mPanel;
+
+        public SISettings.FireInput Settings
+        {
+            get { return mSettings; }
+        }
+        /// <summary>
+        /// Derives the allocation button and option states from the selected trigger. NotifyZone
+        /// and NotifyAddress both count as zone actions here, while DeviceDisable is the only
+        /// address action. Only DeviceDisable enables the cascade delay. Outside German mode the
+        /// delay stays visible, even when it is disabled.
+        /// </summary>
+        private void xDoDisables()
+        {
+            // SelectedItem must be a non-null Option, or this cast throws.
+            var aTrigger = (SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value;
+
+            bool aIsZoneAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.NotifyAddress || aTrigger == SISettings.FireInput.TRIGGERTYPE.NotifyZone;
+            bool aIsAddressAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.DeviceDisable;
+
+            switch (aTrigger)
+            {
+                case SISettings.FireInput.TRIGGERTYPE.NotifyZone:
+                    btAllocationList.Text = Resources.Zones;
+                    break;
+                case SISettings.FireInput.TRIGGERTYPE.NotifyAddress:
+                case SISettings.FireInput.TRIGGERTYPE.DeviceDisable:
+                    btAllocationList.Text = Resources.Addresses;
+                    break;
+                default:
+                    btAllocationList.Text = Resources.NotRequired;
+                    break;
+            }
+
+            btAllocationList.Enabled = (aIsZoneAction || aIsAddressAction);
+            chkDayNight.Enabled = !aIsZoneAction && !aIsAddressAction;
+            chkNonLatching.Enabled = !aIsZoneAction && !aIsAddressAction;
+            numCascadeDelay.Enabled = aIsAddressAction;
+
+            numCascadeDelay.Visible = aIsAddressAction || !AppConfig.GermanMode;
+            lblCascadeDelay.Visible = aIsAddressAction || !AppConfig.GermanMode;
+        }
+        private void setting_Changed(object sender, EventArgs e)
+        {
+            // Set while controls are being filled, so their change events don't write back into
+            // the settings.
+            if (mIgnore) return;
+
+            // This must be compared before Trigger is overwritten below, or a change would never
+            // be seen.
+            bool aTriggerChanged = mSettings.Trigger != (int)((SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value);
+
+            mSettings.NonLatching = chkNonLatching.Checked;
+            mSettings.DayNight = chkDayNight.Checked;
+            mSettings.Trigger = (int)((SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value);
+
+            // Zone numbers and device addresses share one list, so entries kept from the old
+            // trigger would be read wrongly.
+            if (aTriggerChanged) 
+                mSettings.Allocated.Clear();
+
+            // The delay is only stored when a cascade exists. The spinner caps it at 0 to 255
+            // seconds.
+            if (mSettings.Cascade != null) 
+                mSettings.Cascade.DelaySecs = (int)numCascadeDelay.Value;
+
+            xDoDisables();
+        }
+
+        private void btAllocationList_Click(object sender, EventArgs e)
+        {
+            if ((SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value == SISettings.FireInput.TRIGGERTYPE.NotifyZone)
+            {
+                using (var dlg = new DlgAllocationList())
+                {
+                    dlg.FillByZoneGroups(int.MaxValue, 1, 250, mSettings.Allocated, false);
+                    // Cancel leaves the list untouched. OK replaces the whole list rather than
+                    // merging into it.
+                    if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) return;
+                    mSettings.Allocated.Clear();
+                    mSettings.Allocated.AddRange(dlg.Allocated);
+                }
+            }
+            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.NotifyAddress)
+            {
+                using (var dlg = new DlgAllocationList())
+                {
+                    dlg.FillByAddress(int.MaxValue, mLoopSettings.EnumerateDevices(true), mSettings.Allocated, true);
+                    if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) return;
+                    mSettings.Allocated.Clear();
+                    mSettings.Allocated.AddRange(dlg.Allocated);
+                }
+            }
+            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.DeviceDisable)
+            {
+                using (var dlg = new DlgAllocationList())
+                {
+                    dlg.FillByAddress(int.MaxValue, mLoopSettings.EnumerateDevices(true), mSettings.Allocated, false);
+                    if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) return;
+                    mSettings.Allocated.Clear();
+                    mSettings.Allocated.AddRange(dlg.Allocated);
+                }
+            }
+        }
+    }
+}

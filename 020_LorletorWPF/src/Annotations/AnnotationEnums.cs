@@ -1,0 +1,49 @@
+using System;
+
+namespace Lorletor.WPF.Annotations
+{
+	public enum AssertionConditionType
+	{
+		IS_TRUE = 0,
+		IS_FALSE = 1,
+		IS_NULL = 2,
+		IS_NOT_NULL = 3,
+	}
+
+	[Flags]
+	public enum CollectionAccessType
+	{
+		None = 0,
+		Read = 1,
+		ModifyExistingContent = 2,
+		/// <summary>
+		/// Includes the ModifyExistingContent bit, so its value is 6.
+		/// </summary>
+		UpdatedContent = ModifyExistingContent | 4,
+	}
+
+	[Flags]
+	public enum ImplicitUseKindFlags
+	{
+		/// <summary>
+		/// Combines values 1, 2 and 4 into 7.
+		/// </summary>
+		Default = Access | Assign | InstantiatedWithFixedConstructorSignature,
+		Access = 1,
+		Assign = 2,
+		InstantiatedWithFixedConstructorSignature = 4,
+		InstantiatedNoFixedConstructorSignature = 8,
+	}
+
+	[Flags]
+	public enum ImplicitUseTargetFlags
+	{
+		Default = Itself,
+		Itself = 1,
+		Members = 2,
+		/// <summary>
+		/// Both bits set, value 3.
+		/// </summary>
+		WithMembers = Itself | Members,
+	}
+}
