@@ -87,7 +87,8 @@ namespace Lorletor.Charting
         public enum LINETYPE
         {
             DecimalValue,
-            HexValue
+            HexValue,
+            NORMAL = DecimalValue
         }
 
         public delegate void TimeSelection(DateTime start, DateTime end);

@@ -122,9 +122,9 @@ namespace Lorletor.Devices.EasiCheck
         {
             get
             {
-                // Only bit 64 is examined. Set gives Failed, and any other value gives Unknown,
+                // Only bit 64 is examined. Set gives Fault, and any other value gives Unknown,
                 // never another state.
-                return (this.AnalogueValue0 & 64) > 0 ? Device.DeviceState.Failed : Device.DeviceState.Unknown;
+                return (this.AnalogueValue0 & 64) > 0 ? Device.DeviceState.Fault : Device.DeviceState.Unknown;
             }
         }
 

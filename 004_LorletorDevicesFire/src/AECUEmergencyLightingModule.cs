@@ -148,15 +148,15 @@ namespace Lorletor.Devices.Fire
 
     /// <summary>
     /// These keys are the same three values StatusText tests, so the two lists need to change
-    /// together. Here 30 and 40 map to IN_FAULT, even though StatusText shows pulsing or continuous
+    /// together. Here 30 and 40 map to Fault, even though StatusText shows pulsing or continuous
     /// text for them rather than Fault.
     /// </summary>
     protected override void xLoadStates()
     {
-      States[ 20 ] = DeviceState.ACTIVE;
+      States[ 20 ] = DeviceState.Active;
       // Only check for fault.
-      States[ 30 ] = DeviceState.IN_FAULT;
-      States[ 40 ] = DeviceState.IN_FAULT;
+      States[ 30 ] = DeviceState.Fault;
+      States[ 40 ] = DeviceState.Fault;
     }
   }
 }

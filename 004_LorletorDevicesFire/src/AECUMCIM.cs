@@ -133,9 +133,9 @@ namespace Lorletor.Devices.Fire
     protected override void xLoadStates()
     {
       // Fine as long as the MCIM connected!
-      States[ 20 ] = DeviceState.ACTIVE;
+      States[ 20 ] = DeviceState.Active;
       // Only check for fault.
-      States[ 64 + 16 ] = DeviceState.IN_FAULT;
+      States[ 64 + 16 ] = DeviceState.Fault;
     }
   }
 }

@@ -14,6 +14,19 @@ namespace Lorletor.Devices.Fire
         /// Type number for this class. It must differ from the other device classes' TYPEID values.
         /// </summary>
         public const int TYPEID = 15;
+
+        /// <summary>Codes of AnalogueValue0.</summary>
+        public enum BeamStates : int
+        {
+            SETTLEFAIL = 4,
+            BEAMOBSCURED = 5,
+            AGCEXCEEDED = 6,
+            AGCDEC = 19,
+            NORMAL = 20,
+            AGCINC = 21,
+            PREALARM = 55,
+            ALARM = 60,
+        }
         #endregion
         #region IDevice Members -----------------------------------------------
         /// <summary>
@@ -175,9 +188,9 @@ namespace Lorletor.Devices.Fire
         protected override void xLoadStates()
         {
             // Settle failure, obscured beam and exceeded AGC are the three fault codes.
-            this.States[(int)BeamStates.SETTLEFAIL] = DeviceState.FAULT;
-            this.States[(int)BeamStates.BEAMOBSCURED] = DeviceState.FAULT;
-            this.States[(int)BeamStates.AGCEXCEEDED] = DeviceState.FAULT;
+            this.States[(int)BeamStates.SETTLEFAIL] = DeviceState.Fault;
+            this.States[(int)BeamStates.BEAMOBSCURED] = DeviceState.Fault;
+            this.States[(int)BeamStates.AGCEXCEEDED] = DeviceState.Fault;
 
             // AGC decrease and increase map to OK, the same as NORMAL, matching their non-fault
             // text.
@@ -186,8 +199,8 @@ namespace Lorletor.Devices.Fire
             this.States[(int)BeamStates.AGCINC] = DeviceState.OK;
 
             // Pre-alarm keeps its own state rather than being folded into ALARM.
-            this.States[(int)BeamStates.PREALARM] = DeviceState.PREALARM;
-            this.States[(int)BeamStates.ALARM] = DeviceState.ALARM;
+            this.States[(int)BeamStates.PREALARM] = DeviceState.PreAlarm;
+            this.States[(int)BeamStates.ALARM] = DeviceState.Alarm;
         }
         #endregion
     }

@@ -13,6 +13,14 @@ namespace Lorletor.Devices.Fire
         /// Type number for this class. It must differ from the other device classes' TYPEID values.
         /// </summary>
         public const int TYPEID = 26;
+
+        /// <summary>Codes of AnalogueValue0.</summary>
+        public enum Out4140 : int
+        {
+            OK = 20,
+            PULSE = 30,
+            CONT = 40,
+        }
         #endregion
         #region IDevice Members
         /// <summary>
@@ -153,8 +161,8 @@ namespace Lorletor.Devices.Fire
             // the same codes, or the state and the text will disagree.
             this.States[(int)Out4140.OK] = DeviceState.OK;
             // Pulsing and continuous both report ALARM. Only OK is a quiet state.
-            this.States[(int)Out4140.PULSE] = DeviceState.ALARM;
-            this.States[(int)Out4140.CONT] = DeviceState.ALARM;
+            this.States[(int)Out4140.PULSE] = DeviceState.Alarm;
+            this.States[(int)Out4140.CONT] = DeviceState.Alarm;
         }
         #endregion
     }

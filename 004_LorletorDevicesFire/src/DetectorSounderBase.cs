@@ -7,11 +7,11 @@ namespace Lorletor.Devices.Fire
     public abstract class DetectorSounderBase : BinaryFireDevice, IInputDevice, IOutputDevice, ISounderType
     {
         /// <summary>
-        /// Always Normal; analogue values never affect it here, unlike the booster and bridge.
+        /// Always OK; analogue values never affect it here, unlike the booster and bridge.
         /// </summary>
         public override Device.DeviceState State
         {
-            get { return Device.DeviceState.Normal; }
+            get { return Device.DeviceState.OK; }
         }
 
         public int MaxOutputs

@@ -9,6 +9,15 @@ namespace Lorletor.Devices.Fire
     public abstract class EnumeratingFireDevice : FireDevice
     {
         /// <summary>
+        /// Codes of AnalogueValue0 of the two-state inputs (non-fire, supervisor, MCIM).
+        /// </summary>
+        public enum Ans4 : int
+        {
+            OK = 20,
+            FAULT = 80,
+        }
+
+        /// <summary>
         /// Заполняет массив возможных состояний, реализуется в производном классе.
         /// </summary>
         protected abstract void xLoadStates();

@@ -99,7 +99,7 @@ namespace Lorletor.Devices.Fire
                 // OK.
                 if (AnalogueValue0 == 0)
                 {
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 }
                 else
                 {

@@ -188,7 +188,7 @@ namespace Lorletor.Devices.Fire
 
     public static DEVITECATEGORY sGetCategory(int type)
     {
-      return sGetCategory(Device.sCreate(typeof(FireDevice), type, Device.FAILACTION.ReturnNew));
+      return sGetCategory(Device.sCreate(typeof(FireDevice), type, Device.FAILACTION.UNKNOWN));
     }
 
     public static DEVITECATEGORY sGetCategory(Device device)

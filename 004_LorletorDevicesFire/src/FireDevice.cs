@@ -11,6 +11,19 @@ namespace Lorletor.Devices.Fire
   [DeviceTypeScope]
   public abstract class FireDevice : Device
   {
+    #region Flags
+    // Bits of AnalogueValue0 of the zone monitor and the technical input and timer.
+    // GLOBALFAULT and GLOBALALARM are active low: a clear bit means a global fault or alarm.
+    public const int MCPFAULTFLAG = 0x01;
+    public const int DETECTORFAULTFLAG = 0x02;
+    public const int SOUNDERFAULTFLAG = 0x04;
+    public const int GLOBALFAULT = 0x08;
+    public const int MCPALARMFLAG = 0x10;
+    public const int DETECTORALARMFLAG = 0x20;
+    public const int MAINSFAULTFLAG = 0x40;
+    public const int GLOBALALARM = 0x80;
+    #endregion
+
     #region Constructors
     /// <summary>
     ///   Default constructor.

@@ -15,6 +15,24 @@ namespace Lorletor.Devices.Fire
     /// <summary>Contains this class' type code.</summary>
     public new const int TYPEID = 11;
 
+    /// <summary>Bits of AnalogueValue0; GLOBAL_FAULT and GLOBAL_ALARM are set when clear of them.</summary>
+    public enum IOUNITFAULT : int
+    {
+      CHANEL1_FAULT = 1,
+      CHANEL2_FAULT = 2,
+      CHANEL3_FAULT = 4,
+      CHANEL_MASK = 7,
+      GLOBAL_FAULT = 8,
+      CHANEL1_ALARM = 16,
+      CHANEL2_ALARM = 32,
+      CHANEL3_ALARM = 64,
+      ALARM_MASK = 112,
+      GLOBAL_ALARM = 128,
+    }
+
+    /// <summary>The healthy reading: both global bits set, nothing else.</summary>
+    public const int OK_STATE_VALUE = 0x88;
+
     #region [Overridden Properties]
     /// <inherit/>
     public override string DeviceTypeName { get { return Properties.Resources.IoUnit; } }
@@ -37,7 +55,7 @@ namespace Lorletor.Devices.Fire
       get
       {
         // The order of these checks decides precedence: zero, then any channel fault bit, then any
-        // alarm bit. A unit showing both a fault and an alarm therefore reports Fault, not Fire.
+        // alarm bit. A unit showing both a fault and an alarm therefore reports Fault, not Alarm.
         if (AnalogueValue0 == 0)
           return DeviceState.Fault;
 
@@ -45,7 +63,7 @@ namespace Lorletor.Devices.Fire
           return DeviceState.Fault;
 
         if ((AnalogueValue0 & (int)IOUNITFAULT.ALARM_MASK) > 0)
-          return DeviceState.Fire;
+          return DeviceState.Alarm;
 
         // This is reached only when no channel fault or alarm bit is set. Even then, only the
         // exact OK value is OK, and any other leftover value is Fault.

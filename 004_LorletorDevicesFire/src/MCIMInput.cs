@@ -141,7 +141,7 @@ namespace Lorletor.Devices.Fire
             this.States[(int)Ans4.OK] = DeviceState.OK;
             // Ans4.FAULT is shown as the ALARM state for this input, matching the non-fire and
             // supervisor inputs.
-            this.States[(int)Ans4.FAULT] = DeviceState.ALARM;
+            this.States[(int)Ans4.FAULT] = DeviceState.Alarm;
         }
         #endregion // ifn
     }

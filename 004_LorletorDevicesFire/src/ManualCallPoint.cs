@@ -13,6 +13,13 @@ namespace Lorletor.Devices.Fire
     /// <summary>Contains this class' type code.</summary>
     public new const int TYPEID = 12;
 
+    /// <summary>Codes of AnalogueValue0.</summary>
+    public enum STATE : int
+    {
+      OK = 20,
+      FIRE = 80,
+    }
+
     #region [Overridden Properties]
     /// <inherit/>
     public override string DeviceTypeName { get { return Properties.Resources.ManualCallPoint; } }
@@ -63,7 +70,7 @@ namespace Lorletor.Devices.Fire
       // Only the OK and FIRE codes get an entry here. Any other value maps to whatever States
       // already holds for it from the base class.
       States[(int)STATE.OK] = DeviceState.OK;
-      States[(int)STATE.FIRE] = DeviceState.Fire;
+      States[(int)STATE.FIRE] = DeviceState.Alarm;
     }
     #endregion
   }

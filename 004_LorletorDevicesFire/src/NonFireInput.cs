@@ -125,7 +125,7 @@ namespace Lorletor.Devices.Fire
             this.States[(int)Ans4.OK] = DeviceState.OK;
             // The code named Ans4.FAULT is shown as the ALARM state for this input, not FAULT.
             // Changing it alters how an active input appears.
-            this.States[(int)Ans4.FAULT] = DeviceState.ALARM;
+            this.States[(int)Ans4.FAULT] = DeviceState.Alarm;
         }
         #endregion // ifn
     }

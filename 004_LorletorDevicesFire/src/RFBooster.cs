@@ -56,8 +56,8 @@ namespace Lorletor.Devices.Fire
         }
 
         /// <summary>
-        /// Only zero counts as low; any other value, negative included, reports Normal. So a
-        /// reading of 0 gives AnalogueOutOfRangeLow, 1 gives Normal.
+        /// Only zero counts as low; any other value, negative included, reports OK. So a
+        /// reading of 0 gives AnalogueOutOfRangeLow, 1 gives OK.
         /// </summary>
         public override Device.DeviceState State
         {
@@ -69,7 +69,7 @@ namespace Lorletor.Devices.Fire
                 }
                 else
                 {
-                    return Device.DeviceState.Normal;
+                    return Device.DeviceState.OK;
                 }
             }
         }

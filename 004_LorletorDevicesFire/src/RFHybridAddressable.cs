@@ -62,9 +62,9 @@ namespace Lorletor.Devices.Fire
         // because higher bits are ignored.
         if ( ( AnalogueValue0 & 7 ) > 0 )
         {
-          return DeviceState.INACTIVE;
+          return DeviceState.Inactive;
         }
-        return DeviceState.ACTIVE;
+        return DeviceState.Active;
       }
     }
 

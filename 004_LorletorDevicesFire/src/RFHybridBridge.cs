@@ -55,8 +55,8 @@ namespace Lorletor.Devices.Fire
         }
 
         /// <summary>
-        /// Only zero counts as low; any other value, negative included, reports Normal, so readings
-        /// of 0 and 1 give AnalogueOutOfRangeLow and Normal.
+        /// Only zero counts as low; any other value, negative included, reports OK, so readings
+        /// of 0 and 1 give AnalogueOutOfRangeLow and OK.
         /// </summary>
         public override Device.DeviceState State
         {
@@ -68,7 +68,7 @@ namespace Lorletor.Devices.Fire
                 }
                 else
                 {
-                    return Device.DeviceState.Normal;
+                    return Device.DeviceState.OK;
                 }
             }
         }

@@ -76,7 +76,7 @@ namespace Lorletor.Devices.Fire
                 // FAULT, and higher bits are ignored. For example, 8 reports OK and 9 reports
                 // FAULT. This getter never returns ALARM.
                 if ((this.AnalogueValue0 & 7) > 0)
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 else
                     return DeviceState.OK;
 

@@ -30,6 +30,19 @@ namespace Lorletor.Devices.Fire
     /// <summary>Contains this class' type code.</summary>
     public new const int TYPEID = 13;
 
+    /// <summary>Bits of AnalogueValue0.</summary>
+    public enum REPEATERFAULT : int
+    {
+      WATCHRESET = 1,
+      CRC = 2,
+      MAINSFAULT = 4,
+      BATTERYFAULT = 8,
+      RESET = 16,
+      SILENCE = 32,
+      EVAC = 64,
+      OK = 128,
+    }
+
     #region [Overridden Properties]
     /// <inherit/>
     public override string DeviceTypeName { get { return Properties.Resources.Repeater; } }
@@ -110,10 +123,10 @@ namespace Lorletor.Devices.Fire
     {
       get
       {
-        // EVAC is tested first, so an evacuation reports Fire even when the OK bit is clear or a
+        // EVAC is tested first, so an evacuation reports Alarm even when the OK bit is clear or a
         // battery fault is present.
         if ((AnalogueValue0 & (int)REPEATERFAULT.EVAC) > 0)
-          return DeviceState.Fire;
+          return DeviceState.Alarm;
 
         // OK needs the OK bit set and the battery fault bit clear. Mains, checksum, watchdog,
         // reset and silence bits do not by themselves stop the state from being OK.
@@ -176,7 +189,7 @@ namespace Lorletor.Devices.Fire
     /// This is static, so one holder serves Repeater and every descendant. sTYPEToString reads it
     /// through sMutator.
     /// </summary>
-    private static ThreadValue<Mutator> msMutator = new ThreadValue<Mutator>(new Mutator());
+    private static ThreadValue<Mutator> msMutator = new ThreadValue<Mutator>(new Mutator(new Mutation[0]));
 
     /// <summary>
     /// Gets or sets mutator used to mutate text representations of both this class

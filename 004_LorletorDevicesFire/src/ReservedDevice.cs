@@ -58,8 +58,8 @@ namespace Lorletor.Devices.Fire
     public override DeviceState State
     {
       // Always ACTIVE whatever the analogue values, so this type never reports INACTIVE or
-      // IN_FAULT through State.
-      get { return DeviceState.ACTIVE; }
+      // FAULT through State.
+      get { return DeviceState.Active; }
     }
 
 

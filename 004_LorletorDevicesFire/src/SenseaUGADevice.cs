@@ -666,7 +666,7 @@ namespace Lorletor.Devices.Fire
 
         #region DeviceCategory
 
-        public override string DeviceTypeName => Resources.SenseaAuxD8;
+        public override string DeviceTypeName => Resources.SenseaDifD8;
 
         #endregion DeviceCategory
 

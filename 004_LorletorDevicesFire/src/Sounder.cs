@@ -13,6 +13,14 @@ namespace Lorletor.Devices.Fire
     /// <summary>Contains this class' type code.</summary>
     public new const int TYPEID = 8;
 
+    /// <summary>Codes of AnalogueValue0.</summary>
+    public enum SOUNDERTYPE : int
+    {
+      OK = 20,
+      PULSING = 30,
+      CONTINOUS = 40,
+    }
+
     #region [Overridden Properties]
     /// <inherit/>
     public override string DeviceTypeName { get { return Properties.Resources.Sounder; } }
@@ -83,10 +91,10 @@ namespace Lorletor.Devices.Fire
       // The States entries are keyed by the same SOUNDERTYPE codes that StatusText tests, so the
       // text and the alarm state stay consistent for these three values.
       States[(int)SOUNDERTYPE.OK] = DeviceState.OK;
-      // Pulsing and continuous sounding both map to Fire, so the alarm state does not tell the two
+      // Pulsing and continuous sounding both map to Alarm, so the alarm state does not tell the two
       // patterns apart. Only StatusText does.
-      States[(int)SOUNDERTYPE.PULSING] = DeviceState.Fire;
-      States[(int)SOUNDERTYPE.CONTINOUS] = DeviceState.Fire;
+      States[(int)SOUNDERTYPE.PULSING] = DeviceState.Alarm;
+      States[(int)SOUNDERTYPE.CONTINOUS] = DeviceState.Alarm;
     }
     #endregion
   }

@@ -15,6 +15,19 @@ namespace Lorletor.Devices.Fire
     /// <summary>Contains this class' type code.</summary>
     public new const int TYPEID = 9;
 
+    /// <summary>Fault bits of AnalogueValue0; bit 3 is not a fault.</summary>
+    public enum SCUFAULT : int
+    {
+      SOUNDER_FAULT_CHANEL_1 = 1,
+      SOUNDER_FAULT_CHANEL_2 = 2,
+      SOUNDER_FAULT_CHANEL_3 = 4,
+      SOUNDER_FAULT_CHANEL_4 = 16,
+      CHARGER_FAULT = 32,
+    }
+
+    /// <summary>The healthy reading.</summary>
+    public const int OK_STATE_VALUE = 0x88;
+
     #region [Overridden Properties]
     /// <inherit/>
     public override string DeviceTypeName { get { return Properties.Resources.SounderControlUnit; } }
@@ -25,7 +38,7 @@ namespace Lorletor.Devices.Fire
       get
       {
         // Only the exact OK_STATE_VALUE counts as OK. Every other value, including zero or one
-        // with no fault bits set, reports Fault, so this unit never reports Fire.
+        // with no fault bits set, reports Fault, so this unit never reports Alarm.
         if (AnalogueValue0 == OK_STATE_VALUE)
           return DeviceState.OK;
 

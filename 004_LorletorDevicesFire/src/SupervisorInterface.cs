@@ -125,7 +125,7 @@ namespace Lorletor.Devices.Fire
             this.States[(int)Ans4.OK] = DeviceState.OK;
             // Ans4.FAULT maps to the ALARM state here, the same mapping the non-fire and MCIM
             // inputs use.
-            this.States[(int)Ans4.FAULT] = DeviceState.ALARM;
+            this.States[(int)Ans4.FAULT] = DeviceState.Alarm;
         }
         #endregion // ifn
     }

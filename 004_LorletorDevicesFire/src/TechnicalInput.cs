@@ -77,17 +77,17 @@ namespace Lorletor.Devices.Fire
                 // Zero is a fault outright. It would also fail the OK test below, which needs both
                 // global bits set.
                 if (this.AnalogueValue0 == 0)
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 //Check for faults
                 if (((this.AnalogueValue0 & (MCPFAULTFLAG | DETECTORFAULTFLAG | SOUNDERFAULTFLAG | MAINSFAULTFLAG)) > 0))
                 {
                     // Fault bits are checked first, so a reading with both fault and alarm bits
                     // reports FAULT. Mains failure is grouped with the faults.
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 }
                 else if (((this.AnalogueValue0 & (MCPALARMFLAG | DETECTORALARMFLAG)) > 0))
                 {
-                    return DeviceState.ALARM;
+                    return DeviceState.Alarm;
                 }
                 else if (this.AnalogueValue0 == (GLOBALALARM | GLOBALFAULT))
                 {
@@ -97,7 +97,7 @@ namespace Lorletor.Devices.Fire
                     return DeviceState.OK;
                 }
                 else
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
             }
         }
 

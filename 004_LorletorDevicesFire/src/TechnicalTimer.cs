@@ -77,17 +77,17 @@ namespace Lorletor.Devices.Fire
                 // Zero is a fault outright. It would also fail the OK test, which needs both
                 // global bits set.
                 if (this.AnalogueValue0 == 0)
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 //Check for faults
                 if (((this.AnalogueValue0 & (MCPFAULTFLAG | DETECTORFAULTFLAG | SOUNDERFAULTFLAG | MAINSFAULTFLAG)) > 0))
                 {
                     // Fault bits take precedence, so any fault bit alongside an alarm bit reports
                     // FAULT. Mains failure counts as a fault here.
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 }
                 else if (((this.AnalogueValue0 & (MCPALARMFLAG | DETECTORALARMFLAG)) > 0))
                 {
-                    return DeviceState.ALARM;
+                    return DeviceState.Alarm;
                 }
                 else if (this.AnalogueValue0 == (GLOBALALARM | GLOBALFAULT))
                 {
@@ -96,7 +96,7 @@ namespace Lorletor.Devices.Fire
                     return DeviceState.OK;
                 }
                 else
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
             }
         }
 

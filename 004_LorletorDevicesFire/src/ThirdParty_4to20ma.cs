@@ -14,6 +14,15 @@ namespace Lorletor.Devices.Fire
         /// Type number for this class. It must differ from the other device classes' TYPEID values.
         /// </summary>
         public const int TYPEID = 19;
+
+        /// <summary>Codes of AnalogueValue0, one bit each.</summary>
+        public enum Ans_4to20ma : int
+        {
+            OK = 0x01,
+            ALARM1 = 0x02,
+            ALARM2 = 0x04,
+            ALARM3 = 0x08,
+        }
         #endregion
         #region IDevice Members -----------------------------------------------
         /// <summary>
@@ -163,9 +172,9 @@ namespace Lorletor.Devices.Fire
             this.States[(int)Ans_4to20ma.OK] = DeviceState.OK;
             // Alarm1 and Alarm2 map to PREALARM and only Alarm3 maps to ALARM, matching the status
             // text.
-            this.States[(int)Ans_4to20ma.ALARM1] = DeviceState.PREALARM;
-            this.States[(int)Ans_4to20ma.ALARM2] = DeviceState.PREALARM;
-            this.States[(int)Ans_4to20ma.ALARM3] = DeviceState.ALARM;
+            this.States[(int)Ans_4to20ma.ALARM1] = DeviceState.PreAlarm;
+            this.States[(int)Ans_4to20ma.ALARM2] = DeviceState.PreAlarm;
+            this.States[(int)Ans_4to20ma.ALARM3] = DeviceState.Alarm;
         }
         #endregion
     }

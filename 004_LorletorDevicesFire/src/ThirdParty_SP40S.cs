@@ -16,6 +16,14 @@ namespace Lorletor.Devices.Fire
         /// Type number for this class. It must differ from the other device classes' TYPEID values.
         /// </summary>
         public const int TYPEID = 20;
+
+        /// <summary>Bits of AnalogueValue0.</summary>
+        public const int FAULTONE = 0x01;
+        public const int FAULTTWO = 0x02;
+        public const int FAULTTHREE = 0x04;
+        public const int ALARMONE = 0x10;
+        public const int ALARMTWO = 0x20;
+        public const int ALARMTHREE = 0x40;
         #endregion
         #region IDevice Members -----------------------------------------------
         /// <summary>
@@ -87,9 +95,9 @@ namespace Lorletor.Devices.Fire
                 if (this.AnalogueValue0 == 0)
                     return DeviceState.OK;
                 else if (((this.AnalogueValue0 & (ALARMONE | ALARMTWO | ALARMTHREE)) > 0))
-                    return DeviceState.ALARM;
+                    return DeviceState.Alarm;
                 else
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
             }
         }
 

@@ -113,18 +113,18 @@ namespace Lorletor.Devices.Fire
                 // A zero reading is a fault straight away. It would reach the final FAULT branch
                 // anyway, because OK needs both global bits set.
                 if (this.AnalogueValue0 == 0)
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 //Check for faults
                 if (((this.AnalogueValue0 & (MCPFAULTFLAG | DETECTORFAULTFLAG | SOUNDERFAULTFLAG | MAINSFAULTFLAG)) > 0))
                 {
                     // Fault bits are tested before alarm bits, so a reading carrying both reports
                     // FAULT, never ALARM. The mains flag counts as a fault here even though the
                     // status text lists it after the alarms.
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
                 }
                 else if (((this.AnalogueValue0 & (MCPALARMFLAG | DETECTORALARMFLAG)) > 0))
                 {
-                    return DeviceState.ALARM;
+                    return DeviceState.Alarm;
                 }
                 else if (this.AnalogueValue0 == (GLOBALALARM | GLOBALFAULT))
                 {
@@ -134,7 +134,7 @@ namespace Lorletor.Devices.Fire
                     return DeviceState.OK;
                 }
                 else
-                    return DeviceState.FAULT;
+                    return DeviceState.Fault;
             }
         }
 

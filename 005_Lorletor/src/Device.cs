@@ -123,7 +123,14 @@ namespace Lorletor
         public abstract string StatusText { get; }
         public abstract string DeviceTypeName { get; }
         public abstract Image DeviceImage { get; }
-        public abstract DeviceState State { get; }
+        /// <summary>
+        /// Devices that report no state keep this body; the AnalogueValue setters catch its
+        /// NotImplementedException and only store the value.
+        /// </summary>
+        public virtual DeviceState State
+        {
+            get { throw new NotImplementedException(); }
+        }
 
         public readonly byte TypeID;
         /// <summary>
@@ -295,6 +302,7 @@ namespace Lorletor
         {
             Default = 0,
             Chinese = 1,
+            BuildingStyle_Input = 2,
         }
 
         public enum DeviceState
@@ -303,6 +311,9 @@ namespace Lorletor
             Fault = 1,
             PreAlarm = 2,
             Alarm = 3,
+            None = 4,
+            Isolated = 5,
+            Unknown = 6,
         }
     }
 
@@ -350,6 +361,16 @@ namespace Lorletor
             bool FixedIOQty { get; }
             int MaxOutputs { get; }
         }
+
+        // Markers for the device categories (see RFDevices.sGetCategory).
+        public interface SounderType { }
+        public interface IOType { }
+        public interface ZMUType { }
+        public interface ICallPointType { }
+        public interface IRepeaterType { }
+        public interface IRFHybrid { }
+        public interface IReservedType { }
+        public interface IBoosterType { }
 
     }
 }

@@ -5,7 +5,6 @@ namespace Lorletor
 	using System.Drawing;
 	using System.Resources;
 
-	using Device = Dallatia.LoopBase.Device;
 	using Lorletor.LoopDevices.Properties;
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using Lorletor.Panels.Common.XML;
+
 namespace Lorletor.Panels.Common
 {
 	/// <summary>

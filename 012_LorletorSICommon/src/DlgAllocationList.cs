@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Common.Properties;
 using Lorletor.Utils;
 using Panel = Lorletor.SI.Config.SISettings.Panel;

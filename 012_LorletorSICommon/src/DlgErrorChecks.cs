@@ -1,8 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Lorletor.SI.Common.Properties;
-using Lorletor.SI.Config.SanityTests;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SanityTests;
+using static Lorletor.SI.Config.SISettings;
 using System.Collections.Generic;
 using Lorletor.Utils;
 using Panel = Lorletor.SI.Config.SISettings.Panel;

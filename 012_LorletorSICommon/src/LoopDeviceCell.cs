@@ -121,7 +121,7 @@ namespace Lorletor.SI.Common {
 		public string ZoneName = Properties.Resources.Zone;
 
 		[Flags]
-		public enum DISABLEFEATURES { None = 0, MoveZone = 1 }
+		public enum DISABLEFEATURES { NONE = 0, DISABLEMOVEITEM = 1 }
 
 		public DISABLEFEATURES DisableFeatures;
 

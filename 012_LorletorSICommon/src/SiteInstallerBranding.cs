@@ -1,5 +1,5 @@
 using System;
-using Lorletor.Config;
+using Lorletor.SI.Config;
 using Lorletor.Utils;
 
 namespace Lorletor.SI.Common

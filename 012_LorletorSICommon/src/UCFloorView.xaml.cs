@@ -84,7 +84,7 @@ namespace Lorletor.SI.Common
             mSiteSettings = siteUnit.Settings;
             mSettings = unit.Settings;
             mZipSettings = siteUnit.RootUnit.SettingsFull;
-            PDTypeCache = new PanelDeviceCache(Device.FAILACTION.SugestNothingReturnUnknown);
+            PDTypeCache = new PanelDeviceCache(Device.FAILACTION.UNKNOWN);
             mDefaultSelectID = selectID;
 
             // Built before the UI so that the in-use flags are ready when the layout is first

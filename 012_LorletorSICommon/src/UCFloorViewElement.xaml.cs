@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;
 using System.Windows.Media;

@@ -71,6 +71,12 @@ namespace Lorletor.SI.Common
         public System.Windows.Media.Color TextColor { get { return (cpText.SettingElement as Xceed.Wpf.Toolkit.ColorPicker).SelectedColor ?? System.Windows.Media.Colors.Black; } set { (cpText.SettingElement as Xceed.Wpf.Toolkit.ColorPicker).SelectedColor = value; } }
         public System.Windows.Media.Color BorderColor { get { return (cpBorder.SettingElement as Xceed.Wpf.Toolkit.ColorPicker).SelectedColor ?? System.Windows.Media.Colors.Black; } set { (cpBorder.SettingElement as Xceed.Wpf.Toolkit.ColorPicker).SelectedColor = value; } }
         
+        public double LocationX { get { return (numX.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value ?? 0; } set { (numX.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value = value; } }
+        public double LocationY { get { return (numY.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value ?? 0; } set { (numY.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value = value; } }
+        public double Scale { get { return (numScale.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value ?? 1; } set { (numScale.SettingElement as Xceed.Wpf.Toolkit.DoubleUpDown).Value = value; } }
+        public int BorderWidth { get { return (numBorder.SettingElement as Xceed.Wpf.Toolkit.IntegerUpDown).Value ?? 0; } set { (numBorder.SettingElement as Xceed.Wpf.Toolkit.IntegerUpDown).Value = value; } }
+        public int FloorNumber { get { return (numFloor.SettingElement as Xceed.Wpf.Toolkit.IntegerUpDown).Value ?? 0; } set { (numFloor.SettingElement as Xceed.Wpf.Toolkit.IntegerUpDown).Value = value; } }
+
         public SettingsZipBase.FileAttachment Image { get { return (cboImage.SettingElement as ComboBox).SelectedItem as SettingsZipBase.FileAttachment; } set { (cboImage.SettingElement as ComboBox).SelectedItem = value; } }
 
 		public UCFloorViewProps()

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using Lorletor.Config;
+using Lorletor.SI.Config;
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.Common;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 
 using XmlId = Lorletor.Utils.XML.ISettingsIdentifiable;
 
@@ -291,7 +291,7 @@ namespace Lorletor.SI.Common
 					haveLoopDevices = true;
 
 				// Either the loop device is not movable, OR the LD says so
-				if( !cell.IsMovableToSelectedZone || ( cell.DisableFeatures & DisableFeature.DisableMoveZone ) > 0 )
+				if( !cell.IsMovableToSelectedZone || ( cell.DisableFeatures & LoopDeviceCell.DISABLEFEATURES.DISABLEMOVEITEM ) > 0 )
 					selectionMoveableTopZone = false;
 			}
 
@@ -654,7 +654,7 @@ namespace Lorletor.SI.Common
 			if( mDeviceCache.TryGetValue( typeID, out device ) )
 				return device;
 
-			device = Device.sCreate( mPanelUnit.Panel.DeviceType, typeID, Device.FAILACTION.CREATE_UNKNOWN );
+			device = Device.sCreate( mPanelUnit.Panel.DeviceType, typeID, Device.FAILACTION.UNKNOWN );
 			mDeviceCache[typeID] = device;
 			return device;
 		}

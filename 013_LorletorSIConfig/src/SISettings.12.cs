@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using Lorletor.Devices.Fire;
-using Lorletor.Utils.IP;
 using Lorletor.Utils.XML;
 using EAC = Lorletor.Panels.EasiCheckAll;
 using Panels = Lorletor.Panels.EasiCheckAll;
@@ -458,7 +457,7 @@ namespace Lorletor.SI.Config
 						if (mDevice != null && mDevice.IsCommissioned)
 						{
 							RFDevices.DEVITECATEGORY category = RFDevices.sGetCategory((int)mDevice.Type);
-							if (category == RFDevices.DEVITECATEGORY.BOOSTER)
+							if (category == RFDevices.DEVITECATEGORY.Booster)
 							{
 								return true;
 							}
@@ -478,7 +477,7 @@ namespace Lorletor.SI.Config
 						if (mDevice != null && mDevice.IsCommissioned)
 						{
 							RFDevices.DEVITECATEGORY rFDEVITECATEGORY = RFDevices.sGetCategory((int)mDevice.Type);
-							if (rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.ADDRESSABLE_SOUNDER || rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.ADDRESSABLE_MULTI)
+							if (rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.Sounder || rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.DetectorAV)
 							{
 								return true;
 							}

@@ -15,10 +15,6 @@ using Lorletor.Panels.FireAll;
 using Lorletor.Panels.EasiCheckAll;
 using Lorletor.SI.Config.Properties;
 using Lorletor.Utils;
-using Lorletor.Utils.MVVM;
-using Lorletor.Utils.Navigator;
-using Lorletor.Utils.Observable;
-using Lorletor.Utils.Storage;
 using Lorletor.Utils.XML;
 
 namespace Lorletor.SI.Config

@@ -12,7 +12,7 @@ using Lorletor.Panels.EasiCheckAll;
 
 namespace Lorletor.SI.Config
 {
-	public class SISettings : SettingsIdentifiable
+	public partial class SISettings : SettingsIdentifiable
 	{
 		public class ECTest : SettingsIdentifiable
 		{

@@ -6,13 +6,9 @@ namespace Lorletor.SI.Config
     using System.Windows;
     using Lorletor.Devices.Common;
     using Lorletor.Utils;
-    using Lorletor.Utils.Cryptography;
-    using Lorletor.Utils.Strings;
     using Lorletor.Utils.XML;
     using System.Xml.Serialization;
     using System.Runtime.CompilerServices;
-    using Lorletor.Utils.Culture;
-    using Lorletor.Utils.Identification;
 
     // The idea is to inherit from SettingsIdentifiable as often as possible,
     // so as to avoid -POSSIBLE_DUPLICATE- issues. Certain classes are using

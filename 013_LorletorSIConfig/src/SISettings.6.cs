@@ -8,7 +8,6 @@ using Lorletor.Devices.EasiCheck;
 using Lorletor.Panels.Common;
 using Lorletor.Panels.FireAll;
 using Lorletor.Panels;
-using Lorletor.SI.Config.ComparisonSettings;
 using Lorletor.Utils.XML;
 using Lorletor.Utils;
 
@@ -112,7 +111,7 @@ namespace Lorletor.SI.Config
                         }
                     }
                     if (lhs.Count > count)
-                        lhs.RemoveRange(count, count - lhs.Count);
+                        lhs.RemoveRange(count, lhs.Count - count);
                 }
                 else if (!maintainNumber)
                 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Lorletor.Utils.XML;
 
 using Lorletor.Utils;
-using Lorletor.Utils.XML.Records;
-using Lorletor.Lang;
 
 namespace Lorletor.SI.Config {
     public partial class SISettings : SettingsIdentifiable {

@@ -479,7 +479,7 @@ namespace Lorletor.SI.Config
                     {
                         // Support is checked on the panel type definition loaded by TypeID, not on
                         // the site's panel instance.
-                        Lorletor.Panels.FireAll.FirePanel devPanel = Lorletor.Panels.Common.Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), p.TypeID) as Lorletor.Panels.FireAll.FirePanel;
+                        Lorletor.Panels.FireAll.FirePanel devPanel = Lorletor.Panels.Common.Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), p.TypeID, Lorletor.Devices.Common.Device.FAILACTION.NULL) as Lorletor.Panels.FireAll.FirePanel;
                         if (devPanel == null || !devPanel.MaySupportZoneGroups)
                         {
                             throw new Exception(string.Format( Utils.Translations.Format(Properties.Resources.MapRequiresZoneGroupSupport), p.Address, p.Text));
@@ -666,7 +666,7 @@ namespace Lorletor.SI.Config
                     {
                         // If the link is already the same one as one we have in the linkstage list, put it with it.
                         // Otherwise, add a new link to the stage list.
-                        MatchingLinks mlink = linkStages.FirstOrDefault(r => r.Stage.Number == link.Stage.Number);
+                        MatchingLinks mlink = linkStages.FirstOrDefault(r => r.Link.Stage.Number == link.Stage.Number);
                         if (mlink == null) { linkStages.Add(new MatchingLinks(link)); }
                         else { mlink.Links.Add(link); }
                     }
@@ -681,7 +681,7 @@ namespace Lorletor.SI.Config
                     // We have to take the top 3.  Or we could try picking out the ones that have the most
                     // commonality, so it would require less links in to get the same results.  For now, we won't
                     // do that automatically.
-                    linkStages = linkStages.OrderBy(r => r.Stage.Number).ToList();
+                    linkStages = linkStages.OrderBy(r => r.Link.Stage.Number).ToList();
                        
                     // Zone groups built per panel address and stage number, so a stage already
                     // handled on a panel reuses its groups instead of taking new ones.
@@ -777,9 +777,9 @@ namespace Lorletor.SI.Config
                                         {
                                             if (inputSet.Devices.Count == 0) { throw new Exception(string.Format(Properties.Resources.OutputAssignedEmptyInputSet, output.Name, inputSet.Name)); }
                                             
-                                            // Only panels whose zone base address equals the input
-                                            // set's panel address contribute zones for that set.
-                                            foreach (var srcPanel in effectedPanels.Where(r => r.ZoneBaseAddress == inputSet.PanelAddress))
+                                            // Only panels holding devices of the input set
+                                            // contribute zones for that set.
+                                            foreach (var srcPanel in effectedPanels.Where(r => inputSet.DoesApplyToPanel(r.Address)))
                                             {
                                                 int rawZone = FirePanel.sCalculateRawZone(srcPanel.ZoneBaseAddress, inputSet.ZoneNumber);
                                                 groupedZones.Add(new AllocatedEntry() { Panel = srcPanel.Address, Zone = rawZone });

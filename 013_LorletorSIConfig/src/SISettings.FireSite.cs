@@ -55,7 +55,7 @@ namespace Lorletor.SI.Config {
             /// when it has one.
             /// </summary>
             public System.Collections.Generic.SortedList<int, List<FireZone>>
-                GenerateCombinedRelatedZones(bool onlyWithDevices, int? favourPanelAddress) {
+                GenerateCombinedRelatedZones(bool onlyWithDevices, int? favourPanelAddress = null) {
                 var result = new System.Collections.Generic.SortedList<int, List<FireZone>>();
 
                 // prefer to add based on raw number, this is because it will be closer to other panels if multiple
@@ -345,7 +345,7 @@ namespace Lorletor.SI.Config {
                     // Each panel's type is loaded to get MaxZones and its flags, so every call
                     // loads the type of every panel.
                     var panel = Lorletor.Panels.Common.Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel)
-                        , firePanel.TypeID, Lorletor.Devices.Common.Device.FAILACTION.DEFAULT_ONLY);
+                        , firePanel.TypeID, Lorletor.Devices.Common.Device.FAILACTION.UNKNOWN);
                     if (!panel.IsNetPresenceOnly && panel.IsEditableBySiteInstaller) {
                         maxStart = Math.Max(maxStart, firePanel.ZoneBaseAddress);
                         minEnd = Math.Min(minEnd, firePanel.ZoneBaseAddress + panel.MaxZones - 1);

@@ -78,7 +78,7 @@ namespace Lorletor.SI.Config
                             //	***				All triggered circuits must be in the same zone.
                             //	***				Loop through this specific device's <FireInput>'s so
                             //	***				that we only fix the svalue for it.
-                            foreach (var inp in device.Inputs.Where(r => r.Trigger == OutputTrigger.Cascade && r.Cascade != null))
+                            foreach (var inp in device.Inputs.Where(r => r.Trigger == (int)FireInput.TRIGGERTYPE.Cascade && r.Cascade != null))
                             {
                                 foreach (var all in inp.Allocated)
                                 {

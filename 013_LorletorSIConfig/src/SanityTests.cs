@@ -92,7 +92,7 @@ namespace Lorletor.SI.Config
                     // Allocation checks apply only to outputs that actually gate on sources: a
                     // delayed output, an active double knock, or type C dependency where the
                     // output type supports it.
-                    if (output.Delay > 0 || (output.DoubleKnock && output.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERACTIVE) || (!output.DoubleKnock && output.DependencyTypeC && outputInfo != null && outputInfo.SupportsDependencyTypeC))
+                    if (output.Delay > 0 || (output.DoubleKnock && output.Trigger == (int)SISettings.FirePanelOutput.TRIGGERTYPE.AnyZoneGroup2Devices) || (!output.DoubleKnock && output.DependencyTypeC && outputInfo != null && outputInfo.SupportsDependencyTypeC))
                     {
                         if (output.DependencyTypeC && output.Allocated.Count == 0)
                         {
@@ -191,25 +191,15 @@ namespace Lorletor.SI.Config
 
                 foreach (SISettings.FireDevice device in loop.EnumerateFireDevices(true))
                 {
-                    // Every type in this list counts toward the sounder limit, including the
-                    // indicator and beacon types, not only plain sounders.
-                    if ((FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.SOUNDER ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.SOUNDER_AIO ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.XXB_SOUNDER ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.XXB_MINTONE ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.XXB_PIEZO ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.RI ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.FI ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.PI ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.FGXB ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.PGXB ||
-                         (FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.INDIGOSOUNDER 
-                     )
+                    // Every device of a sounder type (it carries sounder settings) counts toward
+                    // the sounder limit, including the indicator and beacon types, not only plain
+                    // sounders.
+                    if (device.Sounder != null)
                     {
                         sounders += 1;
                     }
 
-                    if ((FirePanel.DEVICETYPE)device.TypeID == FirePanel.DEVICETYPE.IO)
+                    if (device.TypeID == Lorletor.Devices.Fire.IoUnit.TYPEID)
                     {
                         ios += 1;
                     }
@@ -226,7 +216,7 @@ namespace Lorletor.SI.Config
                     {
                         foreach (SISettings.FireInput input in device.Inputs)
                         {
-                            if (input.Trigger == (int)FirePanel.INPUTTRIGGER.TRIGGERCOUNT)
+                            if (input.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.IsolateAddresses)
                             {
                                 // A count-triggered input that names its own address would isolate
                                 // the device that drives it.
@@ -237,8 +227,8 @@ namespace Lorletor.SI.Config
                             }
 
 
-                            if ((FirePanel.INPUTTRIGGER)input.Trigger == FirePanel.INPUTTRIGGER.TRIGGERCOUNT
-                                || (FirePanel.INPUTTRIGGER)input.Trigger == FirePanel.INPUTTRIGGER.TRIGGERPRONTO
+                            if ((SISettings.FireInput.TRIGGERTYPE)input.Trigger == SISettings.FireInput.TRIGGERTYPE.IsolateAddresses
+                                || (SISettings.FireInput.TRIGGERTYPE)input.Trigger == SISettings.FireInput.TRIGGERTYPE.IsolateZones
                                 )
                             {
                                 // Count and pronto triggers need between 1 and 8 isolate entries.
@@ -249,10 +239,9 @@ namespace Lorletor.SI.Config
                                 }
                             }
 
-                            // The trigger is cast to a different enum here than the checks above.
                             // The cascade list allows 1 to 7 entries and must not name this
                             // device.
-                            if ((FirePanel.TRIGGER)input.Trigger == FirePanel.TRIGGER.TRIGGERTROUBLE)
+                            if ((SISettings.FireInput.TRIGGERTYPE)input.Trigger == SISettings.FireInput.TRIGGERTYPE.Cascade)
                             {
                                 if (input.Allocated.Count > 7)
                                 {
@@ -290,7 +279,7 @@ namespace Lorletor.SI.Config
                                     // already unpacked, they are expanded to zones before
                                     // counting, so one group holding two zones counts as two
                                     // sources.
-                                    if (!stage.AreAutomaticZoneGroupsUnpacked && (stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERACTIVE || stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERWARNING))
+                                    if (!stage.AreAutomaticZoneGroupsUnpacked && (stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.Zones || stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.AnyZoneGroup2Devices))
                                     {
                                         unpackedCount = panel.UnpackZoneGroupsToZones(stage.Allocated).Count();
                                     }
@@ -304,8 +293,8 @@ namespace Lorletor.SI.Config
                                     // zero-source check below.
                                     if (stage.DoubleKnock && unpackedCount == 1)
                                     {
-                                        if (stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERACTIVE ||
-                                            stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERDEVICE)
+                                        if (stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.Zones ||
+                                            stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.Devices)
                                         {
                                             yield return new FoundError(panel, device, String.Format(Properties.Resources.TextSlashText, String.Format(Properties.Resources.LoopNumberAddressNumber, loop.Number, device.Address), String.Format(Properties.Resources.OutputNumber, output.Number)), Properties.Resources.DoubleKnockSources, true);
                                         }
@@ -313,8 +302,8 @@ namespace Lorletor.SI.Config
 
                                     // Panel and warning triggers need no source list. Every other
                                     // trigger with no sources can never fire.
-                                    if (stage.Trigger != (int)FirePanel.STAGETRIGGER.TRIGGERPANEL &&
-                                        stage.Trigger != (int)FirePanel.STAGETRIGGER.TRIGGERWARNING &&
+                                    if (stage.Trigger != (int)SISettings.FireOutputStage.TRIGGER.Global &&
+                                        stage.Trigger != (int)SISettings.FireOutputStage.TRIGGER.AnyZoneGroup2Devices &&
                                         unpackedCount < 1
                                         )
                                     {
@@ -337,7 +326,7 @@ namespace Lorletor.SI.Config
 
                                     if (panel.IsAutomaticZoneGroupMode(Site, panelType) && !stage.IsUsingAutomaticZoneGroups)
                                     {
-                                        if (stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERACTIVE || stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERWARNING)
+                                        if (stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.Zones || stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.AnyZoneGroup2Devices)
                                         {
                                             if (panel.AreAnyZGsInAutoZGRange(stage.Allocated))
                                             {
@@ -351,7 +340,7 @@ namespace Lorletor.SI.Config
                                         yield return new FoundError(panel, device, String.Format(Properties.Resources.TextSlashText, String.Format(Properties.Resources.LoopNumberAddressNumber, loop.Number, device.Address), String.Format(Properties.Resources.OutputNumber, output.Number)), Properties.Resources.DelayMeansNonCompliantEN54_2, true);
                                     }
 
-                                    if (stage.Trigger == (int)FirePanel.STAGETRIGGER.TRIGGERPANEL)
+                                    if (stage.Trigger == (int)SISettings.FireOutputStage.TRIGGER.Global)
                                     {
                                         globals.Add(stage);
                                     }

@@ -36,7 +36,7 @@ namespace Lorletor.SI.Fire
 
             // FailNothing is used so that an unknown TypeID produces null rather than a
             // placeholder device. That null leads to an empty menu.
-            Device d = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), fireDevice.TypeID, Device.FAILACTION.FailNothing);
+            Device d = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), fireDevice.TypeID, Device.FAILACTION.NULL);
             if (d == null)
                 return new ToolStripItem[0];
 
@@ -58,7 +58,7 @@ namespace Lorletor.SI.Fire
             {
                 sourceDevice = fireLoop.FindDevice(fireDevice.SourceAddress);
                 if (sourceDevice != null)
-                    sourceD = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), sourceDevice.TypeID, Device.FAILACTION.FailUnknown);
+                    sourceD = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), sourceDevice.TypeID, Device.FAILACTION.UNKNOWN);
             }
 
             ToolStripMenuItem m;

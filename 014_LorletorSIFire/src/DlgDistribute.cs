@@ -82,7 +82,7 @@ namespace Lorletor.SI.Fire
             }
 			foreach (SISettings.FireLCEstDevice device in mLoopSettings.LCEstDevices)
 			{
-                Device vDevice = Device.sCreate(mPanel.DeviceType, device.DeviceTypeID, Device.FAILACTION.UseDefault);
+                Device vDevice = Device.sCreate(mPanel.DeviceType, device.DeviceTypeID, Device.FAILACTION.NULL);
 				// Device types that sCreate cannot build get no row, so OK drops them from every
 				// loop when it clears and refills the lists.
 				if (vDevice != null)

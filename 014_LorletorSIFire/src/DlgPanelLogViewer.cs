@@ -397,7 +397,7 @@ namespace Lorletor.SI.Fire
          if (!mDeviceCache.ContainsKey (id))
          {
             // Each device type is created once and reused for grid cells and the type list.
-            mDeviceCache [id] = Devices.Common.Device.sCreate (typeof (Devices.Fire.FireDevice), id, Device.FAILACTION.Alert);
+            mDeviceCache [id] = Devices.Common.Device.sCreate (typeof (Devices.Fire.FireDevice), id, Device.FAILACTION.UNKNOWN);
          }
          return mDeviceCache [id];
       }

@@ -61,7 +61,7 @@ namespace Lorletor.SI.Fire {
         public override string DeleteText {
             get { return Properties.Resources.DeleteZone; }
         }
-        private readonly PanelDeviceCache mPDCache = new PanelDeviceCache(Device.FAILACTION.FAILOK);
+        private readonly PanelDeviceCache mPDCache = new PanelDeviceCache(Device.FAILACTION.UNKNOWN);
         public FireLoopUnit(Unit parent, FirePanelUnit panelUnit, FireLoop settings)
         : base(parent) {
             mPanelUnit = panelUnit;
@@ -93,20 +93,20 @@ namespace Lorletor.SI.Fire {
                 if (fl != null) {
                     FireDevice df = fl.FindDevice(fd.SourceAddress);
                     if (df != null) {
-                        var fd1 = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), df.TypeID, Device.FAILACTION.FAILSTRING);
+                        var fd1 = Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), df.TypeID, Device.FAILACTION.NULL);
                         if (fd1 is IRFHybridType)
                             return;
                     }
                 }
             }
             switch ((FireSounder.VOLUME)(fd.Sounder.Volume)) {
-                case FireSounder.VOLUME.VOLUMESMALL:
+                case FireSounder.VOLUME.Low:
                     icons.Add(Properties.Resources.volume_small);
                     break;
-                case FireSounder.VOLUME.VOLUMEMEDIUM:
+                case FireSounder.VOLUME.Medium:
                     icons.Add(Properties.Resources.volume_med);
                     break;
-                case FireSounder.VOLUME.VOLUMELARGE:
+                case FireSounder.VOLUME.High:
                     icons.Add(Properties.Resources.volume_high);
                     break;
             }

@@ -225,7 +225,7 @@ namespace Lorletor.SI.Fire
                 if (panelCfg == null)
                     return;
 
-                var panelFactory = Panels.Common.Panel.sLoadPanel(typeof(FirePanel), panelCfg.TypeID, Devices.Common.Device.FAILACTION.IGNORE);
+                var panelFactory = Panels.Common.Panel.sLoadPanel(typeof(FirePanel), panelCfg.TypeID, Devices.Common.Device.FAILACTION.UNKNOWN);
 
                 using (var c = new PnlLoopCalc(panelFactory, mSite, panelCfg, false))
                 {

@@ -473,7 +473,7 @@ namespace Lorletor.SI.Fire
                     int toNext = ds.LCCableLengthToNext;
                     int sensitivity = ds.Sounder == null ? 0 : (int)ds.Sounder.Volume;
                     string prod = ds.LCProductCode;
-                    DevCommon.Device.FAILACTION option = DevCommon.Device.FAILACTION.OnlyDisplayableDevs;
+                    DevCommon.Device.FAILACTION option = DevCommon.Device.FAILACTION.NULL;
                     DevCommon.Device d = DevCommon.Device.sCreateAddress(mPanel.DeviceType, typeid, address, option);
                     // A device type that cannot be created, or one without a product, gets no row
                     // and no calculator entry, and adds nothing to the total length.
@@ -563,7 +563,7 @@ namespace Lorletor.SI.Fire
             {
                 foreach (FireLCEstDevice ed in loopSettings.LCEstDevices)
                 {
-                    DevCommon.Device d = DevCommon.Device.sCreate(mPanel.DeviceType, ed.DeviceTypeID, DevCommon.Device.FAILACTION.OnlyDisplayableDevs);
+                    DevCommon.Device d = DevCommon.Device.sCreate(mPanel.DeviceType, ed.DeviceTypeID, DevCommon.Device.FAILACTION.NULL);
                     if (d != null)
                     {
                         xAddEstimatedDevice(ed, d);
@@ -662,7 +662,7 @@ namespace Lorletor.SI.Fire
                 // Each supported device type must declare a constant TYPEID field, read here by
                 // reflection. When types share an id, the last one is kept.
                 int typeid = Convert.ToInt32(t.GetField("TYPEID").GetRawConstantValue());
-                DevCommon.Device d = DevCommon.Device.sCreate(panel.DeviceType, typeid, DevCommon.Device.FAILACTION.AllCreatable);
+                DevCommon.Device d = DevCommon.Device.sCreate(panel.DeviceType, typeid, DevCommon.Device.FAILACTION.THROW);
                 devices[typeid] = d;
             }
         }
@@ -819,7 +819,7 @@ namespace Lorletor.SI.Fire
                 mSaveChanges = false;
                 // ESTIMTATED selects estimated mode; any other stored value gives normal mode.
                 FireSettings.LCMODE mode = (FireSettings.LCMODE)mSettings.LCCalculationMode;
-                if (mode == FireSettings.LCMODE.ESTIMTATED)
+                if (mode == FireSettings.LCMODE.UseEst)
                 {
                     radNormalMode.Checked = false;
                     radEstMode.Checked = true;
@@ -1120,7 +1120,7 @@ namespace Lorletor.SI.Fire
                 // A Config that does not parse leaves sens at 0, so the device is treated as LOW.
                 int.TryParse(Convert.ToString(fdev.Config), out sens);
                 // One object serves every copy of an entry; only its Address changes per copy.
-                DevCommon.Device d = DevCommon.Device.sCreateAddress(mPanel.DeviceType, fdev.DeviceTypeID, address, DevCommon.Device.FAILACTION.OnlyDisplayableDevs);
+                DevCommon.Device d = DevCommon.Device.sCreateAddress(mPanel.DeviceType, fdev.DeviceTypeID, address, DevCommon.Device.FAILACTION.NULL);
                 if (d != null)
                 {
                     xGetDevicesProducts(d); //cache it up
@@ -1697,7 +1697,7 @@ namespace Lorletor.SI.Fire
             SelectLoop(firstLn);
             mSaveChanges = true;
             // The mode is saved after the loops have been rebuilt.
-            xSaveMode((int)FireSettings.LCMODE.NORMAL_WIRED);
+            xSaveMode((int)FireSettings.LCMODE.UseReal);
             xDoEnables();
             xCalcThisLoop();
         }
@@ -1752,7 +1752,7 @@ namespace Lorletor.SI.Fire
             mFillGrid = true;
             SelectLoop(firstLn);
             mSaveChanges = true;
-            xSaveMode((int)FireSettings.LCMODE.ESTIMTATED);
+            xSaveMode((int)FireSettings.LCMODE.UseEst);
             xDoEnables();
             xCalcThisLoop();
         }

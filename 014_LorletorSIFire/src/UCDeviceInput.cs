@@ -35,16 +35,16 @@ namespace Lorletor.SI.Fire
             // SelectedItem must be a non-null Option, or this cast throws.
             var aTrigger = (SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value;
 
-            bool aIsZoneAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.NotifyAddress || aTrigger == SISettings.FireInput.TRIGGERTYPE.NotifyZone;
-            bool aIsAddressAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.DeviceDisable;
+            bool aIsZoneAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.IsolateAddresses || aTrigger == SISettings.FireInput.TRIGGERTYPE.IsolateZones;
+            bool aIsAddressAction = aTrigger == SISettings.FireInput.TRIGGERTYPE.Cascade;
 
             switch (aTrigger)
             {
-                case SISettings.FireInput.TRIGGERTYPE.NotifyZone:
+                case SISettings.FireInput.TRIGGERTYPE.IsolateZones:
                     btAllocationList.Text = Resources.Zones;
                     break;
-                case SISettings.FireInput.TRIGGERTYPE.NotifyAddress:
-                case SISettings.FireInput.TRIGGERTYPE.DeviceDisable:
+                case SISettings.FireInput.TRIGGERTYPE.IsolateAddresses:
+                case SISettings.FireInput.TRIGGERTYPE.Cascade:
                     btAllocationList.Text = Resources.Addresses;
                     break;
                 default:
@@ -89,7 +89,7 @@ namespace Lorletor.SI.Fire
 
         private void btAllocationList_Click(object sender, EventArgs e)
         {
-            if ((SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value == SISettings.FireInput.TRIGGERTYPE.NotifyZone)
+            if ((SISettings.FireInput.TRIGGERTYPE)(int)((Option)cboAction.SelectedItem).Value == SISettings.FireInput.TRIGGERTYPE.IsolateZones)
             {
                 using (var dlg = new DlgAllocationList())
                 {
@@ -101,7 +101,7 @@ namespace Lorletor.SI.Fire
                     mSettings.Allocated.AddRange(dlg.Allocated);
                 }
             }
-            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.NotifyAddress)
+            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.IsolateAddresses)
             {
                 using (var dlg = new DlgAllocationList())
                 {
@@ -111,7 +111,7 @@ namespace Lorletor.SI.Fire
                     mSettings.Allocated.AddRange(dlg.Allocated);
                 }
             }
-            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.DeviceDisable)
+            else if (mSettings.Trigger == (int)SISettings.FireInput.TRIGGERTYPE.Cascade)
             {
                 using (var dlg = new DlgAllocationList())
                 {

@@ -117,11 +117,11 @@ namespace Lorletor.SI.Fire
 				chkMCPOverride.Checked = mSettings.MCPOverride;
 				chkDepTypeC.Checked = mSettings.DependencyTypeC;
 				
-				radByPanel.Checked = mSettings.Trigger == FireOutputStage.OutputStageType.BYPANEL;
-				radByAddress.Checked = mSettings.Trigger == FireOutputStage.OutputStageType.BYADDRESS;
-				radByZone.Checked = mSettings.Trigger == FireOutputStage.OutputStageType.BYZONE;
-				radGlobal.Checked = mSettings.Trigger == FireOutputStage.OutputStageType.GLOBAL;
-				radAnyZoneGroup.Checked = mSettings.Trigger == FireOutputStage.OutputStageType.BYZONEGROUP;
+				radByPanel.Checked = mSettings.Trigger == (int)FireOutputStage.TRIGGER.Panels;
+				radByAddress.Checked = mSettings.Trigger == (int)FireOutputStage.TRIGGER.Devices;
+				radByZone.Checked = mSettings.Trigger == (int)FireOutputStage.TRIGGER.Zones;
+				radGlobal.Checked = mSettings.Trigger == (int)FireOutputStage.TRIGGER.Global;
+				radAnyZoneGroup.Checked = mSettings.Trigger == (int)FireOutputStage.TRIGGER.AnyZoneGroup2Devices;
 
 				xAssessDelayLabel();
 			}
@@ -188,15 +188,15 @@ namespace Lorletor.SI.Fire
 			mSettings.MCPOverride = chkMCPOverride.Checked;
 			mSettings.DependencyTypeC = chkDepTypeC.Checked;
 			if (radByPanel.Checked)
-				mSettings.Trigger = FireOutputStage.OutputStageType.BYPANEL;
+				mSettings.Trigger = (int)FireOutputStage.TRIGGER.Panels;
 			if (radByAddress.Checked)
-				mSettings.Trigger = FireOutputStage.OutputStageType.BYADDRESS;
+				mSettings.Trigger = (int)FireOutputStage.TRIGGER.Devices;
 			if (radByZone.Checked)
-				mSettings.Trigger = FireOutputStage.OutputStageType.BYZONE;
+				mSettings.Trigger = (int)FireOutputStage.TRIGGER.Zones;
 			if (radGlobal.Checked)
-				mSettings.Trigger = FireOutputStage.OutputStageType.GLOBAL;
+				mSettings.Trigger = (int)FireOutputStage.TRIGGER.Global;
 			if (radAnyZoneGroup.Checked)
-				mSettings.Trigger = FireOutputStage.OutputStageType.BYZONEGROUP;
+				mSettings.Trigger = (int)FireOutputStage.TRIGGER.AnyZoneGroup2Devices;
 
 			// If the allocation button changes state, for example when moving to or from Global,
 			// the old list no longer applies and is dropped.

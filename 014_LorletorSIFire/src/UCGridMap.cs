@@ -74,7 +74,7 @@ namespace Lorletor.SI.Fire
                 {
                     // A panel type that fails to load is skipped, so the automatic zone group
                     // check only sees the panels that loaded.
-                    var panel = Lorletor.Panels.Common.Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), p.TypeID, Lorletor.Devices.Common.Device.FAILACTION.ReturnFailMsg);
+                    var panel = Lorletor.Panels.Common.Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), p.TypeID, Lorletor.Devices.Common.Device.FAILACTION.NULL);
                     if (panel != null)
                         mPanels.Add(new ChildPanel()
                         {

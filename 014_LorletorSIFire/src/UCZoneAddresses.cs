@@ -79,7 +79,7 @@ namespace Lorletor.SI.Fire
                 return type;
             }
 
-            type = Device.sCreate(panel.DeviceType, typeID, Device.FAILACTION.CREATEOFFLINE);
+            type = Device.sCreate(panel.DeviceType, typeID, Device.FAILACTION.NULL);
             mDeviceCache[typeID] = type;
             return type;
         }
@@ -93,7 +93,7 @@ namespace Lorletor.SI.Fire
                 return type;
             }
 
-            type = Panel.sLoadPanel(typeof(Panels.FireAll.FirePanel), typeID, Device.FAILACTION.CREATEOFFLINE);
+            type = Panel.sLoadPanel(typeof(Panels.FireAll.FirePanel), typeID, Device.FAILACTION.NULL);
             mPanelCache[typeID] = type;
             return type;
         }

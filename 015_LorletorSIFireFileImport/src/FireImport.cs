@@ -1246,7 +1246,7 @@ namespace Lorletor.SI.FireFileImport
 				return d;
 			}
 
-			d = Device.sCreate( typeof( FireDevice ), typeID, Device.FAILACTION.LOADPLACEHOLDER );
+			d = Device.sCreate( typeof( FireDevice ), typeID, Device.FAILACTION.UNKNOWN );
 
 			mDeviceCache[typeID] = d;
 

@@ -162,7 +162,7 @@ namespace Lorletor.SI.FireTrans
             {
               InputCount += dev.Inputs.Count;
               foreach (FireInput input in dev.Inputs)
-                if (input.Allocated.Count > 0 && input.Trigger != (int)FireInput.TRIGGER.CASCADE)
+                if (input.Allocated.Count > 0 && input.Trigger != (int)FireInput.TRIGGERTYPE.Cascade)
                   IsolateCount++;
             }
             if (dev.Outputs != null)
@@ -389,7 +389,7 @@ namespace Lorletor.SI.FireTrans
       if (mDeviceCache.TryGetValue(typeID, out result))
         return result;
 
-      mDeviceCache[typeID] = result = Device.sCreate(mPanelType.DeviceType, typeID, Device.FAILACTION.LOGERROR);
+      mDeviceCache[typeID] = result = Device.sCreate(mPanelType.DeviceType, typeID, Device.FAILACTION.NULL);
       return result;
     }
 
@@ -402,7 +402,7 @@ namespace Lorletor.SI.FireTrans
       if (mPanelType != null)
         return mPanelType;
 
-      return mPanelType = Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), typeID, Device.FAILACTION.PROMPT) as Lorletor.Panels.FireAll.FirePanel;
+      return mPanelType = Panel.sLoadPanel(typeof(Lorletor.Panels.FireAll.FirePanel), typeID, Device.FAILACTION.THROW) as Lorletor.Panels.FireAll.FirePanel;
     }
 
 
@@ -706,7 +706,7 @@ namespace Lorletor.SI.FireTrans
             if (mCascadeBytes.TryGetValue(s.ID, out cascadeData) && i.Cascade != null && cascadeData.Length >= 8)
             {
               i.Cascade.DelaySecs = cascadeData[0]; //first one is delay
-              if (i.Trigger == (int)FireInput.TRIGGER.CASCADE)
+              if (i.Trigger == (int)FireInput.TRIGGERTYPE.Cascade)
                 for (int j = 1; j < 8; j++)
                   i.Allocated.Add(new AllocatedEntry(){ Address = cascadeData[j] });
             }
@@ -742,7 +742,7 @@ namespace Lorletor.SI.FireTrans
             FireInput i = d.FindInput(inp);
             // Isolate lists for cascade inputs are ignored, because their allocation came from the
             // device packet.
-            if (i != null && i.Trigger != (int)FireInput.TRIGGER.CASCADE)
+            if (i != null && i.Trigger != (int)FireInput.TRIGGERTYPE.Cascade)
             {
               i.Allocated.Clear();
               for (int a = 0; a < 8; a++)
@@ -754,7 +754,7 @@ namespace Lorletor.SI.FireTrans
                   AllocatedEntry e = new AllocatedEntry();
                   switch (i.Trigger)
                   {
-                    case (int)FireInput.TRIGGER.DEVICE_COS:
+                    case (int)FireInput.TRIGGERTYPE.IsolateAddresses:
                       e.Address = (int)isolateData[a + 3];
                       break;
                     default:
@@ -846,17 +846,17 @@ namespace Lorletor.SI.FireTrans
               AllocatedEntry e = new AllocatedEntry();
               switch (ost.Trigger)
               {
-                case (int)FireOutputStage.TRIGGER.DEVICE_COS:
+                case (int)FireOutputStage.TRIGGER.Devices:
                   e.Address = data;
                   break;
-                case (int)FireOutputStage.TRIGGER.ZONE_ALARM:
-                case (int)FireOutputStage.TRIGGER.ZONE_COALARM:
+                case (int)FireOutputStage.TRIGGER.Zones:
+                case (int)FireOutputStage.TRIGGER.AnyZoneGroup2Devices:
                   e.Zone = data;
                   break;
-                case (int)FireOutputStage.TRIGGER.PANEL_ALARM:
+                case (int)FireOutputStage.TRIGGER.Panels:
                   e.Panel = data;
                   break;
-                case (int)FireOutputStage.TRIGGER.PANEL_ACK:
+                case (int)FireOutputStage.TRIGGER.Global:
                   // do nothing
                   break;
               }
@@ -939,7 +939,7 @@ namespace Lorletor.SI.FireTrans
           {
             AllocatedEntry ae = new AllocatedEntry();
 
-            if (os.Trigger == (int)FirePanelOutput.TRIGGER.ZONE)
+            if (os.Trigger == (int)FirePanelOutput.TRIGGERTYPE.AnyZoneGroup2Devices)
               ae.Zone = d[j * 2 + 3];
             else
             {
@@ -963,8 +963,8 @@ namespace Lorletor.SI.FireTrans
           {
             // Outputs without global double-knock support can only take zone triggers, so any
             // other trigger is forced to zone.
-            if (!info.SupportsDKGlobal && os.Trigger != (int)FirePanelOutput.TRIGGER.ZONE)
-              os.Trigger = (int)FirePanelOutput.TRIGGER.ZONE; //fix
+            if (!info.SupportsDKGlobal && os.Trigger != (int)FirePanelOutput.TRIGGERTYPE.AnyZoneGroup2Devices)
+              os.Trigger = (int)FirePanelOutput.TRIGGERTYPE.AnyZoneGroup2Devices; //fix
             if (!info.SupportsDependencyTypeC && os.DependencyTypeC)
               os.DependencyTypeC = false; //fix
           }
@@ -1526,7 +1526,7 @@ namespace Lorletor.SI.FireTrans
             {
               FireInput inp     = s.Inputs.First();
               FireInputCascade cascade = inp.Cascade;
-              if (cascade != null && inp.Allocated != null && inp.Trigger == (int)FireInput.TRIGGER.CASCADE)
+              if (cascade != null && inp.Allocated != null && inp.Trigger == (int)FireInput.TRIGGERTYPE.Cascade)
               {
                 deviceData[43]  = unchecked((byte)(cascade.DelaySecs & 0xFF));
                 // The device packet has room for seven cascade addresses at bytes 44-50. Extra
@@ -1595,7 +1595,7 @@ namespace Lorletor.SI.FireTrans
               {
                 mCtrl.EnsureShouldContinue();
 
-                if (i.Trigger != (int)FireInput.TRIGGER.CASCADE && i.Allocated.Count > 0) //don't send the cascade on the isolate list!
+                if (i.Trigger != (int)FireInput.TRIGGERTYPE.Cascade && i.Allocated.Count > 0) //don't send the cascade on the isolate list!
                 {
                   byte[] isolateData = new byte[mTranPanel.IsolatePacketSize];
 
@@ -1661,7 +1661,7 @@ namespace Lorletor.SI.FireTrans
                   if (!ost.Continuous)
                     outputData[stage * 3 + 3] |= 0x02;
                   //0x04 - "double knock", "strobe sync"
-                  if (ost.DoubleKnock || ost.Trigger == (int)FireOutputStage.TRIGGER.ZONE_COALARM)
+                  if (ost.DoubleKnock || ost.Trigger == (int)FireOutputStage.TRIGGER.AnyZoneGroup2Devices)
                     outputData[stage * 3 + 3] |= 0x04;
                   if (ost.Delay > 0)
                     outputData[stage * 3 + 3] |= 0x08;
@@ -1724,7 +1724,7 @@ namespace Lorletor.SI.FireTrans
               outputData[1] = (byte)((o.Continuous ? 0x01 : 0) | (!o.Continuous ? 0x02 : 0) | (o.DoubleKnock ? 0x04 : 0) | (o.Delay > 0 ? 0x08 : 0) | (o.DependencyTypeC ? 0x10 : 0) | (o.MCPOverride ? 0x20 : 0));
               outputData[2] =  unchecked((byte)(((byte)o.Trigger & 0x0F) | (byte)((o.Delay << 4) & 0xF0)));
               for (int a = 0, hi = Math.Min(8, o.Allocated.Count); a < hi; a++)
-                if (o.Trigger == (int)FirePanelOutput.TRIGGER.ZONE)
+                if (o.Trigger == (int)FirePanelOutput.TRIGGERTYPE.AnyZoneGroup2Devices)
                   outputData[a * 2 + 3] = unchecked((byte)o.Allocated[a].Zone);
                 else
                 {
@@ -1758,7 +1758,7 @@ namespace Lorletor.SI.FireTrans
             inputData[0]      = unchecked((byte)i.Type);
             inputData[1]      = unchecked((byte)i.Trigger);
             for (int a = 0, hi = Math.Min(8, i.Allocated.Count); a < hi; a++)
-              if (i.Trigger == (int)FirePanelInput.TRIGGER.DEVICE_COS)
+              if (i.Trigger == (int)FireInput.TRIGGERTYPE.IsolateAddresses)
               {
                 inputData[a * 2 + 2] = unchecked((byte)i.Allocated[a].Address);
                 inputData[a * 2 + 3] = unchecked((byte)i.Allocated[a].Loop);

@@ -53,7 +53,7 @@ namespace Lorletor.SI.Hybrid
                 {
                     foreach (SISettings.DeviceState ds in mSettings.Devices)
                     {
-                        if (RFDevices.sGetCategory((int)ds.Type) == RFDevices.DEVITECATEGORY.BOOSTER)
+                        if (RFDevices.sGetCategory((int)ds.Type) == RFDevices.DEVITECATEGORY.Booster)
                         {
                             lst.Add(new ValueString(ds.Index, String.Format(Lorletor.SI.Hybrid.Properties.Resources.BoosterAddressNumber, ds.Address)));
                             if (ds.Index == boosterIndex)

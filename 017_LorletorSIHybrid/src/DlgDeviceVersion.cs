@@ -64,7 +64,7 @@ namespace Lorletor.SI.Hybrid
                 // shown only once firmware status was received; otherwise those cells stay empty.
                 for (int i = 0; i < 32; i++)
                     if (mSettings.Devices[i].IsCommissioned)
-                        xAddRow(i, mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.DEFAULT_HANDLING).DeviceTypeName,
+                        xAddRow(i, mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.UNKNOWN).DeviceTypeName,
                             (mSettings.Devices[i].GotFirmwareStatus) ? mSettings.Devices[i].HostSoftwareVersion : null,
                             (mSettings.Devices[i].GotFirmwareStatus) ? mSettings.Devices[i].RFVersion : null);
             }

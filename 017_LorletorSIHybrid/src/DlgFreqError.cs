@@ -53,7 +53,7 @@ namespace Lorletor.SI.Hybrid {
         for (int i = 0; i < 32; ++i) {
           if (mSettings.Devices[i].IsCommissioned) {
             int deviceIndex = i;
-            string deviceName = mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.DONOTHING).DeviceTypeName;
+            string deviceName = mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.UNKNOWN).DeviceTypeName;
             // Both error columns stay blank until the device reports a frequency error.
             int? hybrid = mSettings.Devices[i].GotFreqError ? (int?)mSettings.Devices[i].HybridFreqError : null;
             int? device = mSettings.Devices[i].GotFreqError ? (int?)mSettings.Devices[i].DeviceFreqError : null;

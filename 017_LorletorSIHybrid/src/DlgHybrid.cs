@@ -51,14 +51,14 @@ namespace Lorletor.SI.Hybrid {
 			radLatchingFaults.Checked = mSettings.Hybrid.LatchedFaults;
 			radNonLatchingFaults.Checked = !mSettings.Hybrid.LatchedFaults;
 	
-			mSounderTones[SISettings.HybridState.SounderTone.SLOW_SWEEP] = new ValueString((int)SISettings.HybridState.SounderTone.SLOW_SWEEP,	Properties.Resources.OneHzSweep);
-			mSounderTones[SISettings.HybridState.SounderTone.CONTINUOUS] = new ValueString((int)SISettings.HybridState.SounderTone.CONTINUOUS,	Properties.Resources.Continuous);
-			mSounderTones[SISettings.HybridState.SounderTone.BEEP]		 = new ValueString((int)SISettings.HybridState.SounderTone.BEEP,			Properties.Resources.PulsedBeep);
-			mSounderTones[SISettings.HybridState.SounderTone.TWO_TONE]	 = new ValueString((int)SISettings.HybridState.SounderTone.TWO_TONE,		Properties.Resources.TwoTone);
-			mSounderTones[SISettings.HybridState.SounderTone.DIN_TONE]	 = new ValueString((int)SISettings.HybridState.SounderTone.DIN_TONE,		Properties.Resources.DINTone);
-			mSounderTones[SISettings.HybridState.SounderTone.WHOOP]		 = new ValueString((int)SISettings.HybridState.SounderTone.WHOOP,			Properties.Resources.SlowWhoop);
-			mSounderTones[SISettings.HybridState.SounderTone.TEMPORAL]	 = new ValueString((int)SISettings.HybridState.SounderTone.TEMPORAL,		Properties.Resources.Temporal);
-			mSounderTones[SISettings.HybridState.SounderTone.BELL]		 = new ValueString((int)SISettings.HybridState.SounderTone.BELL,			Properties.Resources.BellTone);
+			mSounderTones[SISettings.HybridState.SounderTone.OneHzSweep] = new ValueString((int)SISettings.HybridState.SounderTone.OneHzSweep,	Properties.Resources.OneHzSweep);
+			mSounderTones[SISettings.HybridState.SounderTone.Continuous] = new ValueString((int)SISettings.HybridState.SounderTone.Continuous,	Properties.Resources.Continuous);
+			mSounderTones[SISettings.HybridState.SounderTone.PulsedBeep]		 = new ValueString((int)SISettings.HybridState.SounderTone.PulsedBeep,			Properties.Resources.PulsedBeep);
+			mSounderTones[SISettings.HybridState.SounderTone.TwoTone]	 = new ValueString((int)SISettings.HybridState.SounderTone.TwoTone,		Properties.Resources.TwoTone);
+			mSounderTones[SISettings.HybridState.SounderTone.DINTone]	 = new ValueString((int)SISettings.HybridState.SounderTone.DINTone,		Properties.Resources.DINTone);
+			mSounderTones[SISettings.HybridState.SounderTone.SlowWhoop]		 = new ValueString((int)SISettings.HybridState.SounderTone.SlowWhoop,			Properties.Resources.SlowWhoop);
+			mSounderTones[SISettings.HybridState.SounderTone.Temporal]	 = new ValueString((int)SISettings.HybridState.SounderTone.Temporal,		Properties.Resources.Temporal);
+			mSounderTones[SISettings.HybridState.SounderTone.BellTone]		 = new ValueString((int)SISettings.HybridState.SounderTone.BellTone,			Properties.Resources.BellTone);
 			foreach (ValueString v in mSounderTones.Values) {
 				cboGlobalTone.Items.Add(v);
 			}
@@ -66,17 +66,17 @@ namespace Lorletor.SI.Hybrid {
 			// GlobalTone must be one of the eight tones above, or this lookup throws.
 			cboGlobalTone.SelectedItem = mSounderTones[mSettings.Hybrid.GlobalTone];
 
-			mSounderControls[SISettings.DeviceState.SounderControl.BEACON_AND_SOUNDER]	= new ValueString((int)SISettings.DeviceState.SounderControl.BEACON_AND_SOUNDER,	Properties.Resources.SounderAndBeacon);
-			mSounderControls[SISettings.DeviceState.SounderControl.SOUNDER_ONLY]		= new ValueString((int)SISettings.DeviceState.SounderControl.SOUNDER_ONLY,			Properties.Resources.SounderOnly);
-			mSounderControls[SISettings.DeviceState.SounderControl.BEACON_ONLY]			= new ValueString((int)SISettings.DeviceState.SounderControl.BEACON_ONLY,			Properties.Resources.BeaconOnly);
+			mSounderControls[SISettings.DeviceState.SounderControl.SounderBeacon]	= new ValueString((int)SISettings.DeviceState.SounderControl.SounderBeacon,	Properties.Resources.SounderAndBeacon);
+			mSounderControls[SISettings.DeviceState.SounderControl.SounderOnly]		= new ValueString((int)SISettings.DeviceState.SounderControl.SounderOnly,			Properties.Resources.SounderOnly);
+			mSounderControls[SISettings.DeviceState.SounderControl.BeaconOnly]			= new ValueString((int)SISettings.DeviceState.SounderControl.BeaconOnly,			Properties.Resources.BeaconOnly);
 			foreach (ValueString v in mSounderControls.Values) {
 				cboMode.Items.Add(v);
 			}
 
-			mSounderVolumes[SISettings.HybridState.SounderVolume.SVNORMAL]	= new ValueString((int)SISettings.HybridState.SounderVolume.SVNORMAL,	Properties.Resources.SounderVolume70dB);
-			mSounderVolumes[SISettings.HybridState.SounderVolume.SV80dB]	= new ValueString((int)SISettings.HybridState.SounderVolume.SV80dB,		Properties.Resources.SounderVolume80dB);
-			mSounderVolumes[SISettings.HybridState.SounderVolume.SV90dB]	= new ValueString((int)SISettings.HybridState.SounderVolume.SV90dB,		Properties.Resources.SounderVolume90dB);
-			mSounderVolumes[SISettings.HybridState.SounderVolume.SV100dB]	= new ValueString((int)SISettings.HybridState.SounderVolume.SV100dB,	Properties.Resources.SounderVolume100dB);
+			mSounderVolumes[SISettings.HybridState.SounderVolume.db70]	= new ValueString((int)SISettings.HybridState.SounderVolume.db70,	Properties.Resources.SounderVolume70dB);
+			mSounderVolumes[SISettings.HybridState.SounderVolume.db80]	= new ValueString((int)SISettings.HybridState.SounderVolume.db80,		Properties.Resources.SounderVolume80dB);
+			mSounderVolumes[SISettings.HybridState.SounderVolume.db90]	= new ValueString((int)SISettings.HybridState.SounderVolume.db90,		Properties.Resources.SounderVolume90dB);
+			mSounderVolumes[SISettings.HybridState.SounderVolume.db100]	= new ValueString((int)SISettings.HybridState.SounderVolume.db100,	Properties.Resources.SounderVolume100dB);
 			foreach (ValueString v in mSounderVolumes.Values) {
 				cboVolume.Items.Add(v);
 			}
@@ -86,10 +86,10 @@ namespace Lorletor.SI.Hybrid {
 			// the first one listed is preselected.
 			for (int i = 0; i < 32; i++) {
 				if (i < mSettings.Devices.Count && mSettings.Devices[i].IsCommissioned) {
-					Device device = mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.NONE);
+					Device device = mSettings.Devices[i].CreateDeviceType(Device.FAILACTION.UNKNOWN);
 
 					RFDevices.DEVITECATEGORY deviceCatagory = RFDevices.sGetCategory(device);
-					if (deviceCatagory == RFDevices.DEVITECATEGORY.SOUNDER || deviceCatagory == RFDevices.DEVITECATEGORY.SOUNDER_BEACON) {
+					if (deviceCatagory == RFDevices.DEVITECATEGORY.Sounder || deviceCatagory == RFDevices.DEVITECATEGORY.DetectorAV) {
 						ListViewItem item = new ListViewItem();
 						if (!first) { 
 							item.Selected = true;

@@ -260,7 +260,7 @@ namespace Lorletor.SI.Hybrid
                     DeviceState device = mSettings.Devices[i];
                     if (device.IsCommissioned)
                     {
-                        DataGridViewRow row = xAddRow(i, device.CreateDeviceType(Lorletor.Devices.Common.Device.FAILACTION.RETRY).DeviceTypeName);
+                        DataGridViewRow row = xAddRow(i, device.CreateDeviceType(Lorletor.Devices.Common.Device.FAILACTION.UNKNOWN).DeviceTypeName);
                         xUpdateRowColors(row);
 
                         if (device.GotRSSI) xUpdateRow(row, device.CurrentRSSI, device.MinRSSI, device.MaxRSSI, device.AverageSumRSSI, device.AverageCountRSSI);

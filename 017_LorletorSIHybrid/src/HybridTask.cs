@@ -575,44 +575,44 @@ namespace Lorletor.SI.Hybrid
                 //all
                 msDisableMap[TARGET.All] = new Dictionary<bool, Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>>();
                 msDisableMap[TARGET.All][true] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
-                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
+                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.All][true][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
                 msDisableMap[TARGET.All][false] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
-                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
+                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.All][false][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
                 //sounders
                 msDisableMap[TARGET.Sounders] = new Dictionary<bool, Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>>();
                 msDisableMap[TARGET.Sounders][true] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
                 // For sounders, only the alarm side changes. Enabling turns alarmdisabled into
                 // bothenabled, disabling turns bothenabled into alarmdisabled, and any state with
                 // detection disabled stays as it is.
-                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.detectdisabled;
-                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
+                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.InputStageDisabled;
+                msDisableMap[TARGET.Sounders][true][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
                 msDisableMap[TARGET.Sounders][false] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
-                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.alarmdisabled;
-                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.detectdisabled;
-                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.alarmdisabled;
+                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.OutputStageDisabled;
+                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.InputStageDisabled;
+                msDisableMap[TARGET.Sounders][false][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.OutputStageDisabled;
                 //address
                 msDisableMap[TARGET.Address] = new Dictionary<bool, Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>>();
                 msDisableMap[TARGET.Address][true] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
                 // Every state maps to a single result for a whole-device target. Enable gives
                 // bothenabled, disable gives bothdisabled.
-                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
-                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.bothenabled;
+                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
+                msDisableMap[TARGET.Address][true][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressEnabled;
                 msDisableMap[TARGET.Address][false] = new Dictionary<SISettings.DeviceState.DISABLESTATE, SISettings.DeviceState.DISABLESTATE>();
-                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.bothenabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.bothdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.detectdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
-                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.alarmdisabled] = SISettings.DeviceState.DISABLESTATE.bothdisabled;
+                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.AddressEnabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.AddressDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.InputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
+                msDisableMap[TARGET.Address][false][SISettings.DeviceState.DISABLESTATE.OutputStageDisabled] = SISettings.DeviceState.DISABLESTATE.AddressDisabled;
             }
 
 

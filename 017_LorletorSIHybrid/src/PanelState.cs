@@ -33,7 +33,7 @@ namespace Lorletor.SI.Hybrid
                     if (ds.IsCommissioned)
                     {
                         devices++;
-                        Device d = ds.CreateDeviceType(Device.FAILACTION.Preserve);
+                        Device d = ds.CreateDeviceType(Device.FAILACTION.UNKNOWN);
                         // The category decides how Status1 and Status2 are read for the alarm and
                         // fault tests.
                         RFDevices.DEVITECATEGORY cat = RFDevices.sGetCategory(d);
@@ -47,7 +47,7 @@ namespace Lorletor.SI.Hybrid
                             fires++;
                         if (RFDevices.sIsFault(cat, ds.Status1, ds.Status2))
                             faults++;
-                        if (ds.DisableState != SISettings.DeviceState.DISABLESTATE.None)
+                        if (ds.DisableState != SISettings.DeviceState.DISABLESTATE.AddressEnabled)
                             disables++;
                     }
                 }

@@ -194,7 +194,7 @@ namespace Lorletor.SI.Hybrid
       
       this.NeedsDisplaying = true;
 
-      Device device = this.mSettings.CreateDeviceType( Device.FAILACTION.NONE );
+      Device device = this.mSettings.CreateDeviceType( Device.FAILACTION.UNKNOWN );
 
       RFDevices.DEVITECATEGORY category = RFDevices.sGetCategory( device );
 
@@ -216,8 +216,8 @@ namespace Lorletor.SI.Hybrid
       }
 
       // These two only apply to smoke and wideband sensors
-      if ( category == RFDevices.DEVITECATEGORY.Wideband 
-        || category == RFDevices.DEVITECATEGORY.Smoke )
+      if ( category == RFDevices.DEVITECATEGORY.Sounder 
+        || category == RFDevices.DEVITECATEGORY.DetectorAV )
       {
         if ( RFDevices.sIsBeaconActive( category, this.mSettings.Status1, this.mSettings.Status2 ) )
         {
@@ -262,7 +262,7 @@ namespace Lorletor.SI.Hybrid
       this.mFlashColors.Clear();
       // The order sets priority: system-test disable over alarm, alarm over fault, fault over
       // other disable states, healthy only when none apply.
-      if (mSettings.DisableState == SISettings.DeviceState.DISABLESTATE.DISABLED_BY_SYSTEST)
+      if (mSettings.DisableState == SISettings.DeviceState.DISABLESTATE.AddressDisabled)
       {
         this.pnlHighlight.BackColor = COLOR_DISABLED;
       }
@@ -277,7 +277,7 @@ namespace Lorletor.SI.Hybrid
       {
         this.pnlHighlight.BackColor = COLOR_FAULT;
       }
-      else if ( this.mSettings.DisableState != SISettings.DeviceState.DISABLESTATE.NOT_DISABLED)
+      else if ( this.mSettings.DisableState != SISettings.DeviceState.DISABLESTATE.AddressEnabled)
       {
         this.pnlHighlight.BackColor = COLOR_DISABLED;
       }

@@ -509,7 +509,7 @@ namespace Lorletor.SI.Hybrid
 			if(mDevices.ContainsKey(type))
 				return mDevices[type];
 
-			Devices.Common.Device dev = Devices.Common.Device.sCreate(typeof(Devices.Common.Device), type, Devices.Common.Device.FAILACTION.USE_DEFAULT);
+			Devices.Common.Device dev = Devices.Common.Device.sCreate(typeof(Devices.Fire.FireDevice), type, Devices.Common.Device.FAILACTION.UNKNOWN);
 
 			mDevices[type] = dev;
 

@@ -203,7 +203,7 @@ namespace Lorletor.SI.LoopCalculator
 		{
 			general.Name = panelName;
 			general.Address = address;
-			general.TypeName = pType.TypeName;
+			general.TypeName = pType.PanelBase.TypeName;
 			general.ProductIDAndName = panelIDAndName;
 
 			general.Title = panel.Title;

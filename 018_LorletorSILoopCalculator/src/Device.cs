@@ -9,6 +9,12 @@ namespace Lorletor.SI.LoopCalculator
     /// </summary>
     public class Device : ICloneable
     {
+        /// <summary>
+        /// Values of SpurCableIndex: the first and the second spur cable of a device.
+        /// </summary>
+        public const int SPUR_CABLE_0 = 0;
+        public const int SPUR_CABLE_1 = 1;
+
         public int Address;
         public int Type;
         public int Count;

@@ -4,8 +4,6 @@ namespace Lorletor.SI.LoopCalculator
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using Lorletor.Devices.Fire.Class;
-    using Lorletor.Panels.Fire;
     using Lorletor.Utils;
     using System.Drawing;
 

@@ -62,7 +62,7 @@ namespace Lorletor.SI.LoopCalculator
                 {
                     // Reads the shown text back, so the value is the rounded one: 12.345 is shown
                     // and returned as 12.34. Any failure to parse yields 0.
-                    return Convert.ToDecimal( txtDiscountBuy.Text.ExtractNumber() );
+                    return Convert.ToDecimal( Formatters.ExtractNumber( txtDiscountBuy.Text ) );
                 }
                 catch
                 {
@@ -84,7 +84,7 @@ namespace Lorletor.SI.LoopCalculator
             {
                 try
                 {
-                    return Convert.ToDecimal( txtBuyPrice.Text.ExtractNumber() );
+                    return Convert.ToDecimal( Formatters.ExtractNumber( txtBuyPrice.Text ) );
                 }
                 catch
                 {
@@ -106,7 +106,7 @@ namespace Lorletor.SI.LoopCalculator
             {
                 try
                 {
-                    return Convert.ToDecimal( txtSellPrice.Text.ExtractNumber() );
+                    return Convert.ToDecimal( Formatters.ExtractNumber( txtSellPrice.Text ) );
                 }
                 catch
                 {
@@ -128,7 +128,7 @@ namespace Lorletor.SI.LoopCalculator
             {
                 try
                 {
-                    return Convert.ToDecimal( txtProfitMargin.Text.ExtractNumber() );
+                    return Convert.ToDecimal( Formatters.ExtractNumber( txtProfitMargin.Text ) );
                 }
                 catch
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using Lorletor.Utils.Security;
 using Lorletor.Utils.Properties;
 
 namespace Lorletor.Utils {

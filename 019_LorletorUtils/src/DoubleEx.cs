@@ -18,7 +18,7 @@ namespace Lorletor.Utils
             return val + INACC_OFFSET;
         }
 
-        public static double sLowerInAcc(double val)
+        public static double sLowerInAcc(this double val)
         {
             return val - INACC_OFFSET;
         }

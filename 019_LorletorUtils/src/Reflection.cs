@@ -67,7 +67,7 @@ namespace Lorletor.Utils
     #region InitReflection
 
     /// <summary>
-    /// Per-thread value, so each thread that scans must have called InitReflection first.
+    /// Shared by all threads; set once by InitReflection (through Manage.sInit) before any scan.
     /// </summary>
     private static readonly ThreadValue<string> msExecAssPath = new ThreadValue<string>();
 

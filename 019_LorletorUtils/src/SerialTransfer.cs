@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO.Ports;
-using Lorletor.Utils.Drawing;
 using Lorletor.Utils.XML;
 using System.Threading;
 

@@ -77,7 +77,7 @@ namespace Lorletor.WPF
                         // An OK-only box hides Apply and Cancel, so Result is always OK.
                         ucOKCancel.HasApplyButton = false;
                         ucOKCancel.HasCancelButton = false;
-                        ucOKCancel.OKText = Resources.OK;
+                        ucOKCancel.OKText = Properties.Resources.OK;
                         ucOKCancel.ApplyText = string.Empty;
                         ucOKCancel.CancelText = String.Empty;
                         break;
@@ -86,9 +86,9 @@ namespace Lorletor.WPF
                     {
                         ucOKCancel.HasApplyButton = true;
                         ucOKCancel.HasCancelButton = true;
-                        ucOKCancel.OKText = Resources.Yes;
-                        ucOKCancel.ApplyText = Resources.No;
-                        ucOKCancel.CancelText = Resources.Cancel;
+                        ucOKCancel.OKText = Properties.Resources.Yes;
+                        ucOKCancel.ApplyText = Properties.Resources.No;
+                        ucOKCancel.CancelText = Properties.Resources.Cancel;
                         break;
                     }
                 // YesNo still shows a third button labelled Cancel; the click handlers report it
@@ -97,18 +97,18 @@ namespace Lorletor.WPF
                     {
                         ucOKCancel.HasApplyButton = true;
                         ucOKCancel.HasCancelButton = true;
-                        ucOKCancel.OKText = Resources.Yes;
-                        ucOKCancel.ApplyText = Resources.No;
-                        ucOKCancel.CancelText = Resources.Cancel;
+                        ucOKCancel.OKText = Properties.Resources.Yes;
+                        ucOKCancel.ApplyText = Properties.Resources.No;
+                        ucOKCancel.CancelText = Properties.Resources.Cancel;
                         break;
                     }
                 default:
                     {
                         ucOKCancel.HasApplyButton = false;
                         ucOKCancel.HasCancelButton = true;
-                        ucOKCancel.OKText = Resources.OK;
+                        ucOKCancel.OKText = Properties.Resources.OK;
                         ucOKCancel.ApplyText = string.Empty;
-                        ucOKCancel.CancelText = Resources.Cancel;
+                        ucOKCancel.CancelText = Properties.Resources.Cancel;
                         break;
                     }
             }

@@ -14,13 +14,13 @@ namespace Lorletor.WPF
         /// The request subtitle reuses the title resource, so both lines read the same unless a
         /// caller overrides them.
         /// </summary>
-        public static readonly string DEFAULT_PASSREQ_TITLE = Resources.PasswordRequired;
-        public static readonly string DEFAULT_PASSREQ_SUBTITLE = Resources.PasswordRequired;
+        public static readonly string DEFAULT_PASSREQ_TITLE = Properties.Resources.PasswordRequired;
+        public static readonly string DEFAULT_PASSREQ_SUBTITLE = Properties.Resources.PasswordRequired;
         public static readonly string DEFAULT_PASSREQ_MESSAGE = string.Empty;
 
-        public static readonly string DEFAULT_PASSUPDATE_TITLE = Resources.ChangePassword;
-        public static readonly string DEFAULT_PASSUPDATE_SUBTITLE = Resources.NewPassword;
-        public static readonly string DEFAULT_PASSUPDATE_MESSAGE = Resources.UpdatePasswordMessage;
+        public static readonly string DEFAULT_PASSUPDATE_TITLE = Properties.Resources.ChangePassword;
+        public static readonly string DEFAULT_PASSUPDATE_SUBTITLE = Properties.Resources.NewPassword;
+        public static readonly string DEFAULT_PASSUPDATE_MESSAGE = Properties.Resources.UpdatePasswordMessage;
 
         private string mPassword;
         public string Password
@@ -427,14 +427,14 @@ namespace Lorletor.WPF
                 if (!object.Equals(NewPassword, ConfirmPassword))
                 {
                     IsOKAllowed = false;
-                    ErrorMessage = Resources.PasswordMismatch;
+                    ErrorMessage = Properties.Resources.PasswordMismatch;
                     return;
                 }
 
                 if (!AllowEmptyPassword && string.IsNullOrEmpty(NewPassword))
                 {
                     IsOKAllowed = false;
-                    ErrorMessage = Resources.PasswordInvalidNew;
+                    ErrorMessage = Properties.Resources.PasswordInvalidNew;
                     return;
                 }
                 //No current password was defined
@@ -453,7 +453,7 @@ namespace Lorletor.WPF
                 if (!AllowEmptyPassword && string.IsNullOrEmpty(Password))
                 {
                     IsOKAllowed = false;
-                    ErrorMessage = Resources.PleaseProvidePassword;
+                    ErrorMessage = Properties.Resources.PleaseProvidePassword;
                     return;
                 }
             }
@@ -463,7 +463,7 @@ namespace Lorletor.WPF
             if (mPrevCurrentPassAttempt != null)
             {
                 IsOKAllowed = true;
-                ErrorMessage = Resources.PasswordInvalid;
+                ErrorMessage = Properties.Resources.PasswordInvalid;
             }
             else
             {

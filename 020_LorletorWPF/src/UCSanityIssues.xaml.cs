@@ -128,7 +128,7 @@ namespace Lorletor.WPF
 			public bool HasErrors
 			{
 				// A null Issues array counts as having no errors.
-				get { return Issues?.Any( r => r.Issue.Type == SanityIssue.ISSUETYPE.ERROR ) ?? false; }
+				get { return Issues?.Any( r => r.Issue.Type == SanityIssue.ISSUETYPE.Error ) ?? false; }
 			}
 			public ImageSource GeneralIcon
 			{
@@ -136,7 +136,7 @@ namespace Lorletor.WPF
 				{
 					if( Issues == null || Issues.Length == 0 ) return mImages.Get( "greentick128.png", xLoadImage );
 
-					if( Issues.Any( r => r.Issue.Type == SanityIssue.ISSUETYPE.ERROR ) ) return mImages.Get( "redcross128.png", xLoadImage );
+					if( Issues.Any( r => r.Issue.Type == SanityIssue.ISSUETYPE.Error ) ) return mImages.Get( "redcross128.png", xLoadImage );
 
 					return mImages.Get( "warning128.png", xLoadImage );
 				}
@@ -154,7 +154,7 @@ namespace Lorletor.WPF
 					foreach( var i in Issues )
 					{
 						// Any type other than ERROR is counted as a warning.
-						if( i.Issue.Type == SanityIssue.ISSUETYPE.ERROR ) numErrors++;
+						if( i.Issue.Type == SanityIssue.ISSUETYPE.Error ) numErrors++;
 						else numWarnings++;
 					}
 
@@ -191,8 +191,8 @@ namespace Lorletor.WPF
 
 					switch( Issue.Type )
 					{
-						case SanityIssue.ISSUETYPE.WARNING: return ParentModel.LoadImage( "warning32.png" );
-						case SanityIssue.ISSUETYPE.ERROR: return ParentModel.LoadImage( "redcross32.png" );
+						case SanityIssue.ISSUETYPE.Warning: return ParentModel.LoadImage( "warning32.png" );
+						case SanityIssue.ISSUETYPE.Error: return ParentModel.LoadImage( "redcross32.png" );
 					}
 
 					return null;
@@ -269,9 +269,9 @@ namespace Lorletor.WPF
 			{
 				Issues = new SanityIssue[]
 				{
-					new SanityIssue( "1 SECTION", "C LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.ERROR ),
-					new SanityIssue( "2 SECTION", "B LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.ERROR ),
-					new SanityIssue( "3 SECTION", "A LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.ERROR )
+					new SanityIssue( "1 SECTION", "C LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.Error ),
+					new SanityIssue( "2 SECTION", "B LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.Error ),
+					new SanityIssue( "3 SECTION", "A LOCATION", "EXAMPLE MESSAGE MESSAGE MESSAGE.", null, SanityIssue.ISSUETYPE.Error )
 				}
 			}
 		)

@@ -243,37 +243,37 @@ namespace Lorletor.WPF
 					// Modes that do not belong to an axis fall through and leave WPF's default
 					// alignment. For height these are LEFT and RIGHT; for width they are TOP and
 					// BOTTOM.
-					case SettingsUIMap.DIMENSIONMODE.FIXED:
+					case SettingsUIMap.DIMENSIONMODE.Fixed:
 						elementDim.Height = settings.FixedHeight;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.STRETCH:
+					case SettingsUIMap.DIMENSIONMODE.Stretch:
 						elementDim.VerticalAlignment = VerticalAlignment.Stretch;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.CENTER:
+					case SettingsUIMap.DIMENSIONMODE.Center:
 						elementDim.VerticalAlignment = VerticalAlignment.Center;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.TOP:
+					case SettingsUIMap.DIMENSIONMODE.Top:
 						elementDim.VerticalAlignment = VerticalAlignment.Top;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.BOTTOM:
+					case SettingsUIMap.DIMENSIONMODE.Bottom:
 						elementDim.VerticalAlignment = VerticalAlignment.Bottom;
 						break;
 				}
 				switch (settings.WidthMode)
 				{
-					case SettingsUIMap.DIMENSIONMODE.FIXED:
+					case SettingsUIMap.DIMENSIONMODE.Fixed:
 						elementDim.Width = settings.FixedWidth;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.STRETCH:
+					case SettingsUIMap.DIMENSIONMODE.Stretch:
 						elementDim.HorizontalAlignment = HorizontalAlignment.Stretch;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.CENTER:
+					case SettingsUIMap.DIMENSIONMODE.Center:
 						elementDim.HorizontalAlignment = HorizontalAlignment.Center;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.LEFT:
+					case SettingsUIMap.DIMENSIONMODE.Left:
 						elementDim.HorizontalAlignment = HorizontalAlignment.Left;
 						break;
-					case SettingsUIMap.DIMENSIONMODE.RIGHT:
+					case SettingsUIMap.DIMENSIONMODE.Right:
 						elementDim.HorizontalAlignment = HorizontalAlignment.Right;
 						break;
 				}
@@ -286,16 +286,16 @@ namespace Lorletor.WPF
 					// builder adds FILL children last.
 					switch ((SettingsUIMap.DOCK)settings.Dock)
 					{
-						case SettingsUIMap.DOCK.LEFT:
+						case SettingsUIMap.DOCK.Left:
 							elementDim.SetValue(DockPanel.DockProperty, System.Windows.Controls.Dock.Left);
 							break;
-						case SettingsUIMap.DOCK.RIGHT:
+						case SettingsUIMap.DOCK.Right:
 							elementDim.SetValue(DockPanel.DockProperty, System.Windows.Controls.Dock.Right);
 							break;
-						case SettingsUIMap.DOCK.TOP:
+						case SettingsUIMap.DOCK.Top:
 							elementDim.SetValue(DockPanel.DockProperty, System.Windows.Controls.Dock.Top);
 							break;
-						case SettingsUIMap.DOCK.BOTTOM:
+						case SettingsUIMap.DOCK.Bottom:
 							elementDim.SetValue(DockPanel.DockProperty, System.Windows.Controls.Dock.Bottom);
 							break;
 					}
@@ -341,7 +341,7 @@ namespace Lorletor.WPF
 					// the DockPanel's last child. With several FILL children, only the final one
 					// fills.
 					if (child.Dock != null)
-						if ((SettingsUIMap.DOCK) child.Dock == SettingsUIMap.DOCK.FILL)
+						if ((SettingsUIMap.DOCK) child.Dock == SettingsUIMap.DOCK.Fill)
 						{
 							lockFill.Add(childElement);
 							continue;
@@ -715,7 +715,7 @@ namespace Lorletor.WPF
 		private UIElement xCreate(SettingsUIMap.Stack settings)
 		{
 			// create
-			StackPanel element = new StackPanel {Orientation = settings.Direction == SettingsUIMap.Stack.DIRECTION.HORIZONTAL ? Orientation.Horizontal : Orientation.Vertical};
+			StackPanel element = new StackPanel {Orientation = settings.Direction == SettingsUIMap.Stack.DIRECTION.Horizontal ? Orientation.Horizontal : Orientation.Vertical};
 
 			// done
 			return element;
@@ -796,16 +796,16 @@ namespace Lorletor.WPF
 			// style -- alignments
 			switch (settings.TextHorizontalAlignment)
 			{
-				case SettingsUIMap.HORIZONTAL.LEFT:
+				case SettingsUIMap.HORIZONTAL.Left:
 					element.TextAlignment = TextAlignment.Left;
 					break;
-				case SettingsUIMap.HORIZONTAL.CENTER:
+				case SettingsUIMap.HORIZONTAL.Center:
 					element.TextAlignment = TextAlignment.Center;
 					break;
-				case SettingsUIMap.HORIZONTAL.RIGHT:
+				case SettingsUIMap.HORIZONTAL.Right:
 					element.TextAlignment = TextAlignment.Right;
 					break;
-				case SettingsUIMap.HORIZONTAL.JUSAFY:
+				case SettingsUIMap.HORIZONTAL.Justify:
 					element.TextAlignment = TextAlignment.Justify;
 					break;
 				default:
@@ -819,10 +819,10 @@ namespace Lorletor.WPF
 				case SettingsUIMap.VERTICAL.TOP:
 					element.VerticalAlignment = VerticalAlignment.Top;
 					break;
-				case SettingsUIMap.VERTICAL.CENTER:
+				case SettingsUIMap.VERTICAL.Center:
 					element.VerticalAlignment = VerticalAlignment.Center;
 					break;
-				case SettingsUIMap.VERTICAL.BOTTOM:
+				case SettingsUIMap.VERTICAL.Bottom:
 					element.VerticalAlignment = VerticalAlignment.Bottom;
 					break;
 				default:

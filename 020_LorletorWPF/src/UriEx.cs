@@ -9,7 +9,7 @@ namespace Lorletor.WPF
 		// { assembly, name } to "pack://application:,,/assembly;component/Resources/name"
 		public static Uri
 		sToResource(
-			System.Reflection.Assembly		assembly,
+			this System.Reflection.Assembly	assembly,
 			string							name
 		)
 		{
@@ -64,7 +64,7 @@ namespace Lorletor.WPF
 		// { path } to full local path
 		public static Uri
 		sToLocalFile(
-			string						path
+			this string					path
 		)
 		{
 			// A relative path resolves against the current directory, so the same input can give

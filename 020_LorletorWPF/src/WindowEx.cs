@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Interop;
 using System.Runtime.InteropServices; 
 using System.Drawing;
-using Lorletor.WPF.DialogUtils;
 
 namespace Lorletor.WPF
 {

@@ -14,6 +14,7 @@ using Lorletor.Devices.Common;
 using System.Globalization;
 using System.Reflection;
 using Panel = Lorletor.Panels.Common.Panel;
+using Device = Lorletor.Devices.Common.Device;
 
 namespace LoopCalculator
 {
@@ -39,7 +40,7 @@ namespace LoopCalculator
 
 		public static readonly UCResults.GenerateSettingsCache DeviceGen = new UCResults.GenerateSettingsCache();
 
-		private static DeviceCache msDeviceCache = new DeviceCache(Device.FAILACTION.EXCEPTION);
+		private static DeviceCache msDeviceCache = new DeviceCache(Device.FAILACTION.THROW);
 
 		#endregion
 
@@ -262,7 +263,7 @@ namespace LoopCalculator
 				ProductsByID = new Dictionary<string, OrderProduct>();
 				foreach (OrderProduct prod in Products.Products)
 				{
-					if (prod.Type == OrderProduct.TYPE.OTHER)
+					if (prod.Type == OrderProduct.TYPE.Category)
 						continue;
 
 					// The first product with a given ID is kept for lookup; later duplicates still
@@ -272,8 +273,8 @@ namespace LoopCalculator
 
 					prods.Add(prod);
 				}
-				Panels = Products.Products.Where(r => r.Type == OrderProduct.TYPE.PANEL).ToArray();
-				AddressableDevices = Products.Products.Where(r => r.Type == OrderProduct.TYPE.ACD).ToArray();
+				Panels = Products.Products.Where(r => r.Type == OrderProduct.TYPE.Panel).ToArray();
+				AddressableDevices = Products.Products.Where(r => r.Type == OrderProduct.TYPE.AddressableDevice).ToArray();
 				PureProducts = prods.ToArray();
 				PanelTypes = new Dictionary<int, Panel>();
 				// Each FirePanel type needs a parameterless constructor; types that fail to build

@@ -44,7 +44,7 @@ namespace LoopCalculator
 
             // The cache keeps the catalogue order, and colDevice gets its items in that same
             // order. xAdd relies on this, because it picks cell.Items[i] using the cache index i.
-            mConvetionalsCache.AddRange(Program.Products.Products.Where(r => r.Type == OrderProduct.TYPE.CONVENTIONAL || r.Type == OrderProduct.TYPE.CONVENTIONAL_ZMU));
+            mConvetionalsCache.AddRange(Program.Products.Products.Where(r => r.Type == OrderProduct.TYPE.ConventionalDetector || r.Type == OrderProduct.TYPE.ConventionalCallPoint));
             foreach (var conv in mConvetionalsCache)
                 colDevice.Items.Add(conv.ID + ": " + conv.Name);
 
@@ -170,7 +170,7 @@ namespace LoopCalculator
                 else
                 {
                     int itemIndex = 0;
-                    foreach (var dev in Program.Products.Products.Where(r => r.Type == OrderProduct.TYPE.SIGNALLING && r.Enabled))
+                    foreach (var dev in Program.Products.Products.Where(r => r.Type == OrderProduct.TYPE.AddressableDevice && r.Enabled))
                     {
                         int cbIndex = cboCode.Items.Add(new Option(dev.TrueID, dev.ProductIDAndFullName));
                         if (dev.TrueID == devType.TrueID)

@@ -76,6 +76,7 @@ namespace LoopCalculator
 
         private QuoteSettings mSettings;
         private List<PanelSet> mPanels = new List<PanelSet>();
+        private PnlQuotation mQuotation;
         private Dictionary<Control, object> mPanelToSettingsMap = new Dictionary<Control, object>();
         /// <summary>
         /// Assigning settings rebuilds every panel and recalculates.
@@ -215,8 +216,8 @@ namespace LoopCalculator
 
 											switch (subOp.Type)
 											{
-												case OrderProduct.TYPE.Detector: di.ZMUDevicesDet.Add(di2); break;
-												case OrderProduct.TYPE.CallPoint: di.ZMUDevicesMCP.Add(di2); break;
+												case OrderProduct.TYPE.ConventionalDetector: di.ZMUDevicesDet.Add(di2); break;
+												case OrderProduct.TYPE.ConventionalCallPoint: di.ZMUDevicesMCP.Add(di2); break;
 											}
 										}
 
@@ -238,7 +239,7 @@ namespace LoopCalculator
 
                 // Only addressable products that still have quantity left, after explicit loop
                 // devices and ZMU sub devices were deducted, generate extra devices here.
-                foreach (ProductGroup group in products.Values.Where(r => r.OrderProduct.Type == OrderProduct.TYPE.Addressable && r.Quantity.Total > 0))
+                foreach (ProductGroup group in products.Values.Where(r => r.OrderProduct.Type == OrderProduct.TYPE.AddressableDevice && r.Quantity.Total > 0))
                 {
                     int highCount = group.Quantity.Highest;
                     for (int i = 0; i < highCount; ++i)
@@ -370,6 +371,13 @@ namespace LoopCalculator
 
             // Panels stack downward from y=2 with a 4px gap, each inset 3px from both sides.
             int topPos = 2;
+
+            // The quotation heads the results; its expanded state is kept in the quote itself.
+            mQuotation = new PnlQuotation(true);
+            mQuotation.OnHeightChange += OnPanelHeightChange;
+            mQuotation.Expanded = mSettings.QuoteExpanded;
+            mPanelToSettingsMap[mQuotation] = mSettings;
+            xAddPanel(mQuotation, ref topPos);
             foreach (QuoteSettings.Panel p in mSettings.Panels)
             {
                 OrderProduct panelProd;
@@ -420,6 +428,9 @@ namespace LoopCalculator
 
             for (int i = 0; i < mPanels.Count; ++i)
                 xCalculatePanel(mPanels[i], mSettings, mSettings.Panels[i]);
+
+            if (mQuotation != null)
+                mQuotation.BuyDiscount = mSettings.Setup.BuyDiscount;
         }
 
         private void xClearPanels()
@@ -530,7 +541,7 @@ namespace LoopCalculator
                     OrderProduct op = null;
                     if (Program.ProductsByID.TryGetValue(prod.TrueID, out op))
                     {
-                        if (op.Type == OrderProduct.TYPE.Sounder)
+                        if (op.Type == OrderProduct.TYPE.ConventionalSounder)
                             set.Panel.PanelSettings.ConvSounders.Add(new Device
                             {
                                 Count = qs.Total,
@@ -539,7 +550,7 @@ namespace LoopCalculator
                                 TypeDesc = Properties.Resources.Conventional,
                                 ProductDesc = op.ProductIDAndFullName
                             });
-                        else if (op.Type == OrderProduct.TYPE.IO)
+                        else if (op.Type == OrderProduct.TYPE.AuxBoard)
 							set.Panel.PanelSettings.AuxBoards.Add(new Device
 							{
 								Count = qs.Total,

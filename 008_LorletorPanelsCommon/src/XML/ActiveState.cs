@@ -1,4 +1,4 @@
-using UtilsDLL;
+using Lorletor.Utils;
 using System;
 using System.Linq;
 

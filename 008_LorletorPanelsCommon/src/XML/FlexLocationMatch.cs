@@ -1,4 +1,4 @@
-using FlexLocationType = Lorletor.Panels.Common.FlexLocation.Type;
+using FlexLocationType = Lorletor.Panels.Common.XML.FlexLocationType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -1666,7 +1666,7 @@ namespace Lorletor.Panels.Common.XML
             // The panel label alone goes through Translations.Format before the number is
             // inserted, unlike the other labels.
             if ( PanelAddress >= 1 )		locStrs.Add( String.Format( Translations.Format( Resources.PanelNumber ), PanelAddress ) );
-            if ( Board >= 0 )				locStrs.Add( String.Format( Resources.Board, Board ) );
+            if ( Board >= 0 )				locStrs.Add( String.Format( Resources.BoardNumber, Board ) );
             if ( LoopNumber >= 1 )			locStrs.Add( String.Format( Resources.LoopNo, LoopNumber ) );
             if ( ChannelNumber >= 1 )		locStrs.Add( String.Format( Resources.ChannelNo, ChannelNumber ) );
             if ( DeviceAddress >= 1 )		locStrs.Add( String.Format( Resources.DeviceNumber, DeviceAddress ) );

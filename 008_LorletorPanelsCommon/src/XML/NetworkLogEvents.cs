@@ -158,7 +158,7 @@ namespace Lorletor.Panels.Common.XML
 		/// <summary>
 		/// Returns the last, most recent, reset that happened on a panel.  If null is returned, no resets are recorded.
 		/// </summary>
-		public NetworkLogEvent		FindNewestReset()								{ return ZLogsDirect.FirstOrDefault(r => (r.EventType & NetworkLog.EVENTTYPE.RESET) > 0); }
+		public NetworkLogEvent		FindNewestReset()								{ return ZLogsDirect.FirstOrDefault(r => (r.EventType & NetworkLog.EVENTTYPE.Reset) > 0); }
 
 		/// <summary>
 		/// Finds all logs of a given event type.
@@ -187,7 +187,7 @@ namespace Lorletor.Panels.Common.XML
 				if (e.Location.NetworkAddress == networkAddress)
 				{
 					yield return e;
-					if ((e.EventType & NetworkLog.EVENTTYPE.RESET) > 0)
+					if ((e.EventType & NetworkLog.EVENTTYPE.Reset) > 0)
 						break;
 				}
 		}

@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using static Lorletor.Utils.Threads.TaskControl ;
+using static Lorletor.Utils.TaskControl ;
 using System.Runtime.CompilerServices;
 using static System.Threading.Monitor;
 using System.Collections.Concurrent;

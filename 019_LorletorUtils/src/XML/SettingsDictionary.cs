@@ -16,7 +16,7 @@ namespace Lorletor.Utils.XML
     /// </remarks>
     /// <typeparam name="TKey">The key type</typeparam>
     /// <typeparam name="TValue">The value type</typeparam>
-    public class SettingsDictionary<TKey, TValue> : XDictionary<TKey, TValue>, Lorletor.Utils.ISettingsCollection
+    public class SettingsDictionary<TKey, TValue> : XDictionary<TKey, TValue>, ISettingsCollection
     {
         /// <summary>
         /// Creates a new Collection

@@ -10,9 +10,9 @@ namespace Lorletor.Utils.XML
     /// </summary>
     /// <typeparam name="TValue">Has to be defined as a class that implements ISettings</typeparam>
     /// <typeparam name="TKey">Has to be defined as a class that implements ISettings</typeparam>
-    public sealed class SettingsDictionaryBoth<TKey, TValue> : XDictionary<TKey, TValue>, Lorletor.Utils.ISettingsCollection
-        where TKey : class, Lorletor.Utils.ISettings
-        where TValue : class, Lorletor.Utils.ISettings
+    public sealed class SettingsDictionaryBoth<TKey, TValue> : XDictionary<TKey, TValue>, ISettingsCollection
+        where TKey : class, ISettings
+        where TValue : class, ISettings
     {
         /// <summary>
         /// Creates a new Collection

@@ -10,8 +10,8 @@ namespace Lorletor.Utils.XML
     /// </summary>
     /// <typeparam name="TKey">Has to be defined as a class that implements ISettings</typeparam>
     /// <typeparam name="TValue">The actual value</typeparam>
-    public class SettingsDictionaryKey<TKey, TValue> : XDictionary<TKey, TValue>, Lorletor.Utils.ISettingsCollection
-        where TKey : class, Lorletor.Utils.ISettings
+    public class SettingsDictionaryKey<TKey, TValue> : XDictionary<TKey, TValue>, ISettingsCollection
+        where TKey : class, ISettings
     {
         /// <summary>
         /// Creates a new Collection

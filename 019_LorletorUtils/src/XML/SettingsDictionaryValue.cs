@@ -10,8 +10,8 @@ namespace Lorletor.Utils.XML
     /// </summary>
     /// <typeparam name="TValue">Has to be defined as a class that implements ISettings</typeparam>
     /// <typeparam name="TKey">The key type</typeparam>
-    public class SettingsDictionaryValue<TKey, TValue> : XDictionary<TKey, TValue>, Lorletor.Utils.ISettingsCollection
-        where TValue : class, Lorletor.Utils.ISettings
+    public class SettingsDictionaryValue<TKey, TValue> : XDictionary<TKey, TValue>, ISettingsCollection
+        where TValue : class, ISettings
     {
         /// <summary>
         /// Creates a new Collection

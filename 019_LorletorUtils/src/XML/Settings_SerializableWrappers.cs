@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Lorletor.Utils.Extensions;
 using Lorletor.Utils.Properties;
 using Org.BouncyCastle.Security;
 

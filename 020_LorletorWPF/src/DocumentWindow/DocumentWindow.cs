@@ -1,5 +1,5 @@
 using Lorletor.Utils;
-using Lorletor.Utils.TaskControl;
+using static Lorletor.Utils.TaskControl;
 using Lorletor.Utils.XML;
 using Lorletor.WPF.Gfx;
 using Lorletor.WPF.Tasks;
@@ -452,7 +452,7 @@ namespace Lorletor.WPF.DocumentWindow {
       try {
         WindowStartupLocation = SettingsAppDataDoc.sConvertToStartupLocation(mUISettings!.WindowState);
         WindowState = SettingsAppDataDoc.sConvertToState(mUISettings.WindowState);
-        if (mUISettings.WindowState == DialogWindowState.Normal) {
+        if (mUISettings.WindowState == SettingsAppDataDoc.WINSTATE.Normal) {
           Left = mUISettings.WindowLeft;
           Width = mUISettings.WindowWidth;
           Top = mUISettings.WindowTop;

@@ -211,11 +211,11 @@ namespace Lorletor.WPF.Tasks
 
 			// The first entry shows the initializing text at 0 of 1. It runs before DataContext is
 			// set.
-			xAddLogEntryTS(Resources.InitializingDots, Resources.InitializingDots, 0, 1, null);
+			xAddLogEntryTS(Properties.Resources.InitializingDots, Properties.Resources.InitializingDots, 0, 1, null);
 			DataContext = this;
 		}
 
-		public void SetProgressTS([__(RangeMin(MIN = 0))] int currentProgress, [__(RangeMin(MIN = 0))] int maxProgress)
+		public void SetProgressTS([RangeMin(MIN = 0)] int currentProgress, [RangeMin(MIN = 0)] int maxProgress)
 		{
 			// The TS methods only queue work on the UI dispatcher and return before it runs.
 			// Queued updates apply in call order.
@@ -253,7 +253,7 @@ namespace Lorletor.WPF.Tasks
 			}));
 		}
 		public void AddLogEntryTS([__(Null.OK)] string line, [__(Null.OK)] string currentTask,
-			[__(RangeMin(MIN = 0))] int currentProgress)
+			[RangeMin(MIN = 0)] int currentProgress)
 		{
 			Application.Current.Dispatcher.BeginInvoke((Action) (() =>
 			{
@@ -261,7 +261,7 @@ namespace Lorletor.WPF.Tasks
 			}));
 		}
 		public void AddLogEntryTS([__(Null.OK)] string line, [__(Null.OK)] string currentTask,
-			[__(RangeMin(MIN = 0))] int currentProgress, [__(RangeMin(MIN = 0))] int maxProgress)
+			[RangeMin(MIN = 0)] int currentProgress, [RangeMin(MIN = 0)] int maxProgress)
 		{
 			Application.Current.Dispatcher.BeginInvoke((Action) (() =>
 			{
@@ -270,8 +270,8 @@ namespace Lorletor.WPF.Tasks
 				xAddLogEntryTS(line, currentTask, currentProgress, maxProgress, null);
 			}));
 		}
-		public void AddLogEntryTS([__(Null.OK)] string line, [__(RangeMin(MIN = 0))] int currentProgress,
-			[__(RangeMin(MIN = 0))] int maxProgress)
+		public void AddLogEntryTS([__(Null.OK)] string line, [RangeMin(MIN = 0)] int currentProgress,
+			[RangeMin(MIN = 0)] int maxProgress)
 		{
 			Application.Current.Dispatcher.BeginInvoke((Action) (() =>
 			{
@@ -296,7 +296,7 @@ namespace Lorletor.WPF.Tasks
 			}));
 		}
 
-		protected void xSetProgress([__(RangeMin(MIN = 0))] int currentProgress, [__(RangeMin(MIN = 0))] int maxProgress)
+		protected void xSetProgress([RangeMin(MIN = 0)] int currentProgress, [RangeMin(MIN = 0)] int maxProgress)
 		{
 			CurrentProgress = currentProgress;
 			MaxProgress = maxProgress;
@@ -308,12 +308,12 @@ namespace Lorletor.WPF.Tasks
 		}
 
 		protected void xAddLogEntryTS([__(Null.OK)] string line, [__(Null.OK)] string currentTask,
-			[__(RangeMin(MIN = 0))] int currentProgress, [__(RangeMin(MIN = 0))] int maxProgress, [__(Null.OK)] Exception ex)
+			[RangeMin(MIN = 0)] int currentProgress, [RangeMin(MIN = 0)] int maxProgress, [__(Null.OK)] Exception ex)
 		{
 			if(!string.IsNullOrEmpty(line))
 			{
 				if(EnableTimePrintTS)
-					txtLog.AppendText(DateTimeEx.ToStringDateTimeLong(DateTime.Now) + Resources.LogDateAndLineSep + line + Environment.NewLine);
+					txtLog.AppendText(DateTimeEx.ToStringDateTimeLong(DateTime.Now) + Properties.Resources.LogDateAndLineSep + line + Environment.NewLine);
 				else
 					txtLog.AppendText(line + Environment.NewLine);
 				string txt = txtLog.Text;
@@ -330,7 +330,7 @@ namespace Lorletor.WPF.Tasks
 				xPrintToLogs(line, ex);
 			}
 			else if (ex != null)
-				xPrintToLogs(Resources.GeneralError, ex);
+				xPrintToLogs(Properties.Resources.GeneralError, ex);
 
 			// Once cancelled, the cancelling text stays as the current task.
 			if(!HasUserCancelledTS)
@@ -363,7 +363,7 @@ namespace Lorletor.WPF.Tasks
 		{
 			// The flag is set first so that the entry below cannot overwrite the cancelling text.
 			HasUserCancelled = true;
-			CurrentTask = Resources.CancellingDots;
+			CurrentTask = Properties.Resources.CancellingDots;
 #pragma warning disable
 			xAddLogEntryTS(CurrentTask, CurrentTask);
 #pragma warning restore

@@ -29,24 +29,24 @@ namespace Lorletor.WPF.Tasks
 		public static void sLoadZip(Window win, ILoadImages loader, ScalingImageUri icon, double showAfterSecs, ISettingsZip zip, 
 			string path, bool ignoreAttachments, bool autoConvert)
 		{
-			// MIN_READ_AUTO and AUTO_CONVERT_SCHEMA are flags added on top of READ.
-			SettingsZipTask.MODE mode = SettingsZipTask.MODE.READ;
+			// IgnoreAttachments and AutoConvert are flags added on top of Load.
+			SettingsZipTask.MODE mode = SettingsZipTask.MODE.Load;
 			if(ignoreAttachments)
-				mode |= SettingsZipTask.MODE.MIN_READ_AUTO;
+				mode |= SettingsZipTask.MODE.IgnoreAttachments;
 			if(autoConvert)
-				mode |= SettingsZipTask.MODE.AUTO_CONVERT_SCHEMA;
+				mode |= SettingsZipTask.MODE.AutoConvert;
 
 			ThreadedTask task = new SettingsZipTask(zip, path, mode).GenerateThreadedTask("Load zip.", false);
-			sRunTask(win, loader, icon, showAfterSecs, Resources.Open, Resources.OpenDetail, task, true, true);
+			sRunTask(win, loader, icon, showAfterSecs, Properties.Resources.Open, Properties.Resources.OpenDetail, task, true, true);
 		}
 
 		public static void sSaveZip(Window win, ILoadImages loader, ScalingImageUri icon, double showAfterSecs, ISettingsZip zip, 
 			string path)
 		{
-			SettingsZipTask.MODE mode = SettingsZipTask.MODE.WRITE;
+			SettingsZipTask.MODE mode = SettingsZipTask.MODE.Save;
 
 			ThreadedTask task = new SettingsZipTask(zip, path, mode).GenerateThreadedTask("Save zip.", false);
-			sRunTask(win, loader, icon, showAfterSecs, Resources.Save, Resources.SaveDetail, task, true, true);
+			sRunTask(win, loader, icon, showAfterSecs, Properties.Resources.Save, Properties.Resources.SaveDetail, task, true, true);
 		}
 
 		public static void sRunTask(Window win, ILoadImages loader, ScalingImageUri icon, double showAfterSecs, [__(Null.OK)] string title, [__(Null.OK)] string detail, 
@@ -124,7 +124,7 @@ namespace Lorletor.WPF.Tasks
 			iIcon.Source = icon;
 			txtTitle.Text = title;
 			txtDetails.Text = detail;
-			this.AutoSizeToContent(width ?? DEFAULT_WIDTH);
+			this.AutoSizeToContent(width ?? DEFAULT_WIDTH, null);
 		}
 
 

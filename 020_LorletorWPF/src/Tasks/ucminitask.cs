@@ -52,7 +52,7 @@ namespace Lorletor.WPF.Tasks
 			mTimer.Stop();
 			// The task is stopped even if it already completed.
 			if (Task != null)
-				Task.Stop(TaskControl.STOPREASON.Dispose);
+				Task.Stop(TaskControl.STOPREASON.Cancel);
 		}
 
 		private void xComplete()
@@ -60,7 +60,7 @@ namespace Lorletor.WPF.Tasks
 			this.pbStatus.Maximum = 1;
 			this.pbStatus.Value = 1;
 			this.pbStatus.IsIndeterminate = false;
-			xSetStatus(Resources.Complete);
+			xSetStatus(Properties.Resources.Complete);
 			this.btCancel.IsEnabled = false;
 			mTimer.Stop();
 			this.IsComplete = true;
@@ -72,7 +72,7 @@ namespace Lorletor.WPF.Tasks
 			if (string.IsNullOrEmpty(Title))
 				txtStatus.Text = msg;
 			else
-				txtStatus.Text = string.Format(Resources.TextPair,  Title, msg);
+				txtStatus.Text = string.Format(Properties.Resources.TextPair,  Title, msg);
 		}
 
 		private void btCancel_Click(object sender, RoutedEventArgs e)
@@ -81,9 +81,9 @@ namespace Lorletor.WPF.Tasks
 			{
 				// StopAsync keeps the UI responsive. mForceMessage pins the cancelling text while
 				// the task is still busy.
-				Task.StopAsync(TaskControl.STOPREASON.Dispose);
+				Task.StopAsync(TaskControl.STOPREASON.Cancel);
 				btCancel.IsEnabled = false;
-				mForceMessage = Resources.CancellingDots;
+				mForceMessage = Properties.Resources.CancellingDots;
 				xSetStatus(mForceMessage);
 			}
 		}

@@ -33,6 +33,11 @@ namespace Lorletor.Panel.ConfigTransfer.UK
             return ret;
         }
 
+        public static IDbCommand createCommand(string sql, IDbConnection db)
+        {
+            return createCommand(sql, db, null);
+        }
+
         const string MDB = ".mdb";
         const string SDF = ".sdf";
 
@@ -122,10 +127,12 @@ namespace Lorletor.Panel.ConfigTransfer.UK
         }
 
         #region Basic connection management methods
-        private static OleDbConnectionStringBuilder connStr(string path)
+        private static System.Data.Common.DbConnectionStringBuilder connStr(string path)
         {
-            OleDbConnectionStringBuilder csb = new OleDbConnectionStringBuilder();
-            csb.DataSource = path;
+            // The plain builder gives the same "Data Source=..." string and, unlike the OLE DB one,
+            // also exists under Mono.
+            System.Data.Common.DbConnectionStringBuilder csb = new System.Data.Common.DbConnectionStringBuilder();
+            csb["Data Source"] = path;
             return csb;
         }
 

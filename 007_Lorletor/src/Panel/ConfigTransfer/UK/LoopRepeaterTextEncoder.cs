@@ -48,7 +48,7 @@ namespace Lorletor.Panel.ConfigTransfer.UK
                 {
                     b.Add(Byte.Parse(bit.Substring(2), System.Globalization.NumberStyles.HexNumber));
                 }
-                encodingDictionary[Convert.ToChar(Int16.Parse(parts[1].Substring(2), System.Globalization.NumberStyles.HexNumber))] = b;
+                encodingDictionary[System.Convert.ToChar(Int16.Parse(parts[1].Substring(2), System.Globalization.NumberStyles.HexNumber))] = b;
             }
         }
 
@@ -70,6 +70,7 @@ namespace Lorletor.Panel.ConfigTransfer.UK
 
         public override int GetBytes(char[] chars, int charIndex, int charCount, byte[] bytes, int byteIndex)
         {
+            int firstByteIndex = byteIndex;
             for (int c = charIndex; c < charIndex + charCount; c++)
             {
                 if (encodingDictionary.ContainsKey(chars[c]))
@@ -83,9 +84,7 @@ namespace Lorletor.Panel.ConfigTransfer.UK
                     byteIndex++;
                 }
             }
-            // Returns the number of characters, not bytes written; a multi-byte mapping makes this
-            // smaller than the bytes produced.
-            return charCount;
+            return byteIndex - firstByteIndex;
         }
 
         public override int GetMaxByteCount(int charCount)

@@ -2112,8 +2112,8 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		{
 			return;
 		}
-		using IDbCommand dbCommand = Database.createCommand("INSERT INTO tblIntegratedFanControllers(PanelID, Index) VALUES(?, ?)", db, tx);
-		using IDbCommand dbCommand2 = Database.createCommand("INSERT INTO tblIntegratedFanControllerInputs(IfcID, Index, Label,\r\n\t\t\t\t\t\t\tTargetPanelAddr, TargetLoop, TargetAddr,\r\n\t\t\t\t\t\t\tConfirmPanelAddr, ConfirmLoop, ConfirmAddr)\r\n\t\t\t\t\t\tVALUES(?, ?, ?, ?, ?, ?, ?, ?, ?)", db, tx);
+		using IDbCommand dbCommand = Database.createCommand("INSERT INTO tblIntegratedFanControllers(PanelID, CtrlrIndex) VALUES(?, ?)", db, tx);
+		using IDbCommand dbCommand2 = Database.createCommand("INSERT INTO tblIntegratedFanControllerInputs(IfcID, InputIndex, Label,\r\n\t\t\t\t\t\t\tTargetPanelAddr, TargetLoop, TargetAddr,\r\n\t\t\t\t\t\t\tConfirmPanelAddr, ConfirmLoop, ConfirmAddr)\r\n\t\t\t\t\t\tVALUES(?, ?, ?, ?, ?, ?, ?, ?, ?)", db, tx);
 		foreach (KeyValuePair<byte, Panel.IntegratedFanController> iFC in panel.IFCs)
 		{
 			Database.addParameter(dbCommand, "PanelID", panelID);

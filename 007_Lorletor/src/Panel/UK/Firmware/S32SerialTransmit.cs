@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using Lorletor.Utils;
 using Lorletor.Utils.Threads;
-using Lorletor.Utils.Stream;
 
 namespace Lorletor.Panel.UK.Firmware
 {
