@@ -1,5 +1,5 @@
 using Lorletor.Utils.XML;
-using Lorletor.Utils.Security;
+using Lorletor.Utils;
 using Lorletor.Panels.Common;
 
 namespace Lorletor.Panels.EasiCheckAll

@@ -20,6 +20,8 @@ using Lorletor.SI.Common.Properties;
 
 namespace Lorletor.SI.Common
 {
+    using Unknown = Lorletor.Devices.Common.Unknown;
+
     /// <summary>
     /// Interaction logic for UCFloorView.xaml
     /// </summary>

@@ -135,7 +135,7 @@ namespace Lorletor.SI.Common
                 // by filename.
                 images.Add(DEFAULT_IMAGE);
                 images.AddRange(from r in mParent.ZipSettings.Attachments
-                                where r.Filename.sIsImageFile()
+                                where Files.sIsImageFile(r.Filename)
                                 orderby r.Filename
                                 select r);
 

@@ -14,6 +14,8 @@ using XmlId = Lorletor.Utils.XML.ISettingsIdentifiable;
 
 namespace Lorletor.SI.Common
 {
+	using Device = Lorletor.Devices.Common.Device;
+
 	public partial class UCLoop: UserControl, IRequireCleanup
 	{
 		public delegate Control GenerateControl(LoopDeviceCell device);
@@ -82,7 +84,7 @@ namespace Lorletor.SI.Common
 		private event GenerateForm xCreateDetailsPopup;
 		private event ProcessCell xPreProcessCell;
 
-		protected readonly Utils.Disposer mDisposer = new Utils.Disposer();
+		protected readonly Utils.DelayedDisposer mDisposer = new Utils.DelayedDisposer();
 		private readonly Form mParentForm;
 
 		private readonly PanelUnit mPanelUnit;

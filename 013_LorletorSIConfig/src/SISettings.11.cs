@@ -1305,10 +1305,10 @@ namespace Lorletor.SI.Config {
       }
 
 
-      public Device CreateDeviceType( Device.FAILACTION failAction ) {
+      public Lorletor.Devices.Common.Device CreateDeviceType( Lorletor.Devices.Common.Device.FAILACTION failAction ) {
         // Builds a FireDevice subtype from the raw Type byte. What happens with an unknown code
         // depends on failAction.
-        return Device.sCreate( typeof( Lorletor.Devices.Fire.FireDevice ), this.Type, failAction );
+        return Lorletor.Devices.Common.Device.sCreate( typeof( Lorletor.Devices.Fire.FireDevice ), this.Type, failAction );
       }
 
 

@@ -388,7 +388,7 @@ namespace Lorletor.Utils
 						appversion = ?
 					WHERE name = ?", db, tx)) {
                         AddParameter(cmd, "ver", v);
-                        AddParameter(cmd, "appver", Assembly.GetEntryAssembly().FullName);
+                        AddParameter(cmd, "appver", (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).FullName);
                         string defaultSchemaName = rm.GetString(RM_SCHEMANAME, CultureInfo.InvariantCulture);
                         if (defaultSchemaName == null) {
                             throw new Exception("Resource '" + RM_SCHEMANAME + "' is not defined.");
@@ -397,7 +397,7 @@ namespace Lorletor.Utils
                         if (cmd.ExecuteNonQuery() == 0) {
                             using (IDbCommand ins = Database.CreateCommand(@"INSERT INTO schemaVersion(version, appversion, name) VALUES(?, ?, ?)", db, tx)) {
                                 AddParameter(ins, "ver", v);
-                                AddParameter(ins, "appver", Assembly.GetEntryAssembly().FullName);
+                                AddParameter(ins, "appver", (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).FullName);
                                 AddParameter(ins, "name", defaultSchemaName);
                                 ins.ExecuteNonQuery();
                             }

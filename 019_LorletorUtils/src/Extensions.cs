@@ -71,6 +71,22 @@ namespace Lorletor.Utils
         }
 
         /// <summary>
+        /// See Formatters.EscapeLineBreaks.
+        /// </summary>
+        public static string EscapeLineBreaks(this string o)
+        {
+            return Formatters.EscapeLineBreaks(o);
+        }
+
+        /// <summary>
+        /// See Formatters.DeEscapeLineBreaks.
+        /// </summary>
+        public static string DeEscapeLineBreaks(this string o)
+        {
+            return Formatters.DeEscapeLineBreaks(o);
+        }
+
+        /// <summary>
         /// Removes every occurrence of the given characters.
         /// </summary>
         public static string Remove(this string o, params char[] chars)

@@ -33,3 +33,15 @@ namespace Lorletor.Utils.XML
         { unchecked { hash = hash * 31 + Collections.GetHashCode(items); } }
     }
 }
+
+namespace Lorletor.Utils
+{
+    /// <summary>
+    /// Extension form of Translations.Format, as in <c>Resources.Panel.Format()</c>.
+    /// </summary>
+    public static class TranslationsEx
+    {
+        public static string Format(this string original)
+        { return Translations.Format(original); }
+    }
+}

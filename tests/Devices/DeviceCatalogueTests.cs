@@ -17,8 +17,10 @@ namespace Dallatia.Tests.Devices
     {
         public DeviceCatalogueTests()
         {
-            // The folder Reflection scans is kept per thread.
-            Reflection.InitReflection(Path.GetDirectoryName(typeof(DeviceCatalogueTests).Assembly.Location));
+            // The device assemblies are loaded first, so the scan of the (not shadow-copied) bin
+            // folder picks the instances the tests use. The folder is kept per thread.
+            GC.KeepAlive(new[] { typeof(Device), typeof(EasiCheckDevice), typeof(FireDevice) });
+            Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
         }
 
         [Fact]

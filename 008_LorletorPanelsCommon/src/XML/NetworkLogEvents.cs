@@ -170,7 +170,7 @@ namespace Lorletor.Panels.Common.XML
 		/// Finds the latest mute that is recorded in the logs.
 		/// </summary>
 		public NetworkLogEvent		FindNewestMute()						{ return ZLogsDirect.FirstOrDefault(
-        			r => (r.EventType & NetworkLog.EVENTTYPE.MUTE) > 0); }
+        			r => (r.EventType & NetworkLog.EVENTTYPE.Mute) > 0); }
 
 		/// <summary>
 		/// Gets all the relevant logs for a network level the most recent of each kind, recorded up to a reset.

@@ -690,9 +690,9 @@ namespace Lorletor.Panels.Common.XML
                 location = locState.Location;
             }
 
-            // An INIT event resets the whole network to OK at the event time and applies nothing
+            // A Reset event resets the whole network to OK at the event time and applies nothing
             // else.
-            if (0 < (NetworkLog.EVENTTYPE.INIT & type))
+            if (0 < (NetworkLog.EVENTTYPE.Reset & type))
             {
                 var n = FindNetworkItem(location.NetworkAddress);
                 n?.ResetToOK(log.Time, true);

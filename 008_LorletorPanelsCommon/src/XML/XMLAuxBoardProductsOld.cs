@@ -54,7 +54,7 @@ namespace Lorletor.Panels.Common.XML
             {
                 // Each name is overwritten in place. Running this twice translates the already
                 // translated text again. A null Name or a null AuxBoards list would fail here.
-                prod.Name = prod.Name.ResourceTranslate(rmSet);
+                prod.Name = Cultures.ResourceTranslate(prod.Name, rmSet);
             }
         }
 

@@ -24,16 +24,16 @@ namespace Lorletor.Utils.XML
         public event EventHandler OnChanged;
 
         /// <summary>
-        /// Copies every item of a list of the same type, replacing the current items.
+        /// Copies every item of another list of such items, replacing the current items.
         /// </summary>
         public void CopyFrom(object obj)
         {
-            // The exact type is required, so a null or mismatched argument throws before anything
-            // is cleared.
-            if (obj == null || obj.GetType() != GetType())
+            // A null or mismatched argument throws before anything is cleared.
+            var other = obj as SettingsListBase<T>;
+            if (other == null)
                 throw new InvalidCastException();
 
-            var src = ((SettingsListBase<T>)obj).ToArray();
+            var src = other.ToArray();
             base.Clear();
             foreach (var item in src)
                 base.Add(xCopyItem(item));
@@ -56,13 +56,14 @@ namespace Lorletor.Utils.XML
         }
 
         /// <summary>
-        /// Whether the other collection is of the same type and holds equal items in the same order.
+        /// Whether the other collection is a list of such items holding equal items in the same order.
         /// </summary>
         public bool AllEquals(ISettingsCollection obj)
         {
-            if (obj == null || obj.GetType() != GetType())
+            var other = obj as SettingsListBase<T>;
+            if (other == null)
                 return false;
-            return Collections.AllEquals<T>(this, (SettingsListBase<T>)obj);
+            return Collections.AllEquals<T>(this, other);
         }
 
         public int GetAllHashCodes()
@@ -256,10 +257,12 @@ namespace Lorletor.Utils.XML
 
         public void CopyFrom(object obj)
         {
-            if (obj == null || obj.GetType() != GetType())
+            // A null or mismatched argument throws before anything is cleared.
+            var other = obj as SettingsObservableBase<T>;
+            if (other == null)
                 throw new InvalidCastException();
 
-            var src = ((SettingsObservableBase<T>)obj).ToArray();
+            var src = other.ToArray();
             Clear();
             foreach (var item in src)
                 Add(xCopyItem(item));
@@ -279,9 +282,10 @@ namespace Lorletor.Utils.XML
 
         public bool AllEquals(ISettingsCollection obj)
         {
-            if (obj == null || obj.GetType() != GetType())
+            var other = obj as SettingsObservableBase<T>;
+            if (other == null)
                 return false;
-            return Collections.AllEquals<T>(this, (SettingsObservableBase<T>)obj);
+            return Collections.AllEquals<T>(this, other);
         }
 
         public int GetAllHashCodes()
