@@ -235,6 +235,33 @@ namespace Lorletor.Devices.Fire
 
       /// <summary>Input is to reset a panel.</summary>
       RESET,
+
+      /// <summary>Input is for an auxiliary condition.</summary>
+      AUX,
+
+      /// <summary>Input is for a power supply fault.</summary>
+      PSU,
+
+      /// <summary>Input is for a mains fault.</summary>
+      MAINS,
+
+      /// <summary>Input is for a battery fault.</summary>
+      BATT,
+
+      /// <summary>Input is for a panel battery fault.</summary>
+      PAN_BATT,
+
+      /// <summary>Input from a sounder control unit.</summary>
+      SCUINPUT,
+
+      /// <summary>Input from a GOV.</summary>
+      GOV,
+
+      /// <summary>Input from a fire module.</summary>
+      FIRE_MODULE,
+
+      /// <summary>Input from a panel input.</summary>
+      PANELINPUT,
     }
     #endregion
 
@@ -247,7 +274,7 @@ namespace Lorletor.Devices.Fire
     /// <returns>String representation of INPUTTYPE instance.</returns>
     public static string sToString(INPUTTYPE val)
     {
-      // Every INPUTTYPE member has a case. A value cast from an int outside 1 to 9, including 0
+      // Every INPUTTYPE member has a case. A value cast from an int outside 1 to 18, including 0
       // because FIRE starts at 1, reaches the throw below. A new member added to INPUTTYPE needs
       // its own case here.
       switch (val)
@@ -261,6 +288,15 @@ namespace Lorletor.Devices.Fire
         case INPUTTYPE.FRE: return Properties.Resources.InputFRE;
         case INPUTTYPE.FPE: return Properties.Resources.InputFPE;
         case INPUTTYPE.RESET: return Properties.Resources.InputReset;
+        case INPUTTYPE.AUX: return Properties.Resources.InputAux;
+        case INPUTTYPE.PSU: return Properties.Resources.InputPSU;
+        case INPUTTYPE.MAINS: return Properties.Resources.InputMains;
+        case INPUTTYPE.BATT: return Properties.Resources.InputBattery;
+        case INPUTTYPE.PAN_BATT: return Properties.Resources.InputPanelBattery;
+        case INPUTTYPE.SCUINPUT: return Properties.Resources.InputSCU;
+        case INPUTTYPE.GOV: return Properties.Resources.InputGOV;
+        case INPUTTYPE.FIRE_MODULE: return Properties.Resources.InputFireModule;
+        case INPUTTYPE.PANELINPUT: return Properties.Resources.InputPanel;
       }
 
       throw new Exception("Unknown input type.");

@@ -111,7 +111,7 @@ namespace Lorletor.SI.Config
                         }
                     }
                     if (lhs.Count > count)
-                        lhs.RemoveRange(count, lhs.Count - count);
+                        lhs.RemoveRange(count, count - lhs.Count);
                 }
                 else if (!maintainNumber)
                 {

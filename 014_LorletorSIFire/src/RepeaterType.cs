@@ -81,7 +81,7 @@ namespace Lorletor.SI.Fire
                 {
                     return string.Format("{0} ", Repeater.sToString(Repeater.INPUTTYPE.FIRE))
                            + string.Format("{0} ", Repeater.sToString(Repeater.INPUTTYPE.FAULT))
-                           + string.Format("{0}", Repeater.sToString(Repeater.INPUTTYPE.DISABLED));
+                           + string.Format("{0}", Repeater.sToString(Repeater.INPUTTYPE.DISABLEMENT));
                 }
 
                 throw new ArgumentOutOfRangeException(nameof(id), id, null);
@@ -139,7 +139,7 @@ namespace Lorletor.SI.Fire
 				            {
 					            Repeater.INPUTTYPE.FIRE,
 					            Repeater.INPUTTYPE.FAULT,
-					            Repeater.INPUTTYPE.DISABLED,
+					            Repeater.INPUTTYPE.DISABLEMENT,
 				            };
 			            default:
 				            throw new ArgumentOutOfRangeException();
@@ -492,13 +492,13 @@ namespace Lorletor.SI.Fire
                 var result = new List<InputType>();
                 result.Add(new InputType(Repeater.INPUTTYPE.FIRE));
                 result.Add(new InputType(Repeater.INPUTTYPE.FAULT));
-                result.Add(new InputType(Repeater.INPUTTYPE.PRE));
+                result.Add(new InputType(Repeater.INPUTTYPE.PREALARM));
                 result.Add(new InputType(Repeater.INPUTTYPE.AUX));
                 result.Add(new InputType(Repeater.INPUTTYPE.PSU));
                 result.Add(new InputType(Repeater.INPUTTYPE.MAINS));
                 result.Add(new InputType(Repeater.INPUTTYPE.BATT));
                 result.Add(new InputType(Repeater.INPUTTYPE.PAN_BATT));
-                result.Add(new InputType(Repeater.INPUTTYPE.DISABLED));
+                result.Add(new InputType(Repeater.INPUTTYPE.DISABLEMENT));
                 return result.ToArray();
             }
 
@@ -528,13 +528,13 @@ namespace Lorletor.SI.Fire
                 var result = new List<InputType>();
                 result.Add(new InputType(Repeater.INPUTTYPE.FIRE));
                 result.Add(new InputType(Repeater.INPUTTYPE.FAULT));
-                result.Add(new InputType(Repeater.INPUTTYPE.PRE));
+                result.Add(new InputType(Repeater.INPUTTYPE.PREALARM));
                 result.Add(new InputType(Repeater.INPUTTYPE.AUX));
                 result.Add(new InputType(Repeater.INPUTTYPE.PSU));
                 result.Add(new InputType(Repeater.INPUTTYPE.MAINS));
                 result.Add(new InputType(Repeater.INPUTTYPE.BATT));
                 result.Add(new InputType(Repeater.INPUTTYPE.PAN_BATT));
-                result.Add(new InputType(Repeater.INPUTTYPE.DISABLED));
+                result.Add(new InputType(Repeater.INPUTTYPE.DISABLEMENT));
                 // Only this kind offers the extended input, so only its uploads contain the
                 // multi-rule expansion.
                 result.Add(new InputType(InputType.ExtendedInputTypeIds.FireFaultDisablement)); // Fire + Fault + Disablement combos

@@ -7,7 +7,7 @@ using System.Text;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Panels.Common;
 using Lorletor.Panels.FireAll;
 using Lorletor.Devices.Common;

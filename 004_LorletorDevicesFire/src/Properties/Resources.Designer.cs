@@ -359,6 +359,18 @@ namespace Lorletor.Devices.Fire.Properties {
             }
         }
 
+        internal static string InputAux {
+            get {
+                return ResourceManager.GetString("InputAux", resourceCulture);
+            }
+        }
+
+        internal static string InputBattery {
+            get {
+                return ResourceManager.GetString("InputBattery", resourceCulture);
+            }
+        }
+
         internal static string InputDisablement {
             get {
                 return ResourceManager.GetString("InputDisablement", resourceCulture);
@@ -389,6 +401,42 @@ namespace Lorletor.Devices.Fire.Properties {
             }
         }
 
+        internal static string InputFireModule {
+            get {
+                return ResourceManager.GetString("InputFireModule", resourceCulture);
+            }
+        }
+
+        internal static string InputGOV {
+            get {
+                return ResourceManager.GetString("InputGOV", resourceCulture);
+            }
+        }
+
+        internal static string InputMains {
+            get {
+                return ResourceManager.GetString("InputMains", resourceCulture);
+            }
+        }
+
+        internal static string InputPSU {
+            get {
+                return ResourceManager.GetString("InputPSU", resourceCulture);
+            }
+        }
+
+        internal static string InputPanel {
+            get {
+                return ResourceManager.GetString("InputPanel", resourceCulture);
+            }
+        }
+
+        internal static string InputPanelBattery {
+            get {
+                return ResourceManager.GetString("InputPanelBattery", resourceCulture);
+            }
+        }
+
         internal static string InputPreAlarm {
             get {
                 return ResourceManager.GetString("InputPreAlarm", resourceCulture);
@@ -398,6 +446,12 @@ namespace Lorletor.Devices.Fire.Properties {
         internal static string InputReset {
             get {
                 return ResourceManager.GetString("InputReset", resourceCulture);
+            }
+        }
+
+        internal static string InputSCU {
+            get {
+                return ResourceManager.GetString("InputSCU", resourceCulture);
             }
         }
 
