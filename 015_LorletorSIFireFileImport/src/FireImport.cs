@@ -13,6 +13,11 @@ using SISettings = Lorletor.SI.Config.SISettings;
 
 namespace Lorletor.SI.FireFileImport
 {
+	// The older device classes Lorletor.Device/Lorletor.FireDevice (005/006, through 007) would
+	// otherwise be found first from inside namespace Lorletor.
+	using Device = Lorletor.Devices.Common.Device;
+	using FireDevice = Lorletor.Devices.Fire.FireDevice;
+
 	public class FireImport : FileImport
 	{
 		IDbConnection mDB;

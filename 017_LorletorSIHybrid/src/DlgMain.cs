@@ -4,10 +4,10 @@ using System.IO;
 
 using Lorletor.Utils.Gfx;
 using Lorletor.Utils;
-using Lorletor.Utils.TaskControl;
+using static Lorletor.Utils.TaskControl;
 using Lorletor.SI.Config;
 using Lorletor.SI.Common;
-using Lorletor.SI.Common.Defines;
+using static Lorletor.SI.Common.Defines;
 using Lorletor.Utils.XML;
 using System.Drawing;
 

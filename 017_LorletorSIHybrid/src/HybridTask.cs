@@ -5,7 +5,7 @@ using Lorletor.Utils;
 using Lorletor.SI.Config;
 using Lorletor.SI.Hybrid.Properties;
 using Lorletor.Utils.XML;
-using Lorletor.Utils.TaskControl;
+using static Lorletor.Utils.TaskControl;
 using Lorletor.Devices.Fire;
 
 namespace Lorletor.SI.Hybrid

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Lorletor.Devices.Common;
 using Lorletor.Panels.Common;
 using Lorletor.SI.LoopCalculator;
+using Lorletor.Utils;
 using Panel = Lorletor.Panels.Common.Panel;
 using Device = Lorletor.SI.LoopCalculator.Device;
 

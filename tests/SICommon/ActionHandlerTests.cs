@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Dallatia.Tests.SICommon
 {
+    [Collection("SICommon windows")]
     public class ActionHandlerTests
     {
         [Fact]

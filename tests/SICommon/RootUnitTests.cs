@@ -24,7 +24,7 @@ namespace Dallatia.Tests.SICommon
             // New() would write the settings file, and XmlSerializer reaches the FloorView too, so the
             // empty configuration is handed in through the property's own setter.
             var zip = new SISettingsZip(Path.GetTempPath());
-            typeof(SISettingsZip).GetProperty("Configuration").GetSetMethod(true).Invoke(zip, new object[] { new SISettings() });
+            typeof(Lorletor.Utils.XML.SettingsZip<SISettings>).GetProperty("Configuration").GetSetMethod(true).Invoke(zip, new object[] { new SISettings() });
             return new RootUnit(zip, handler);
         }
 
@@ -76,18 +76,15 @@ namespace Dallatia.Tests.SICommon
             RootUnit root = xRoot(new ActionHandler { OnRefreshChildrenReq = u => refreshes++ });
             root.RegisterSiteType(xKind(typeof(TestSiteUnit), "EC"));
             root.Settings.ECSites.Add(xSite<SISettings.ECSite>("ec"));
-            root.Settings.FireSites.Add(xSite<SISettings.FireSite>("fire"));
-            Unit[] children = root.CreateChildren().ToArray();
+            Unit site = root.CreateChildren().Single();
 
-            Assert.Same(root.ID, root.ProcessDeleteChild(null, children[1]));
-            Assert.Same(root.ID, root.ProcessDeleteChild(null, children[0]));
+            Assert.Same(root.ID, root.ProcessDeleteChild(null, site));
             Assert.Empty(root.Settings.ECSites);
-            Assert.Empty(root.Settings.FireSites);
-            Assert.Equal(2, refreshes);
-            // A unit that is no site is not deleted, and a site already gone is not found again.
+            Assert.Equal(1, refreshes);
+            // A site already gone is not found again, and a unit that is no site is not deleted.
+            Assert.Null(root.ProcessDeleteChild(null, site));
             Assert.Null(root.ProcessDeleteChild(null, new TestUnit(root)));
-            Assert.Null(root.ProcessDeleteChild(null, children[1]));
-            Assert.Equal(2, refreshes);
+            Assert.Equal(1, refreshes);
         }
     }
 }

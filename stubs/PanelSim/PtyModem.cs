@@ -1,0 +1,35 @@
+// Stand-in for a fire panel (see Program.cs): lets Mono's SerialPort open a pseudo-terminal.
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace Dallatia.Stubs.PanelSim
+{
+    /// <summary>
+    /// Mono's SerialPort sets the modem lines (DTR, RTS) when it opens a port, which a
+    /// pseudo-terminal refuses on current Linux kernels; libptymodem.so (ptymodem.c) keeps those
+    /// lines for it. Install once per process, before the first port is opened: the panel
+    /// stand-in does it for its end, a program or test that talks to it does it for the other.
+    /// </summary>
+    public static class PtyModem
+    {
+        [DllImport("ptymodem")]
+        static extern int ptymodem_install(string helperPath);
+
+        private static bool sInstalled;
+
+        public static void Install()
+        {
+            lock (typeof(PtyModem))
+            {
+                if (sInstalled || Environment.OSVersion.Platform != PlatformID.Unix)
+                    return;
+                // Mono's helper library lies two levels above its class libraries (lib/mono/4.5).
+                string lib = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "..", "..", "libMonoPosixHelper.so"));
+                if (ptymodem_install(lib) == 0)
+                    throw new InvalidOperationException("libMonoPosixHelper not found or holds no ioctl call: " + lib);
+                sInstalled = true;
+            }
+        }
+    }
+}
