@@ -172,7 +172,7 @@ namespace Lorletor.SI.Hybrid
                 lblStatus.Text = mCommission.Status.ToString();
 
                 //Check for new results.
-                SISettings.DeviceState[] newResults = mCommission.TakeNewResults();
+                SISettings.DeviceState[] newResults = (SISettings.DeviceState[])mCommission.TakeNewResults();
                 foreach (SISettings.DeviceState ds in newResults)
                 {
                     // An earlier entry with the same Index is removed first, so a device that

@@ -136,7 +136,7 @@ namespace Lorletor.SI.Hybrid
                 // Taken before the dialog so the check below can tell whether a hard reset
                 // happened during this run.
                 DateTime oldReset = mCom.LastHardReset;
-                using (DlgThreadTask dlg = new DlgThreadTask(Properties.Resources.CommunicatingHybrid, Properties.Resources.rfserial_64,task, AppConfig.DebugMode))
+                using (DlgThreadTask dlg = new DlgThreadTask(Properties.Resources.CommunicatingHybrid, Properties.Resources.rfserial_64,task, Defines.AppConfig.DebugMode))
 				{	//Process
 					if (dlg.ShowDialog(this) == DialogResult.Cancel)
 					{	//Cancel
@@ -288,7 +288,7 @@ namespace Lorletor.SI.Hybrid
         private void xEndPolling()
         {
             if (mPoll == null) return;
-            mPoll.Stop(Lorletor.Utils.TaskControl.STOPREASON.SYS_CLOSE);
+            mPoll.Stop(Lorletor.Utils.TaskControl.STOPREASON.Cancel);
             mPoll.Dispose();
             mPoll = null;
         }

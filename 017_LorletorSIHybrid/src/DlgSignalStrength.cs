@@ -178,19 +178,19 @@ namespace Lorletor.SI.Hybrid
 
 			// Each group of cells gets a brightened version of its graph colour so the table
 			// matches the plot.
-			c = Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_BG, 4f);
+			c = Utils.Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_BG, 4f);
 			row.Cells[this.colCurrentBG.Index].Style.BackColor = c;
 			row.Cells[this.colMinBG.Index].Style.BackColor = c;
 			row.Cells[this.colMaxBG.Index].Style.BackColor = c;
 			row.Cells[this.colAverageBG.Index].Style.BackColor = c;
 
-			c = Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_RX, 4f);
+			c = Utils.Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_RX, 4f);
 			row.Cells[this.colCurrentRX.Index].Style.BackColor = c;
 			row.Cells[this.colMinRX.Index].Style.BackColor = c;
 			row.Cells[this.colMaxRX.Index].Style.BackColor = c;
 			row.Cells[this.colAverageRX.Index].Style.BackColor = c;
 
-			c = Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_STR, 4f);
+			c = Utils.Gfx.Drawing.sAdjustColorBrightness(UCSignalGraph.COLOR_STR, 4f);
 			row.Cells[this.colCurrentStr.Index].Style.BackColor = c;
 			row.Cells[this.colMinStr.Index].Style.BackColor = c;
 			row.Cells[this.colMaxStr.Index].Style.BackColor = c;

@@ -202,7 +202,7 @@ namespace Lorletor.SI.Hybrid
                 status1 = cmdReply.DeviceStatus1;
                 status2 = cmdReply.DeviceStatus2;
             }
-            else if (cmdReply.SubCode == Resp.LOG_EVENT.LOGEVENT.NoEvents)
+            else if (cmdReply.SubCode == Resp.LOG_EVENT.EVENTMODE.NoLogEvent)
             {
                 //NoEvent nothing to do
             }
@@ -874,7 +874,7 @@ namespace Lorletor.SI.Hybrid
         private T xStart<T>(Req req) where T : Resp.RespStarter
         {
             T resp;
-            while ((resp = xSendRecv<T>(req)).SubCode == Resp.RespStarter.STARTMODE.Busy)
+            while ((resp = xSendRecv<T>(req)).SubCode == Resp.RespStarter.STARTMODE.Starting)
             {
                 xEnsureShouldContinue();
                 xSleep(250);
@@ -887,7 +887,7 @@ namespace Lorletor.SI.Hybrid
         private T xStop<T>(Req req) where T : Resp.RespStopper
         {
             T resp;
-            while ((resp = xSendRecv<T>(req)).SubCode == Resp.RespStopper.STOPMODE.Busy)
+            while ((resp = xSendRecv<T>(req)).SubCode == Resp.RespStopper.STOPMODE.Stopping)
             {
                 xEnsureShouldContinue();
                 xSleep(250);

@@ -1,0 +1,4 @@
+using Xunit;
+
+// WinForms under Mono cannot be started by two test classes at once ("Could not set X locale modifiers").
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
