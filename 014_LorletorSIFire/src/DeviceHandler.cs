@@ -1,8 +1,8 @@
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.SI.Common;
-using Lorletor.SI.Config.SanityTests;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SanityTests;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.FireTrans;
 using Lorletor.SI.Hybrid;
 using Lorletor.Utils;

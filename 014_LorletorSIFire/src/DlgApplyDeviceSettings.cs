@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Lorletor.Devices.Common;
 using Lorletor.SI.Common;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

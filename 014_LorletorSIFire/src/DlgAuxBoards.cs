@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Lorletor.Panels.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.LoopCalculator;
 
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.LoopCalculator;
 
 namespace Lorletor.SI.Fire

@@ -8,7 +8,7 @@ using Lorletor.Devices.Common;
 using Lorletor.Panels.Common;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.LoopCalculator;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

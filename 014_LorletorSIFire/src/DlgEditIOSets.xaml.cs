@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Windows;
 using System.Windows.Controls;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils.XML;
 using Lorletor.SI.Common;
 

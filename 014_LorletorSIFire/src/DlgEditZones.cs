@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Lorletor.SI.Config;
 using Lorletor.Panels.Common;
 using Lorletor.Panels.FireAll;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.SI.Common;

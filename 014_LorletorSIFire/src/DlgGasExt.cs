@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Common.Defines;
+using static Lorletor.SI.Common.Defines;
 using Lorletor.Devices.Fire;
 using Lorletor.Devices.Common;
 using Lorletor.Utils;

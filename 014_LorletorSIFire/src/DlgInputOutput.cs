@@ -1,6 +1,6 @@
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Utils.XML;
 using System;

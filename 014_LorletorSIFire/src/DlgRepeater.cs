@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Devices.Common;
 using Lorletor.Utils.XML;
 

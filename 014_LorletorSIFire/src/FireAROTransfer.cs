@@ -6,7 +6,7 @@ using System.IO.Ports;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
 using Lorletor.Utils;
-using Lorletor.Utils.TaskControl;
+using static Lorletor.Utils.TaskControl;
 
 using Rsx = Lorletor.SI.Fire.Properties.Resources;
 

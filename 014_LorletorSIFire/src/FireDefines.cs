@@ -1,4 +1,3 @@
-using Lorletor.SI.Fire.Common;
 using Lorletor.SI.LoopCalculator;
 using Lorletor.Utils;
 

@@ -9,7 +9,7 @@ namespace Lorletor.SI.Fire {
     using Lorletor.Panels.Common;
     using Lorletor.Panels.FireAll;
     using Lorletor.SI.Common;
-    using Lorletor.SI.Config.SISettings;
+    using static Lorletor.SI.Config.SISettings;
     using Lorletor.Utils;
     using Lorletor.Utils.XML;
     using FireDevice = Lorletor.SI.Config.SISettings.FireDevice;

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Lorletor.SI.Config;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Common;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;
 using System.Windows.Forms;
-using Lorletor.Utils.Security;
 using Lorletor.SI.Fire.Properties;
 
 namespace Lorletor.SI.Fire

@@ -1,5 +1,5 @@
 using Lorletor.SI.Fire.Properties;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils;
 
 namespace Lorletor.SI.Fire

@@ -1,5 +1,5 @@
 using Lorletor.SI.Common;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;
 using System;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Lorletor.SI.Fire.Properties;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.Utils;
 
 namespace Lorletor.SI.Fire

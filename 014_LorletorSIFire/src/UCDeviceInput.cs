@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
-using Lorletor.SI.Common.Defines;
+using static Lorletor.SI.Common.Defines;
 using Lorletor.Utils.XML;
 using Lorletor.Devices.Common;
 using Lorletor.Panels.Common;

@@ -2,7 +2,7 @@ using System;
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.Common;
-using Lorletor.SI.Common.Defines;
+using static Lorletor.SI.Common.Defines;
 using Lorletor.SI.Config;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

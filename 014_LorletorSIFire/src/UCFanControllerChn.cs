@@ -1,5 +1,5 @@
 using System;
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 
 namespace Lorletor.SI.Fire
 {

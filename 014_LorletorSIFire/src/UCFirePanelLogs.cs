@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Common;
 using Lorletor.Utils;
 

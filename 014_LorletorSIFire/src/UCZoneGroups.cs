@@ -1,4 +1,4 @@
-using Lorletor.SI.Config.SISettings;
+using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

@@ -16,6 +16,9 @@ namespace Dallatia.Stubs.PanelSim
         [DllImport("ptymodem")]
         static extern int ptymodem_install(string helperPath);
 
+        [DllImport("libdl.so.2")]
+        static extern IntPtr dlopen(string path, int flags);
+
         private static bool sInstalled;
 
         public static void Install()
@@ -24,6 +27,12 @@ namespace Dallatia.Stubs.PanelSim
             {
                 if (sInstalled || Environment.OSVersion.Platform != PlatformID.Unix)
                     return;
+                // A test runner may run a shadow copy of this assembly, away from the library:
+                // it is loaded from where the program was put, and found again by its name.
+                var asm = typeof(PtyModem).Assembly;
+                foreach (string dir in new[] { Path.GetDirectoryName(new Uri(asm.CodeBase).LocalPath), AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(asm.Location) })
+                    if (File.Exists(Path.Combine(dir, "libptymodem.so")) && dlopen(Path.Combine(dir, "libptymodem.so"), 2 /* RTLD_NOW */) != IntPtr.Zero)
+                        break;
                 // Mono's helper library lies two levels above its class libraries (lib/mono/4.5).
                 string lib = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "..", "..", "libMonoPosixHelper.so"));
                 if (ptymodem_install(lib) == 0)
