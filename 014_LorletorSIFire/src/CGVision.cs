@@ -62,9 +62,9 @@ namespace Lorletor.SI.Fire
                 {
                     foreach (Lorletor.Panels.FireAll.FirePanel.PanelOutput po in fp.Outputs)
                     {
-                        if (po.Type == Lorletor.Panels.FireAll.FirePanel.PanelOutputType.NAC)
+                        if (po.Type == Lorletor.Panels.FireAll.FirePanel.OUTPUTTYPE.ULNAC)
                             ptype.NACs++;
-                        if (po.Type == Lorletor.Panels.FireAll.FirePanel.PanelOutputType.Relay)
+                        if (po.Type == Lorletor.Panels.FireAll.FirePanel.OUTPUTTYPE.ULRelay)
                             ptype.Relays++;
                     }
                 }

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Lorletor.Devices.Common;
 using Lorletor.SI.Common;
 using static Lorletor.SI.Config.SISettings;
+using Device = Lorletor.Devices.Common.Device;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Lorletor.Panels.Common;
 using Lorletor.SI.Config;
 using static Lorletor.SI.Config.SISettings;
+using Panel = Lorletor.Panels.Common.Panel;
 using Lorletor.SI.LoopCalculator;
 
 
@@ -129,11 +130,11 @@ namespace Lorletor.SI.Fire
         {
             products.Clear();
             products.AddRange(from r in FireDefines.AllProducts.Products
-                              where r.Type == OrderProduct.TYPE.LCAUXBOARD
+                              where r.Type == OrderProduct.TYPE.AuxBoard
                               select r);
 
             if (products.Count == 0)
-                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.LCAUXBOARD, null));
+                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.AuxBoard, null));
         }
 
 		protected override void Dispose(bool disposing)

@@ -139,7 +139,7 @@ namespace Lorletor.SI.Fire
                     available.Add(ae2);
                 }
             }
-            ucAllocationList.Init(ReLocatorOrderByMode.NoOrdering, available.Select(r => (object)r).ToList(), allocated.Select(r => (object)r).ToList(), managed.Select(r => (object)r).ToList(), Properties.Resources.Devices);
+            ucAllocationList.Init(int.MaxValue, available.Select(r => (object)r).ToList(), allocated.Select(r => (object)r).ToList(), managed.Select(r => (object)r).ToList(), Properties.Resources.Devices);
             // Reverse mode is view only.
             ucAllocationList.EnableButtons = !reverseMode;
             xDisplayManagedWarning(managed.Count > 0);

@@ -7,6 +7,7 @@ using Lorletor.Devices.Fire;
 using Lorletor.Panels.Common;
 using Lorletor.SI.Config;
 using static Lorletor.SI.Config.SISettings;
+using Panel = Lorletor.Panels.Common.Panel;
 using Lorletor.SI.LoopCalculator;
 
 namespace Lorletor.SI.Fire
@@ -131,11 +132,11 @@ namespace Lorletor.SI.Fire
         {
             products.Clear();
             products.AddRange(from r in FireDefines.AllProducts.Products
-                              where r.Type == OrderProduct.TYPE.CONVSOUNDER
+                              where r.Type == OrderProduct.TYPE.ConventionalSounder
                               select r);
 
             if (products.Count == 0)
-                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.CONVSOUNDER, null));
+                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.ConventionalSounder, null));
         }
 
         protected override void Dispose(bool disposing)

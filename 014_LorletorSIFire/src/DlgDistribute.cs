@@ -9,6 +9,8 @@ using Lorletor.Panels.Common;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
 using static Lorletor.SI.Config.SISettings;
+using Panel = Lorletor.Panels.Common.Panel;
+using Device = Lorletor.Devices.Common.Device;
 using Lorletor.SI.LoopCalculator;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;

@@ -93,7 +93,7 @@ namespace Lorletor.SI.Fire
                     txtName.Text   = string.Format(Properties.Resources.OutputNumber,OutputSets.Sets.Count+1);
                 }
 
-                ucAllocationList.Init(ReLocatorOrderByMode.NoOrdering, ava.Select(r => (object)r).ToList(), cae.Select(r => (object)r).ToList(), Properties.Resources.OutputDevices);
+                ucAllocationList.Init(int.MaxValue, ava.Select(r => (object)r).ToList(), cae.Select(r => (object)r).ToList(), Properties.Resources.OutputDevices);
             }
             finally
             {

@@ -3,6 +3,7 @@ using Lorletor.SI.Config;
 using static Lorletor.SI.Config.SISettings;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Utils.XML;
+using Lorletor.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

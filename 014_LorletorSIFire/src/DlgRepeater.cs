@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using static Lorletor.SI.Config.SISettings;
+using Device = Lorletor.Devices.Common.Device;
 using Lorletor.Devices.Common;
 using Lorletor.Utils.XML;
 
@@ -81,16 +82,17 @@ namespace Lorletor.SI.Fire
                 int? firstType = null;
                 RepeaterType rt;
 
-                rt = RepeaterType.sTryCreate(RepeaterType.Type.CCRType);
+                rt = RepeaterType.sTryCreate(Devices.Fire.Repeater.TYPE_LED);
                 if (rt != null)
                 {
-                    int i = firstType = cboType.Items.Add(rt);
+                    int i = cboType.Items.Add(rt);
+                    firstType = i;
 
                     if (RepeaterSettings.Type == rt.TypeID)
                         select = i;
                 }
 
-                rt = RepeaterType.sTryCreate(RepeaterType.Type.CCRWType);
+                rt = RepeaterType.sTryCreate(Devices.Fire.Repeater.TYPE_MIMIC);
                 if (rt != null)
                 {
                     int i = cboType.Items.Add(rt);  // note : not `firstType = optionally` because we want firstType to remain as CCR if available
@@ -99,7 +101,7 @@ namespace Lorletor.SI.Fire
                         select = i;
                 }
 
-                rt = RepeaterType.sTryCreate(RepeaterType.Type.BS7273RR);
+                rt = RepeaterType.sTryCreate(Devices.Fire.Repeater.TYPE_BS7273);
                 if (rt != null)
                 {
                     int i = cboType.Items.Add(rt);

@@ -38,7 +38,7 @@ namespace Lorletor.SI.Fire
         /// </summary>
         private Object mOrigData;
 
-        public DlgTextManager(Unit unit, SISettings.FireSite site, Int32? selectPanel, Int32? selectLoop, Int32? selectCombinedZone)
+        public DlgTextManager(Unit unit, SISettings.FireSite site, Int32? selectPanel, Int32? selectLoop, Int32? selectCombinedZone = null)
         {
             this.Unit = unit;
             this.Settings = site;

@@ -164,11 +164,11 @@ namespace Lorletor.SI.Fire
         public static void sGetProducts(Panels.Common.Panel panel, List<OrderProduct> products)
         {
             products.Clear();
-            // Only FIRESNIFF products are offered.
-            products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.FIRESNIFF));
+            // Only conventional detector products are offered.
+            products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.ConventionalDetector));
             if (products.Count == 0)
             {
-                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.FIRESNIFF, null));
+                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.ConventionalDetector, null));
             }
         }
     }

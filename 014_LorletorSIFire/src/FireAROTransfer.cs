@@ -128,7 +128,7 @@ namespace Lorletor.SI.Fire {
             }
             catch (ExceptionStopped e) {
                 // Only a user cancel tells the unit to abort. Other stop reasons just rethrow.
-                if (e.Reason == STOPREASON.Cancelled) xTrySendAndConfirmCANCEL();
+                if (e.Reason == STOPREASON.Cancel) xTrySendAndConfirmCANCEL();
                 throw;
             }
 

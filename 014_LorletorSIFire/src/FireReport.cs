@@ -90,7 +90,7 @@ namespace Lorletor.SI.Fire
 
         #region CTOR
 
-        public FireReport(SISettings.FireSite site, int? selectPanel, int? selectLoop, int? selectCombinedZone)
+        public FireReport(SISettings.FireSite site, int? selectPanel, int? selectLoop, int? selectCombinedZone = null)
         {
             mSite = site;
 
@@ -239,7 +239,7 @@ namespace Lorletor.SI.Fire
                     panelResult.Loops = c.LoopStats;
                     panelResult.Name = panelCfg.Text;
                     panelResult.Panel = c.PanelStats;
-                    panelResult.PanelBase = panelFactory;
+                    panelResult.PanelBase = c.PanelStats.PanelSettings;
                     panelResult.PanelIDAndName = c.PanelType.ProductIDAndFullName;
 
                     data.Add(panelResult);

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using static Lorletor.SI.Config.SanityTests;
 using static Lorletor.SI.Config.SISettings;
+using FireDevice = Lorletor.SI.Config.SISettings.FireDevice;
 using Lorletor.SI.Fire.Properties;
 using FireSettings = Lorletor.SI.Config.SISettings.FirePanel;
 using DevCommon = Lorletor.Devices.Common;
@@ -118,7 +119,7 @@ namespace Lorletor.SI.Fire
                     {
                         selected = c;
                     }
-                    if (c.Type == Cable.TYPE.USER_DEFINED)
+                    if (c.Type == Cable.TYPE.CUSTOM)
                     {
                         selectable = c;
                     }
@@ -405,7 +406,7 @@ namespace Lorletor.SI.Fire
             // first length and cable start from defaults, which stay if the loop has no settings.
             mLoopCalc.Devices.Clear();
             mLoopCalc.LengthToFirst = 0;
-            mLoopCalc.CableType = new Cable(Cable.TYPE.TWISTED_PAIR_WITH_SHIELD);
+            mLoopCalc.CableType = new Cable();
 
             //having this if/then here allows us to not jump scroll to the bottom while creating the calcs
             if (mFillGrid)
@@ -441,7 +442,7 @@ namespace Lorletor.SI.Fire
                     Cable cable = new Cable((Cable.TYPE)loopSettings.LCCableType);
                     // Only a user-defined cable takes its impedance from settings. Other types
                     // keep the impedance Cable gives them.
-                    if (cable.Type == Cable.TYPE.USER_DEFINED) { cable.Impedance = loopSettings.LCCableImpedance; }
+                    if (cable.Type == Cable.TYPE.CUSTOM) { cable.Impedance = loopSettings.LCCableImpedance; }
                     this.CableType = cable;
                     numImpedance.Value = cable.Impedance;
                     this.LEDsIlluminatedState = new LEDsIlluminated(loopSettings.LCLEDsIlluminatedInAlarm);
@@ -494,12 +495,12 @@ namespace Lorletor.SI.Fire
                             added.IsSounder = d is ISounderType;
                             added.IsIO = d is IIOType;
                             added.IsZMU = d is IZMUType;
-                            // Volume 0 maps to LOW, 1 to ALARM_1 and 2 to ALARM_2; any other value
-                            // stays ALARM_1.
-                            OrderProduct.ALARM pulse = OrderProduct.ALARM.ALARM_1;
-                            if (sensitivity == 0) { pulse = OrderProduct.ALARM.LOW; }
-                            else if (sensitivity == 1) { pulse = OrderProduct.ALARM.ALARM_1; }
-                            else if (sensitivity == 2) { pulse = OrderProduct.ALARM.ALARM_2; }
+                            // Volume 0 maps to Low, 1 to Med and 2 to High; any other value
+                            // stays Med.
+                            OrderProduct.ALARM pulse = OrderProduct.ALARM.Med;
+                            if (sensitivity == 0) { pulse = OrderProduct.ALARM.Low; }
+                            else if (sensitivity == 1) { pulse = OrderProduct.ALARM.Med; }
+                            else if (sensitivity == 2) { pulse = OrderProduct.ALARM.High; }
                             added.UpdateData(toNext, product, pulse);
                             ZoneMonitorUnit zmu = d as ZoneMonitorUnit;
                             if (zmu != null)
@@ -583,18 +584,18 @@ namespace Lorletor.SI.Fire
             xCalcThisLoop();
         }
         /// <summary>
-        /// A state below YES counts as passing and leaves errorMessage unchanged.
+        /// Only the OK state counts as passing and leaves errorMessage unchanged.
         /// </summary>
         public bool GetLoopStatus(int number, ref string errorMessage)
         {
-            if (mLoopStats[number].State < YesNo.YES) { return true; }
+            if (mLoopStats[number].State < PnlLoopStats.STATE.Caution) { return true; }
             errorMessage = mLoopStats[number].Message;
             return false;
         }
         public bool GetPanelStatus(ref string errorMessage)
         {
             // Missing panel stats, as when there are no loops, count as passing.
-            if (mPanelStats == null || mPanelStats.State < YesNo.YES) { return true; }
+            if (mPanelStats == null || mPanelStats.State < PnlLoopStats.STATE.Caution) { return true; }
             errorMessage = mPanelStats.Message;
             return false;
         }
@@ -648,10 +649,10 @@ namespace Lorletor.SI.Fire
         public static void sGetPanelProducts(Lorletor.Panels.Common.Panel panel, List<OrderProduct> products)
         {
             products.Clear();
-            products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.PANEL));
+            products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.Panel));
             if (products.Count == 0)
             {
-                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.PANEL, panel.TypeID));
+                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.Panel, panel.TypeID));
             }
         }
         public static void sGetPanelDevices(Lorletor.Panels.Common.Panel panel, Dictionary<int, DevCommon.Device> devices)
@@ -899,7 +900,7 @@ namespace Lorletor.SI.Fire
             if (!mProductCache.ContainsKey(device.TypeID))
             {
                 products = new List<OrderProduct>();
-                products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.DEVICE && r.TypeIDs.Contains(device.TypeID)));
+                products.AddRange(FireDefines.AllProducts.Products.Where(r => r.Type == OrderProduct.TYPE.AddressableDevice && r.TypeIDs.Contains(device.TypeID)));
                 mProductCache[device.TypeID] = products;
             }
             else
@@ -908,7 +909,7 @@ namespace Lorletor.SI.Fire
             }
             if (products.Count == 0)
             {
-                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.DEVICE, device.TypeID));
+                products.Add(OrderProduct.sCreateNoProducts(OrderProduct.TYPE.AddressableDevice, device.TypeID));
             }
             return products;
         }
@@ -1004,10 +1005,21 @@ namespace Lorletor.SI.Fire
         {
             if (mPanelCalc.Loops.Count == 0) { return; }
 
-            numImpedance.Enabled = CableType.Type == Cable.TYPE.USER_DEFINED;
+            numImpedance.Enabled = CableType.Type == Cable.TYPE.CUSTOM;
             // Needs at least one device row besides the cable-to-first row.
             btUpdateAndyMethod.Enabled = dgvDevices.Rows.Count > 1;
             xVerifyBS5839Conforming();
+        }
+        /// <summary>
+        /// The product of the device type whose ID is code (ignoring case), or the type's first
+        /// product when none is; null while the type's products are not cached by
+        /// xGetDevicesProducts.
+        /// </summary>
+        private OrderProduct xGetProductAndUpdate(int typeID, string code, int sensitivity)
+        {
+            List<OrderProduct> products;
+            if (!mProductCache.TryGetValue(typeID, out products) || products.Count == 0) { return null; }
+            return products.FirstOrDefault(p => p.ID.Equals(code ?? string.Empty, StringComparison.InvariantCultureIgnoreCase)) ?? products[0];
         }
         private OrderProduct xGetZMUProduct(string code)
         {
@@ -1136,10 +1148,10 @@ namespace Lorletor.SI.Fire
                             added.Count = 1;
                             added.IsSounder = d is ISounderType;
                             added.IsIO = d is IIOType;
-                            OrderProduct.ALARM pulse = OrderProduct.ALARM.ALARM_1;
-                            if (sens == 0) { pulse = OrderProduct.ALARM.LOW; }
-                            else if (sens == 1) { pulse = OrderProduct.ALARM.ALARM_1; }
-                            else if (sens == 2) { pulse = OrderProduct.ALARM.ALARM_2; }
+                            OrderProduct.ALARM pulse = OrderProduct.ALARM.Med;
+                            if (sens == 0) { pulse = OrderProduct.ALARM.Low; }
+                            else if (sens == 1) { pulse = OrderProduct.ALARM.Med; }
+                            else if (sens == 2) { pulse = OrderProduct.ALARM.High; }
                             added.UpdateData(0, prod, pulse);
                             added.TypeDesc = d.DeviceTypeName;
                             added.ProductDesc = prod.ID + ": " + prod.Name;
@@ -1434,10 +1446,10 @@ namespace Lorletor.SI.Fire
                     ds.LCProductCode = prod;
                     ds.LCCableLengthToNext = toNext;
                     OrderProduct product = xGetProductAndUpdate(typeid, prod, sens);
-                    OrderProduct.ALARM pulse = OrderProduct.ALARM.ALARM_1;
-                    if (sens == 0) { pulse = OrderProduct.ALARM.LOW; }
-                    else if (sens == 1) { pulse = OrderProduct.ALARM.ALARM_1; }
-                    else if (sens == 2) { pulse = OrderProduct.ALARM.ALARM_2; }
+                    OrderProduct.ALARM pulse = OrderProduct.ALARM.Med;
+                    if (sens == 0) { pulse = OrderProduct.ALARM.Low; }
+                    else if (sens == 1) { pulse = OrderProduct.ALARM.Med; }
+                    else if (sens == 2) { pulse = OrderProduct.ALARM.High; }
                     int dist = 0;
                     // dist returns the device's previous length, so the total shifts by the
                     // difference. Changing 30 to 45 adds 15.

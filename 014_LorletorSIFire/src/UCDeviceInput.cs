@@ -25,6 +25,42 @@ namespace Lorletor.SI.Fire
             get { return mSettings; }
         }
         /// <summary>
+        /// Keeps the settings object it is given and edits it in place, as UCDeviceOutput does.
+        /// The action list offers every input trigger, named for the device.
+        /// </summary>
+        public UCDeviceInput(SISettings.FireSite siteSettings, SISettings.FirePanel panelSettings, SISettings.FireLoop loopSettings, SISettings.FireInput settings, Device device, Panel panel)
+        {
+            mSiteSettings = siteSettings;
+            mPanelSettings = panelSettings;
+            mLoopSettings = loopSettings;
+            mSettings = settings;
+            mDevice = device;
+            mPanel = panel;
+
+            InitializeComponent();
+
+            try
+            {
+                mIgnore = true;
+                foreach (SISettings.FireInput.TRIGGERTYPE trigger in Enum.GetValues(typeof(SISettings.FireInput.TRIGGERTYPE)))
+                {
+                    if (trigger == SISettings.FireInput.TRIGGERTYPE.NotSet) continue;
+                    int i = cboAction.Items.Add(new Option((int)trigger, SISettings.FireInput.sToString(device, trigger)));
+                    if (mSettings.Trigger == (int)trigger) cboAction.SelectedIndex = i;
+                }
+                if (cboAction.SelectedIndex < 0) cboAction.SelectedIndex = 0;
+                chkNonLatching.Checked = mSettings.NonLatching;
+                chkDayNight.Checked = mSettings.DayNight;
+                if (mSettings.Cascade != null) Lorletor.Utils.Windows.SetValue(numCascadeDelay, mSettings.Cascade.DelaySecs);
+            }
+            finally
+            {
+                mIgnore = false;
+            }
+
+            xDoDisables();
+        }
+        /// <summary>
         /// Derives the allocation button and option states from the selected trigger. NotifyZone
         /// and NotifyAddress both count as zone actions here, while DeviceDisable is the only
         /// address action. Only DeviceDisable enables the cascade delay. Outside German mode the
@@ -57,8 +93,8 @@ namespace Lorletor.SI.Fire
             chkNonLatching.Enabled = !aIsZoneAction && !aIsAddressAction;
             numCascadeDelay.Enabled = aIsAddressAction;
 
-            numCascadeDelay.Visible = aIsAddressAction || !AppConfig.GermanMode;
-            lblCascadeDelay.Visible = aIsAddressAction || !AppConfig.GermanMode;
+            numCascadeDelay.Visible = aIsAddressAction || !Defines.AppConfig.GermanMode;
+            lblCascadeDelay.Visible = aIsAddressAction || !Defines.AppConfig.GermanMode;
         }
         private void setting_Changed(object sender, EventArgs e)
         {

@@ -252,7 +252,7 @@ namespace Lorletor.SI.Fire
 						if (asModel != null)
 							dlg.FillByAllAddress(Int32.MaxValue, mSiteSettings, mSettings.Allocated);
 						else
-							dlg.FillByAddress(Int32.MaxValue, mLoopSettings.EnumerateDevices(true), mSettings.Allocated, ignoreCOP14: true);
+							dlg.FillByAddress(Int32.MaxValue, mLoopSettings.EnumerateDevices(true), mSettings.Allocated, false);
 					}
 					else if (radByPanel.Checked)
 						dlg.FillByPanel(Int32.MaxValue, mSiteSettings.EnumerateFirePanels(true).ToArray(), mSettings.Allocated);

@@ -36,8 +36,8 @@ namespace Lorletor.SI.Fire
 
 			// Changes in either selector go through setting_Changed, so the parent is notified and
 			// the disables are refreshed.
-			ucTarget.InitSettings(forTarget: true, siteSettings: mSiteSettings, settings: mSettings, settingsChanged: uc_Changed);
-			ucConfirm.InitSettings(forTarget: false, siteSettings: mSiteSettings, settings: mSettings, settingsChanged: uc_Changed);
+			ucTarget.InitSettings(targetMode: true, site: mSiteSettings, settings: mSettings, onSettingsChanged: uc_Changed);
+			ucConfirm.InitSettings(targetMode: false, site: mSiteSettings, settings: mSettings, onSettingsChanged: uc_Changed);
 
 			mUCOutput = new UCDeviceOutput(siteSettings: mSiteSettings, panelSettings: mPanelSettings, loopSettings: mLoopSettings, settings: mSettings.Output, device: mDevice, panel: mPanel);
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
 using static Lorletor.SI.Config.SISettings;
+using Device = Lorletor.Devices.Common.Device;
 using Lorletor.SI.Fire.Properties;
 using Lorletor.Devices.Common;
 using Lorletor.Panels.Common;
@@ -58,7 +59,7 @@ namespace Lorletor.SI.Fire
             mOrigChkAutoZoneGroupsText = chkAutoZoneGroups.Text;
 
             // remove loop calculator if disabled
-            if (AppConfig.DisableLoopCalc)
+            if (Defines.AppConfig.DisableLoopCalc)
             {
                 // Only the tab page is removed; the loop calc control is still created and used by
                 // tab selection.
@@ -185,7 +186,7 @@ namespace Lorletor.SI.Fire
                 int yp = 3;
                 // The old controls are disposed and then cleared, so reattaching starts with an
                 // empty tab.
-                Disposer.sDisposeAll(tabOutputs.Controls);
+                DelayedDisposer.sDisposeAll(tabOutputs.Controls);
                 tabOutputs.Controls.Clear();
                 foreach (FirePanelOutput o in outputs)
                 {
@@ -281,7 +282,7 @@ namespace Lorletor.SI.Fire
 
             // In German mode the auto zone group controls are hidden unless the panel already has
             // the feature enabled.
-            if (AppConfig.GermanMode && !mSettings.EnableAutomaticZoneGroups)
+            if (Defines.AppConfig.GermanMode && !mSettings.EnableAutomaticZoneGroups)
             {
                 lblAutoZoneGroups.Visible = false;
                 chkAutoZoneGroups.Visible = false;
@@ -317,7 +318,7 @@ namespace Lorletor.SI.Fire
         /// </summary>
         private void xLoadLC()
         {
-            Disposer.sDisposeAll(tabLoopCalc.Controls);
+            DelayedDisposer.sDisposeAll(tabLoopCalc.Controls);
             // Always built, even when the loop calc tab has been removed, because tab selection
             // calls into mLoopCalc.
             mLoopCalc = new PnlLoopCalc(mUnit.Panel, mUnit.SiteUnit.Settings, mSettings, false) { Dock = DockStyle.Fill };
@@ -329,7 +330,7 @@ namespace Lorletor.SI.Fire
         /// </summary>
         private void xLoadLoopDetails()
         {
-            Disposer.sDisposeAll(tabLoopDetails.Controls);
+            DelayedDisposer.sDisposeAll(tabLoopDetails.Controls);
 
             // Returning here also avoids dividing by a loop count of zero below.
             if (mSettings.Loops.Count == 0) // NEARFIELD OUTPUT ONLY
@@ -362,7 +363,7 @@ namespace Lorletor.SI.Fire
         /// </summary>
         private void xLoadLogs()
         {
-            Disposer.sDisposeAll(tabDebug.Controls);
+            DelayedDisposer.sDisposeAll(tabDebug.Controls);
             var uc = new UCFirePanelLogs(mParent, mUnit, mSettings)
             {
                 Dock = DockStyle.Fill
@@ -378,7 +379,7 @@ namespace Lorletor.SI.Fire
         /// </summary>
         private void xLoadAddiData()
         {
-            Disposer.sDisposeAll(tabAddiData.Controls);
+            DelayedDisposer.sDisposeAll(tabAddiData.Controls);
             var wpfHost = new UCWPFHost(new UCPanelData(mUnit.Panel, mUnit.SiteUnit.Settings, mSettings)) { Dock = DockStyle.Fill };
             tabAddiData.Controls.Add(wpfHost);
         }
@@ -598,7 +599,7 @@ namespace Lorletor.SI.Fire
                 try
                 {
                     mUnit.Parent.RefreshChildrenReq();
-                    mUnit.SelectUnit(mUnit.ID);
+                    mUnit.SelectUnit(mUnit.ID, null);
                 }
                 finally
                 {
@@ -611,7 +612,7 @@ namespace Lorletor.SI.Fire
                 try
                 {
                     mUnit.Parent.RefreshChildrenReq();
-                    mUnit.SelectUnit(mUnit.ID);
+                    mUnit.SelectUnit(mUnit.ID, null);
                 }
                 finally
                 {

@@ -204,7 +204,7 @@ namespace Lorletor.SI.Fire {
 			ucOnline.Online = false;
 			tmrPulse.Stop();
 			//	stop
-			mRecorder.Stop(TaskControl.STOPREASON.NONE);
+			mRecorder.Stop(TaskControl.STOPREASON.Success);
 			lblStatus.Text = Properties.Resources.CompletedReceivingDebugLogs;
 			//	clear log node
 			xClearNewNode();

@@ -255,11 +255,11 @@ namespace Lorletor.SI.Fire
         /// <param name="e"></param>
         private void dgMap_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            DataGridCell cell = (e.OriginalSource as DependencyObject).sFindParent<DataGridCell>(true);
+            DataGridCell cell = DependencyObjectEx.sFindParent<DataGridCell>(e.OriginalSource as DependencyObject, true);
             if (cell == null)
                 return;
 
-            DataGridRow row = cell.sFindParent<DataGridRow>(true);
+            DataGridRow row = DependencyObjectEx.sFindParent<DataGridRow>(cell, true);
             if (row == null)
                 return;
 

@@ -1,4 +1,4 @@
-using Lorletor.SI.Common.Defines;
+using static Lorletor.SI.Common.Defines;
 using Lorletor.Utils.XML;
 using System;
 using System.ComponentModel;

@@ -1,10 +1,9 @@
 using Lorletor.SI.Common;
-using Lorletor.SI.Common.RootUnit;
-using Lorletor.SI.Common.SiteUnit;
+using static Lorletor.SI.Common.RootUnit;
+using static Lorletor.SI.Common.SiteUnit;
 using Lorletor.Utils;
 using Lorletor.Utils.Threads;
 using Lorletor.Utils.XML;
-using Lorletor.Utils.XML.LoopDriver;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,6 +1,7 @@
 // Stand-in for a fire panel (see Program.cs): lets Mono's SerialPort open a pseudo-terminal.
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Dallatia.Stubs.PanelSim
@@ -30,15 +31,20 @@ namespace Dallatia.Stubs.PanelSim
                 // A test runner may run a shadow copy of this assembly, away from the library:
                 // it is loaded from where the program was put, and found again by its name.
                 var asm = typeof(PtyModem).Assembly;
-                foreach (string dir in new[] { Path.GetDirectoryName(new Uri(asm.CodeBase).LocalPath), AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(asm.Location) })
+                string[] dirs = { Path.GetDirectoryName(new Uri(asm.CodeBase).LocalPath), AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(asm.Location) };
+                foreach (string dir in dirs)
                     if (File.Exists(Path.Combine(dir, "libptymodem.so")) && dlopen(Path.Combine(dir, "libptymodem.so"), 2 /* RTLD_NOW */) != IntPtr.Zero)
                         break;
                 // Mono's helper library lies two levels above its class libraries (lib/mono/4.5).
                 string lib = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location), "..", "..", "libMonoPosixHelper.so"));
-                if (ptymodem_install(lib) == 0)
+                if (xInstall(lib) == 0)
                     throw new InvalidOperationException("libMonoPosixHelper not found or holds no ioctl call: " + lib);
                 sInstalled = true;
             }
         }
+
+        /// <summary>Kept apart: Mono looks the library up when it compiles the calling method.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static int xInstall(string lib) { return ptymodem_install(lib); }
     }
 }

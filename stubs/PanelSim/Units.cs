@@ -35,36 +35,37 @@ namespace Dallatia.Stubs.PanelSim
         /// </summary>
         public string ReceiveRepeater(Version version)
         {
-            const byte ACK = 0x4D, NACK = 0x7D;
             mLink.Discard();
-            mLink.Write(ACK);
-            mLink.Await(ACK, 60000);
-            mLink.Write((byte)version.Major, (byte)version.Minor, (byte)version.Build,
-                (byte)(version.Major + version.Minor + version.Build));
-            mLink.Await(ACK, mLink.TimeoutMS);
+            mLink.Write(REPEATER_ACK);
+            mLink.Await(REPEATER_ACK, 60000);
+            int build = Math.Max(0, version.Build);
+            mLink.Write((byte)version.Major, (byte)version.Minor, (byte)build, (byte)(version.Major + version.Minor + build));
+            mLink.Await(REPEATER_ACK, mLink.TimeoutMS);
 
-            byte[] pc = xRepeaterPacket(4, ACK, NACK);
-            byte[] count = xRepeaterPacket(4, ACK, NACK);
+            byte[] pc = xRepeaterPacket(4);
+            byte[] count = xRepeaterPacket(4);
             if (count[0] != 6)
                 throw new Exception("no rule count");
             int rules = (count[1] << 8) | count[2];
             var channels = new SortedSet<int>();
             for (int i = 0; i < rules; i++)
-                channels.Add(xRepeaterPacket(7, ACK, NACK)[0]);
+                channels.Add(xRepeaterPacket(7)[0]);
 
             mLog(string.Format("Repeater rules received: {0}", rules));
             return string.Format("pc={0}.{1}.{2} rules={3} channels={4}", pc[0], pc[1], pc[2], rules, string.Join(",", channels));
         }
 
-        byte[] xRepeaterPacket(int size, byte ack, byte nack)
+        const byte REPEATER_ACK = 0x4D, REPEATER_NACK = 0x7D;
+
+        byte[] xRepeaterPacket(int size)
         {
             byte[] p = mLink.ReadBlock(size);
             if (Sums.Sum8(p, 1) != p[size - 1])
             {
-                mLink.Write(nack);
+                mLink.Write(REPEATER_NACK);
                 throw new Exception("bad sum");
             }
-            mLink.Write(ack);
+            mLink.Write(REPEATER_ACK);
             return p;
         }
 
@@ -78,7 +79,6 @@ namespace Dallatia.Stubs.PanelSim
         /// </summary>
         public string ReceiveAro()
         {
-            mLink.Discard();
             mLink.Await(READYTOSEND, 60000);
             mLink.Write(READYTORECV);
             var packets = new List<KeyValuePair<byte, byte[]>>();
@@ -165,8 +165,6 @@ namespace Dallatia.Stubs.PanelSim
         /// </summary>
         public string FanController()
         {
-            mLink.Discard();
-            mLink.TimeoutMS = 30000;
             mLink.Await(0xAA, 60000);
             xFeedback(0xAA, 0, 0, 0, 0);
             var received = new List<string>();
@@ -209,8 +207,7 @@ namespace Dallatia.Stubs.PanelSim
                         break;
                     case 0x50:
                         xFeedback(cmd, 0, 0, 0, 0);
-                        mLink.TimeoutMS = 10000;
-                        mLog("Fan controller session ended");
+                        mLog(received.Count > 0 ? "Fan controller settings received" : "Fan controller settings sent");
                         return string.Format("received={0} sent={1}", string.Join(",", received), string.Join(",", sent));
                     default:
                         throw new Exception("unknown command " + cmd);
@@ -281,7 +278,6 @@ namespace Dallatia.Stubs.PanelSim
         /// </summary>
         public string ReceiveLogo()
         {
-            mLink.Discard();
             byte[] head = mLink.Read(8, 60000);
             int width = head[4] | (head[5] << 8), height = head[6] | (head[7] << 8);
             byte[] pixels = mLink.ReadBlock(width * height / 8);
@@ -303,7 +299,6 @@ namespace Dallatia.Stubs.PanelSim
         /// </summary>
         public string ReceiveFirmware()
         {
-            mLink.Discard();
             mLink.Await(0x18, 60000);
             mLink.Write("Erase program (Y/N)?");
             mLink.Await((byte)'Y', mLink.TimeoutMS);
@@ -361,7 +356,6 @@ namespace Dallatia.Stubs.PanelSim
         public string SendEventLog()
         {
             byte[] log = xEventLog();
-            mLink.Discard();
             mLink.Await((byte)'C', 60000);
             int blocks = (log.Length + 127) / 128, naks = 0;
             for (int b = 0; b < blocks; b++)

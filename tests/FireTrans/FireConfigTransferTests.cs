@@ -43,17 +43,21 @@ namespace Dallatia.Tests.FireTrans
         }
 
         /// <summary>
-        /// A panel with a zone name only code page 1251 holds, a detector, an I/O unit with an
-        /// isolating input and a delayed zone output, a sounder with volume and tone, and a panel
-        /// output and input.
+        /// A CF3000 made from its type as the Site Installer makes one (its panel outputs and
+        /// inputs, zone groups), with a zone name only code page 1251 holds, a detector, an I/O
+        /// unit with an isolating input and a delayed zone output, a sounder with volume and tone,
+        /// a panel output to that sounder and a panel input isolating the I/O unit. The panel lists
+        /// its outputs by type, the order the transfer carries them in.
         /// </summary>
         static S.FirePanel sPanel()
         {
-            var panel = new S.FirePanel
-            {
-                Text = "Main panel", Address = 1, TypeID = CF3000.TYPEID,
-                DayStart = new TimeSpan(7, 30, 0), NightStart = new TimeSpan(19, 0, 0), RFSerial = 0x563412
-            };
+            var panel = new S.FirePanel();
+            panel.CopyConfigFrom(new CF3000());
+            panel.Text = "Main panel";
+            panel.Address = 1;
+            panel.DayStart = new TimeSpan(7, 30, 0);
+            panel.NightStart = new TimeSpan(19, 0, 0);
+            panel.RFSerial = 0x563412;
             panel.Zones.Add(new S.FireZone { Number = 1, Text = "Склад" });
             panel.Zones.Add(new S.FireZone { Number = 2, Text = "Office" });
             var loop = new S.FireLoop { Number = 1 };
@@ -71,12 +75,17 @@ namespace Dallatia.Tests.FireTrans
             sounder.Sounder.Volume = 3;
             sounder.Sounder.Tone = 5;
 
-            var output = new S.FirePanelOutput { Type = (int)FirePanel.OUTPUTTYPE.Sounder1, Trigger = (int)S.FireOutputStage.TRIGGER.Devices };
+            var output = panel.Outputs.First(o => o.Type == (int)FirePanel.OUTPUTTYPE.Sounder1);
+            output.Trigger = (int)S.FireOutputStage.TRIGGER.Devices;
             output.Allocated.Add(new S.AllocatedEntry { Address = 3, Loop = 1 });
-            panel.Outputs.Add(output);
-            var input = new S.FirePanelInput { Type = 1, Trigger = (int)S.FireInput.TRIGGERTYPE.IsolateAddresses };
+            var byType = panel.Outputs.OrderBy(o => o.Type).ToList();
+            panel.Outputs.Clear();
+            panel.Outputs.AddRange(byType);
+            var input = panel.Inputs[0];
+            input.Trigger = (int)S.FireInput.TRIGGERTYPE.IsolateAddresses;
             input.Allocated.Add(new S.AllocatedEntry { Address = 2, Loop = 1 });
-            panel.Inputs.Add(input);
+
+            panel.PostLoadProcessing();
             return panel;
         }
 
@@ -147,7 +156,7 @@ namespace Dallatia.Tests.FireTrans
 
             string line = xSend(panel, "receive-config version=1.60.0");
 
-            Assert.Contains("outputs=3 contexts=0 crc=none", line);
+            Assert.Contains("outputs=4 contexts=0 crc=none", line);
         }
     }
 }

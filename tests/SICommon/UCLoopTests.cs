@@ -13,6 +13,12 @@ namespace Dallatia.Tests.SICommon
     {
         private int mZoneChanges;
 
+        public UCLoopTests()
+        {
+            // The device types are found by scanning the folder of the program's assemblies.
+            Reflection.InitReflection(System.AppDomain.CurrentDomain.BaseDirectory);
+        }
+
         private UCLoop xShowLoop(Form form, SISettings.FireLoop loop, int zone, UCLoop.GenerateMenuItems extraItems, UCLoop.ProcessCell preProcess)
         {
             var root = new TestUnit(null, new ActionHandler { OnZonesChanged = u => mZoneChanges++ });
@@ -21,8 +27,21 @@ namespace Dallatia.Tests.SICommon
                 null, "Zone", true, false, null, extraItems, null, null, null, null, preProcess);
             uc.Dock = DockStyle.Fill;
             form.Controls.Add(uc);
-            form.Show();
-            Application.DoEvents();
+            // An exception in the control's Load is handed to Application.ThreadException; it fails the test.
+            System.Exception loadError = null;
+            System.Threading.ThreadExceptionEventHandler onError = (s, e) => loadError = loadError ?? e.Exception;
+            Application.ThreadException += onError;
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+            }
+            finally
+            {
+                Application.ThreadException -= onError;
+            }
+            if (loadError != null)
+                throw new System.InvalidOperationException("Loading the loop view failed", loadError);
             return uc;
         }
 
