@@ -7,9 +7,12 @@
 //     mono PanelSim.exe /tmp/panel
 //
 // and the Site Installer (or a test) uses /tmp/pc as its port name, so its SerialTransfer code runs
-// unchanged over Mono's SerialPort. What a user would pick on the panel's own menu is typed on the
-// standard input, one line per session; each session answers the panel side of one protocol and
-// prints one line, "ok <command> <what it saw>" or "fail <command> <why>":
+// unchanged over Mono's SerialPort. Mono cannot open a pseudo-terminal on its own (see ptymodem.c):
+// a test calls PtyModem.Install() first, a program is started with
+// LD_PRELOAD=<this folder's output>/libptymodem.so.
+// What a user would pick on the panel's own menu is typed on the standard input, one line per
+// session; each session answers the panel side of one protocol and prints one line,
+// "ok <command> <what it saw>" or "fail <command> <why>":
 //
 //     receive-config [version=3.3.53] [noise=N]   take a configuration (FireConfigTransfer.Send)
 //     send-config [version=3.3.53] [corrupt=N]    give it back (FireConfigTransfer.Retrieve)

@@ -2,10 +2,13 @@
  * Stand-in for the modem-control lines (DTR, RTS, CTS...) of a real serial port, for the
  * pseudo-terminal pair that `socat` makes in place of the cable to a fire panel.
  * Mono's SerialPort sets DTR and RTS whenever it opens a port. A pseudo-terminal has no such
- * lines and the kernel refuses those requests (ENOTTY), so Mono 6.8 cannot open it.
- * ptymodem_install() routes Mono's serial helper library (libMonoPosixHelper) through pty_ioctl:
- * where the kernel refuses a modem-line request, the lines are kept here per file descriptor
- * (set, raised, lowered and read back as a port would); every other request goes to the kernel.
+ * lines and the kernel refuses those requests (ENOTTY), so Mono 6.8 cannot open it. Here, where
+ * the kernel refuses a modem-line request on a pseudo-terminal (/dev/pts/N), the lines are kept
+ * per file descriptor (set, raised, lowered and read back as a port would); every other request
+ * goes to the kernel unchanged.
+ * Two ways in: ptymodem_install() (called by PtyModem.Install) routes Mono's serial helper library
+ * (libMonoPosixHelper) of the running process through pty_ioctl; or, for a program that does not
+ * call it, LD_PRELOAD=libptymodem.so puts the exported ioctl below in front of the C library's.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -20,6 +23,14 @@
 #define MAXFD 4096
 static int lines[MAXFD];
 
+static int (*real_ioctl)(int, unsigned long, ...);
+
+static int is_pty(int fd)
+{
+    char name[64];
+    return ttyname_r(fd, name, sizeof name) == 0 && strncmp(name, "/dev/pts/", 9) == 0;
+}
+
 static int pty_ioctl(int fd, unsigned long request, ...)
 {
     va_list ap;
@@ -27,17 +38,36 @@ static int pty_ioctl(int fd, unsigned long request, ...)
     void *arg = va_arg(ap, void *);
     va_end(ap);
 
-    int r = ioctl(fd, request, arg);
+    if (real_ioctl == NULL)
+        real_ioctl = (int (*)(int, unsigned long, ...))dlsym(RTLD_NEXT, "ioctl");
+    int r = real_ioctl(fd, request, arg);
     if (r != -1 || errno != ENOTTY || fd < 0 || fd >= MAXFD || arg == NULL)
         return r;
+    if (request != TIOCMGET && request != TIOCMSET && request != TIOCMBIS && request != TIOCMBIC)
+        return r;
+    if (!is_pty(fd))
+    {
+        errno = ENOTTY;
+        return r;
+    }
     switch (request)
     {
-        case TIOCMGET: *(int *)arg = lines[fd]; return 0;
-        case TIOCMSET: lines[fd] = *(int *)arg; return 0;
-        case TIOCMBIS: lines[fd] |= *(int *)arg; return 0;
-        case TIOCMBIC: lines[fd] &= ~*(int *)arg; return 0;
+        case TIOCMGET: *(int *)arg = lines[fd]; break;
+        case TIOCMSET: lines[fd] = *(int *)arg; break;
+        case TIOCMBIS: lines[fd] |= *(int *)arg; break;
+        case TIOCMBIC: lines[fd] &= ~*(int *)arg; break;
     }
-    return r;
+    return 0;
+}
+
+/* Used when the library is preloaded (LD_PRELOAD). */
+int ioctl(int fd, unsigned long request, ...)
+{
+    va_list ap;
+    va_start(ap, request);
+    void *arg = va_arg(ap, void *);
+    va_end(ap);
+    return pty_ioctl(fd, request, arg);
 }
 
 static int patched;

@@ -1,0 +1,233 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Lorletor.Panels.FireAll;
+using Lorletor.SI.Common;
+using Lorletor.SI.Config;
+using Lorletor.SI.Fire;
+using Lorletor.SI.FireTrans;
+using Lorletor.Utils;
+using Lorletor.Utils.XML;
+using Xunit;
+using S = Lorletor.SI.Config.SISettings;
+
+namespace Dallatia.Tests.SIFire
+{
+    /// <summary>
+    /// The Fire site's unit tree. A FireSite's constructor makes its FloorView, whose WPF colours
+    /// cannot load under Mono, so the sites here are made without running that constructor.
+    /// </summary>
+    [Collection("SIFire windows")]
+    public class FireSiteTests
+    {
+        private static readonly ResourceManager RES = new ResourceManager("Lorletor.SI.Fire.Properties.Resources", typeof(FireSiteUnit).Assembly);
+
+        public FireSiteTests()
+        {
+            Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        private class Root : Unit
+        {
+            public Root(ActionHandler handler) : base(null, handler) { }
+            public override Image Icon16 { get { return null; } }
+            public override Image Icon32 { get { return null; } }
+            public override Image Icon64 { get { return null; } }
+            public override string Title { get { return "root"; } }
+            public override ISettingsIdentifiable ID { get { return null; } }
+        }
+
+        private static S.FireSite xSite(params S.FirePanel[] panels)
+        {
+            var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
+            typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);
+            site.Name = "Main";
+            site.Panels = new SettingsList<S.FirePanel>();
+            site.Panels.AddRange(panels);
+            site.GridMap = new S.FireGridMap();
+            site.InputSets = new S.FireInputSets();
+            site.OutputSets = new S.FireOutputSets();
+            return site;
+        }
+
+        private static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
+        {
+            var loop = new S.FireLoop { Number = 1 };
+            loop.Devices.AddRange(devices);
+            var panel = new S.FirePanel { Address = address, Text = "Panel " + address, TypeID = CF3000.TYPEID };
+            panel.Loops.Add(loop);
+            return panel;
+        }
+
+        private static RootUnit xRoot(ActionHandler handler)
+        {
+            var zip = new SISettingsZip(Path.GetTempPath());
+            typeof(SettingsZip<SISettings>).GetProperty("Configuration").GetSetMethod(true).Invoke(zip, new object[] { new SISettings() });
+            return new RootUnit(zip, handler);
+        }
+
+        [Fact]
+        public void TheFireSiteKindIsDiscoveredAndItsSitesBecomeFireSiteUnits()
+        {
+            var generators = Reflection.ImplementorsOf(typeof(SiteUnit.SupportedSiteGenerator))
+                .Select(t => (SiteUnit.SupportedSiteGenerator)Activator.CreateInstance(t))
+                .OrderBy(g => g.GetOrderIndex)
+                .ToList();
+            var fire = Assert.Single(generators.OfType<FireSupportedSiteGenerator>());
+
+            RootUnit root = xRoot(new ActionHandler());
+            root.RegisterSiteType(fire.Generate());
+            var site = xSite(xPanel(1));
+            root.Settings.FireSites.Add(site);
+
+            var unit = Assert.IsType<FireSiteUnit>(Assert.Single(root.CreateChildren()));
+            Assert.Same(site, unit.Settings);
+            Assert.Equal("Main", unit.Title);
+            Assert.Single(fire.GenerateSupportedImports());
+        }
+
+        [Fact]
+        public void InAdaptiveEvacModeTheSiteKindIsTheAECUSite()
+        {
+            Lorletor.SI.Common.Defines.AppConfig.AdaptiveEvacMode = true;
+            try
+            {
+                RootUnit root = xRoot(new ActionHandler());
+                root.RegisterSiteType(new FireSupportedSiteGenerator().Generate());
+                root.Settings.FireSites.Add(xSite(xPanel(1)));
+
+                var unit = Assert.IsType<FireSiteUnitAECU>(Assert.Single(root.CreateChildren()));
+                Assert.False(unit.AllowHybridAccess);
+            }
+            finally
+            {
+                Lorletor.SI.Common.Defines.AppConfig.AdaptiveEvacMode = false;
+            }
+        }
+
+        [Fact]
+        public void ProgramLoadReadsTheShippedProductCatalogue()
+        {
+            string file = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "023_LorletorSIUI", "Products", "defaultproducts.xml"));
+            Assert.True(File.Exists(file), file);
+            string before = Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile;
+            Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile = file;
+            try
+            {
+                new FireSupportedSiteGenerator().ProgramLoad(null);
+
+                Assert.Equal(file, FireDefines.AllProducts.LoadedFrom);
+                Assert.Contains(FireDefines.AllProducts.Products, p => p.Type == Lorletor.SI.LoopCalculator.OrderProduct.TYPE.Panel && p.TypeIDs.Contains(CF3000.TYPEID));
+                Assert.All(FireDefines.AllProducts.Products, p => Assert.True(p.Enabled));
+            }
+            finally
+            {
+                Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile = before;
+            }
+        }
+
+        [Theory]
+        [InlineData(Lorletor.Devices.Fire.Repeater.TYPEID, "EditRepeater", "SendRepeater")]
+        [InlineData(Lorletor.Devices.Fire.FanController.TYPEID, "EditFanController", "SendToPanel", "RetrieveFromPanel")]
+        [InlineData(Lorletor.Devices.Fire.GasReleasePanel.TYPEID, "EditARO", "SendToARO", "RetrieveFromARO")]
+        [InlineData(Lorletor.Devices.Fire.RFHybridAddressable.TYPEID, "ManageHybrid")]
+        public void EachDeviceKindGetsItsOwnCommandsAfterTheCommonOnes(int typeID, params string[] kindItems)
+        {
+            var settings = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = typeID, ZoneNumber = 1 };
+            var panel = xPanel(1, settings);
+            var siteUnit = new FireSiteUnit(new Root(new ActionHandler()), xSite(panel), false);
+            var panelUnit = new FirePanelUnit(siteUnit, panel, new CF3000());
+            var device = Lorletor.Devices.Common.Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), typeID, Lorletor.Devices.Common.Device.FAILACTION.THROW);
+            using (var form = new Form())
+            {
+                var loop = new UCLoop(form, panelUnit, panelUnit, 1, null, "Loop 1", siteUnit.Settings, panel, panel.Loops[0], null,
+                    null, "Zone", true, false, null, null, null, null, null, null, null);
+                var cell = new LoopDeviceCell(loop, form.Font, 3, device, settings, 1, null, null, null);
+
+                ToolStripItem[] items = new DeviceHandler().GenerateExtraMenuItems(form, cell);
+
+                string[] expected = new[] { "EditDeviceDetails", "CopyConfiguration", "ChangeDeviceType" }.Concat(kindItems).Select(RES.GetString).ToArray();
+                Assert.Equal(expected, items.Where(i => !(i is ToolStripSeparator)).Select(i => i.Text.Replace("&", "")));
+                // Sending needs settings the device does not have yet.
+                if (kindItems.Length > 1 && typeID != Lorletor.Devices.Fire.GasReleasePanel.TYPEID)
+                    Assert.False(items.Single(i => i.Text == Translations.Format(RES.GetString(kindItems[1]))).Enabled);
+            }
+        }
+
+        /// <summary>Closes each dialog the code under test opens, counting them.</summary>
+        private static int xCloseDialogs(Action action)
+        {
+            int closed = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (f.Modal) { closed++; f.Close(); }
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return closed;
+        }
+
+        [Fact]
+        public void SendingIsRefusedForAPanelWithAnErrorAndPreparedForACleanOne()
+        {
+            var cascading = new S.FireDevice(false, false, false, false, false, 1, 0) { Address = 3, TypeID = 3, ZoneNumber = 1 };
+            cascading.Inputs[0].Trigger = (int)S.FireInput.TRIGGERTYPE.Cascade;
+            cascading.Inputs[0].Allocated.Add(new S.AllocatedEntry { Address = 3 });
+            var bad = xPanel(1, cascading);
+            var good = xPanel(2, new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = 3, ZoneNumber = 1 });
+            var siteUnit = new FireSiteUnit(new Root(new ActionHandler()), xSite(bad, good), false);
+            Lorletor.SI.Common.Defines.AppConfig.DisableLoopCalc = true;
+            try
+            {
+                SerialTransfer refused = null, prepared = null;
+                int dialogs = xCloseDialogs(() => refused = new FirePanelUnit(siteUnit, bad, new CF3000()).CreateSend());
+                Assert.Null(refused);
+                Assert.Equal(2, dialogs); // the refusal and the list of errors
+
+                dialogs = xCloseDialogs(() => prepared = new FirePanelUnit(siteUnit, good, new CF3000()).CreateSend());
+                Assert.IsType<FireConfigTransfer.Send>(prepared);
+                Assert.Equal(0, dialogs);
+            }
+            finally
+            {
+                Lorletor.SI.Common.Defines.AppConfig.DisableLoopCalc = false;
+            }
+        }
+
+        /// <summary>A retrieve whose panel has already come back.</summary>
+        private class Retrieved : FireConfigTransfer.Retrieve
+        {
+            public Retrieved(S.FirePanel panel) : base(new Version(1, 0, 0), "retrieve") { mCtrl.RecordResultSuccess(panel); }
+        }
+
+        [Fact]
+        public void ARetrievedPanelReplacesThePanelAtItsAddressOrJoinsTheSite()
+        {
+            int refreshes = 0;
+            var existing = xPanel(1);
+            var siteUnit = new FireSiteUnit(new Root(new ActionHandler { OnRefreshChildrenReq = u => refreshes++ }), xSite(existing), false);
+            Assert.True(siteUnit.SupportsRetrieve);
+            Assert.IsType<FireConfigTransfer.Retrieve>(siteUnit.CreateRetrieve());
+
+            var again = xPanel(1); again.Text = "retrieved";
+            Assert.Same(existing, siteUnit.HandleRetrieved(new Retrieved(again)));
+            Assert.Equal("retrieved", existing.Text);
+
+            var other = xPanel(4);
+            Assert.Same(other, siteUnit.HandleRetrieved(new Retrieved(other)));
+            Assert.Equal(new[] { 1, 4 }, siteUnit.Settings.EnumerateFirePanels(true).Select(p => p.Address));
+            Assert.Equal(2, refreshes);
+        }
+    }
+}
