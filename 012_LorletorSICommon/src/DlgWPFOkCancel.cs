@@ -16,7 +16,6 @@ namespace Lorletor.SI.Common
     {
         private const int BUTTONS_HEIGHT = 40;
 
-        private readonly UCWPFHost mHost;
         private readonly System.Windows.Forms.Panel pnlButtons = new System.Windows.Forms.Panel();
         private readonly Button btnOK = new Button();
         private readonly Button btnCancel = new Button();
@@ -52,9 +51,9 @@ namespace Lorletor.SI.Common
             AcceptButton = btnOK;
             CancelButton = okOnly ? btnOK : btnCancel;
 
-            mHost = new UCWPFHost(content);
-            mHost.Dock = DockStyle.Fill;
-            Controls.Add(mHost);
+            var host = new UCWPFHost(content);
+            host.Dock = DockStyle.Fill;
+            Controls.Add(host);
             Controls.Add(pnlButtons);
 
             // Start at the size the WPF content asks for, with room for the buttons.

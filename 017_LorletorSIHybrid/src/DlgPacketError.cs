@@ -163,7 +163,9 @@ namespace Lorletor.SI.Hybrid {
       // 
       this.dgvResults.AllowUserToAddRows = false;
       this.dgvResults.AllowUserToDeleteRows = false;
-      this.dgvResults.Dock = DockStyle.Fill;
+      this.dgvResults.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+      this.dgvResults.Location = new System.Drawing.Point(6, 18);
+      this.dgvResults.Size = new System.Drawing.Size(556, 236);
       this.dgvResults.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
       this.dgvResults.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.colIndex,

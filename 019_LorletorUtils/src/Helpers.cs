@@ -256,14 +256,13 @@ namespace Lorletor.Utils
         /// </summary>
         public void DisposeNotContained(Control.ControlCollection controls)
         {
-            IDisposable[] toDispose;
+            Control[] toDispose;
             lock (mItems)
             {
-                toDispose = mItems.Where(r => !(r is Control) || !controls.Contains((Control)r)).ToArray();
-                mItems.RemoveAll(r => toDispose.Contains(r));
+                toDispose = controls.OfType<Control>().Where(c => !mItems.Any(r => ReferenceEquals(r, c))).ToArray();
             }
-            foreach (var item in toDispose)
-                xDispose(item);
+            foreach (var c in toDispose)
+                xDispose(c);
         }
 
         public void Dispose()

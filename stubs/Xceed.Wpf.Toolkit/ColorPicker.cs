@@ -13,7 +13,17 @@ namespace Xceed.Wpf.Toolkit
     public class ColorPicker : ComboBox
     {
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register("SelectedColor", typeof(Color?), typeof(ColorPicker),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ColorPicker)d).xShow()));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ColorPicker)d).xSelectedColorChanged(e)));
+        public static readonly RoutedEvent SelectedColorChangedEvent = EventManager.RegisterRoutedEvent("SelectedColorChanged", RoutingStrategy.Bubble,
+            typeof(RoutedPropertyChangedEventHandler<Color?>), typeof(ColorPicker));
+
+        public event RoutedPropertyChangedEventHandler<Color?> SelectedColorChanged { add { AddHandler(SelectedColorChangedEvent, value); } remove { RemoveHandler(SelectedColorChangedEvent, value); } }
+
+        private void xSelectedColorChanged(DependencyPropertyChangedEventArgs e)
+        {
+            xShow();
+            RaiseEvent(new RoutedPropertyChangedEventArgs<Color?>((Color?)e.OldValue, (Color?)e.NewValue, SelectedColorChangedEvent));
+        }
 
         public Color? SelectedColor { get { return (Color?)GetValue(SelectedColorProperty); } set { SetValue(SelectedColorProperty, value); } }
 

@@ -16,7 +16,9 @@ namespace Xceed.Wpf.Toolkit
     public abstract class NumericUpDown<T> : ContentControl where T : struct, IComparable<T>
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(T?), typeof(NumericUpDown<T>),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((NumericUpDown<T>)d).xShow(), (d, v) => ((NumericUpDown<T>)d).xClamp((T?)v)));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((NumericUpDown<T>)d).xValueChanged(e), (d, v) => ((NumericUpDown<T>)d).xClamp((T?)v)));
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble,
+            typeof(RoutedPropertyChangedEventHandler<object>), typeof(NumericUpDown<T>));
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(T), typeof(NumericUpDown<T>),
             new FrameworkPropertyMetadata(default(T), (d, e) => d.CoerceValue(ValueProperty)));
         public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(T), typeof(NumericUpDown<T>),
@@ -28,6 +30,14 @@ namespace Xceed.Wpf.Toolkit
         public T Minimum { get { return (T)GetValue(MinimumProperty); } set { SetValue(MinimumProperty, value); } }
         public T Maximum { get { return (T)GetValue(MaximumProperty); } set { SetValue(MaximumProperty, value); } }
         public T Increment { get { return (T)GetValue(IncrementProperty); } set { SetValue(IncrementProperty, value); } }
+
+        public event RoutedPropertyChangedEventHandler<object> ValueChanged { add { AddHandler(ValueChangedEvent, value); } remove { RemoveHandler(ValueChangedEvent, value); } }
+
+        private void xValueChanged(DependencyPropertyChangedEventArgs e)
+        {
+            xShow();
+            RaiseEvent(new RoutedPropertyChangedEventArgs<object>(e.OldValue, e.NewValue, ValueChangedEvent));
+        }
 
         private readonly TextBox mText = new TextBox { VerticalContentAlignment = VerticalAlignment.Center };
 

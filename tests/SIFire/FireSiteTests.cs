@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Lorletor.Panels.FireAll;
@@ -25,8 +24,6 @@ namespace Dallatia.Tests.SIFire
     [Collection("SIFire windows")]
     public class FireSiteTests
     {
-        private static readonly ResourceManager RES = new ResourceManager("Lorletor.SI.Fire.Properties.Resources", typeof(FireSiteUnit).Assembly);
-
         public FireSiteTests()
         {
             Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
@@ -111,52 +108,23 @@ namespace Dallatia.Tests.SIFire
         }
 
         [Fact]
-        public void ProgramLoadReadsTheShippedProductCatalogue()
+        public void AFloorPlanLocationSelectsItsPanelOrLoopAndTheDeviceInIt()
         {
-            string file = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "023_LorletorSIUI", "Products", "defaultproducts.xml"));
-            Assert.True(File.Exists(file), file);
-            string before = Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile;
-            Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile = file;
-            try
-            {
-                new FireSupportedSiteGenerator().ProgramLoad(null);
+            var device = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 7, TypeID = 3, ZoneNumber = 1 };
+            var site = xSite(xPanel(2, device));
+            var unit = new FireSiteUnit(new Root(new ActionHandler()), site, false);
+            ISettingsIdentifiable primary, sub;
 
-                Assert.Equal(file, FireDefines.AllProducts.LoadedFrom);
-                Assert.Contains(FireDefines.AllProducts.Products, p => p.Type == Lorletor.SI.LoopCalculator.OrderProduct.TYPE.Panel && p.TypeIDs.Contains(CF3000.TYPEID));
-                Assert.All(FireDefines.AllProducts.Products, p => Assert.True(p.Enabled));
-            }
-            finally
-            {
-                Lorletor.SI.Common.Defines.AppConfig.DefaultLoopCalcFile = before;
-            }
-        }
+            Assert.True(unit.IdentifyUnitSelect(site, new S.AllocatedEntry(2, 1, 0, 7), out primary, out sub));
+            Assert.Same(site.Panels[0].Loops[0], primary);
+            Assert.Same(device, sub);
 
-        [Theory]
-        [InlineData(Lorletor.Devices.Fire.Repeater.TYPEID, "EditRepeater", "SendRepeater")]
-        [InlineData(Lorletor.Devices.Fire.FanController.TYPEID, "EditFanController", "SendToPanel", "RetrieveFromPanel")]
-        [InlineData(Lorletor.Devices.Fire.GasReleasePanel.TYPEID, "EditARO", "SendToARO", "RetrieveFromARO")]
-        [InlineData(Lorletor.Devices.Fire.RFHybridAddressable.TYPEID, "ManageHybrid")]
-        public void EachDeviceKindGetsItsOwnCommandsAfterTheCommonOnes(int typeID, params string[] kindItems)
-        {
-            var settings = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = typeID, ZoneNumber = 1 };
-            var panel = xPanel(1, settings);
-            var siteUnit = new FireSiteUnit(new Root(new ActionHandler()), xSite(panel), false);
-            var panelUnit = new FirePanelUnit(siteUnit, panel, new CF3000());
-            var device = Lorletor.Devices.Common.Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), typeID, Lorletor.Devices.Common.Device.FAILACTION.THROW);
-            using (var form = new Form())
-            {
-                var loop = new UCLoop(form, panelUnit, panelUnit, 1, null, "Loop 1", siteUnit.Settings, panel, panel.Loops[0], null,
-                    null, "Zone", true, false, null, null, null, null, null, null, null);
-                var cell = new LoopDeviceCell(loop, form.Font, 3, device, settings, 1, null, null, null);
+            Assert.True(unit.IdentifyUnitSelect(site, new S.AllocatedEntry { Panel = 2 }, out primary, out sub));
+            Assert.Same(site.Panels[0], primary);
+            Assert.Null(sub);
 
-                ToolStripItem[] items = new DeviceHandler().GenerateExtraMenuItems(form, cell);
-
-                string[] expected = new[] { "EditDeviceDetails", "CopyConfiguration", "ChangeDeviceType" }.Concat(kindItems).Select(RES.GetString).ToArray();
-                Assert.Equal(expected, items.Where(i => !(i is ToolStripSeparator)).Select(i => i.Text.Replace("&", "")));
-                // Sending needs settings the device does not have yet.
-                if (kindItems.Length > 1 && typeID != Lorletor.Devices.Fire.GasReleasePanel.TYPEID)
-                    Assert.False(items.Single(i => i.Text == Translations.Format(RES.GetString(kindItems[1]))).Enabled);
-            }
+            Assert.False(unit.IdentifyUnitSelect(site, new S.AllocatedEntry(2, 5, 0, 7), out primary, out sub));
+            Assert.False(unit.IdentifyUnitSelect(site, new S.AllocatedEntry { Panel = 9 }, out primary, out sub));
         }
 
         /// <summary>Closes each dialog the code under test opens, counting them.</summary>

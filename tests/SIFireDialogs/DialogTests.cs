@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Lorletor.Devices.Common;
+using Lorletor.Devices.Fire;
+using Lorletor.Panels.FireAll;
+using Lorletor.SI.Common;
+using Lorletor.SI.Fire;
+using Lorletor.SI.LoopCalculator;
+using Lorletor.Utils;
+using Lorletor.Utils.XML;
+using Xunit;
+using S = Lorletor.SI.Config.SISettings;
+using Device = Lorletor.Devices.Common.Device;
+
+namespace Dallatia.Tests.SIFireDialogs
+{
+    /// <summary>
+    /// The Fire site's dialogs, each shown under Xvfb with made-up settings and driven through its
+    /// own controls. A FireSite's constructor makes its FloorView, whose WPF colours cannot load
+    /// under Mono, so the sites here are made without running that constructor.
+    /// </summary>
+    [Collection("SIFireDialogs windows")]
+    public class DialogTests
+    {
+        public DialogTests()
+        {
+            Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        private static T C<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>Shows the dialog, lets the test work its controls, then presses OK.</summary>
+        private static void xRun(Form dlg, Action<Form> edit)
+        {
+            dlg.Show();
+            edit(dlg);
+            C<Button>(dlg, "btnOK").PerformClick();
+            Assert.Equal(DialogResult.OK, dlg.DialogResult);
+        }
+
+        private static S.FireSite xSite(params S.FirePanel[] panels)
+        {
+            var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
+            typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);
+            site.Panels = new SettingsList<S.FirePanel>();
+            site.Panels.AddRange(panels);
+            site.GridMap = new S.FireGridMap();
+            site.InputSets = new S.FireInputSets();
+            site.OutputSets = new S.FireOutputSets();
+            return site;
+        }
+
+        private static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
+        {
+            var loop = new S.FireLoop { Number = 1 };
+            loop.Devices.AddRange(devices);
+            var panel = new S.FirePanel { Address = address, Text = "Panel " + address, TypeID = CF3000.TYPEID };
+            panel.Loops.Add(loop);
+            return panel;
+        }
+
+        private static S.FireDevice xDevice(int typeID, int address, int inputs, int outputs)
+        {
+            return new S.FireDevice(false, false, false, false, false, inputs, outputs) { Address = address, TypeID = typeID, ZoneNumber = 1, Text = "Device " + address };
+        }
+
+        private static Device xCreate(int typeID)
+        {
+            return Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), typeID, Device.FAILACTION.THROW);
+        }
+
+        [Fact]
+        public void EditTextHandsBackTheTypedText()
+        {
+            using (var dlg = new DlgEditText("Edit zone", "Zone", "Hall"))
+            {
+                Assert.Equal("Hall", dlg.Value);
+                xRun(dlg, d => C<TextBox>(d, "txtValue").Text = "Kitchen");
+                Assert.Equal("Kitchen", dlg.Value);
+            }
+        }
+
+        [Fact]
+        public void SelectZoneOffersTheFreeZonesBySiteNumberAndHandsBackTheCheckedOnes()
+        {
+            using (var dlg = new DlgSelectZone("Zone", "Zones", null, 101, 4, true))
+            {
+                dlg.InitAddExistingCombinedZone(103, "Kitchen");
+                dlg.InitAddTakenZone(1);
+                dlg.InitBuildAvailableZones();
+                xRun(dlg, d =>
+                {
+                    var items = C<ListView>(d, "lvZones").Items.Cast<ListViewItem>().ToList();
+                    // Zone 1 is taken; zones 2 to 4 show as 102 to 104, 103 with its site name.
+                    Assert.Equal(new[] { "102", "103", "104" }, items.Select(i => i.Text));
+                    Assert.Equal(new[] { "Zone 102", "Kitchen", "Zone 104" }, items.Select(i => i.SubItems[1].Text));
+                    items[1].Checked = true;
+                    // Renaming the selected zone picks it as well.
+                    items[2].Selected = true;
+                    C<TextBox>(d, "txtText").Text = "Store";
+                });
+                Assert.Equal(new[] { "3 Kitchen", "4 Store" }, dlg.SelectedZones.Select(z => z.RealZone + " " + z.Text));
+            }
+        }
+
+        [Fact]
+        public void SelectZoneInSingleModeHandsBackTheSelectedZone()
+        {
+            using (var dlg = new DlgSelectZone("Zone", "Zones", null, 1, 3, false))
+            {
+                dlg.InitBuildAvailableZones();
+                xRun(dlg, d => C<ListView>(d, "lvZones").Items[2].Selected = true);
+                Assert.Equal(3, dlg.SelectedZones.Single().RealZone);
+            }
+        }
+
+        [Fact]
+        public void AddEstDeviceHandsBackTheChosenDeviceType()
+        {
+            var devices = new List<Device> { xCreate(GasReleasePanel.TYPEID), xCreate(FanController.TYPEID) };
+            using (var dlg = new DlgAddEstDevice(devices))
+            {
+                xRun(dlg, d =>
+                {
+                    Assert.Same(devices[0], dlg.Selected);
+                    C<ListView>(d, "lvDevices").Items[1].Selected = true;
+                });
+                Assert.Same(devices[1], dlg.Selected);
+            }
+        }
+
+        [Fact]
+        public void AddGasSlaveHandsBackTheSlaveTypeAndAddress()
+        {
+            using (var dlg = new DlgAddGasSlave(GasReleasePanel.sCreateSlaveDevices()))
+            {
+                xRun(dlg, d =>
+                {
+                    C<ComboBox>(d, "cboType").SelectedIndex = 2;
+                    C<NumericUpDown>(d, "numAddress").Value = 7;
+                });
+                Assert.Equal(3, dlg.Device.TypeID);
+                Assert.Equal(7, dlg.Address);
+            }
+        }
+
+        [Fact]
+        public void AccessoriesAreTheCataloguesCodedRowsOfNoKnownKind()
+        {
+            var products = new List<OrderProduct>();
+            FireDefines.AllProducts = new OrderProducts();
+            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "", Name = "Heading", Type = OrderProduct.TYPE.Category });
+            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "AUX1", Name = "Aux board", Type = OrderProduct.TYPE.AuxBoard });
+            DlgAccessories.sGetProducts(new CF3000(), products);
+            Assert.Equal(new[] { "NA" }, products.Select(p => p.ID));
+
+            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "BOX1", ProductID = "BOX1", Name = "Back box", Type = OrderProduct.TYPE.Category });
+            DlgAccessories.sGetProducts(new CF3000(), products);
+            Assert.Equal(new[] { "BOX1" }, products.Select(p => p.ID));
+        }
+
+        [Fact]
+        public void AccessoriesAddedAndDeletedChangeThePanelsAccessoryList()
+        {
+            FireDefines.AllProducts = new OrderProducts();
+            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "BOX1", ProductID = "B-1", Name = "Back box", Type = OrderProduct.TYPE.Category });
+            var settings = new S.FirePanel();
+            settings.LCAccessoryProds.Add(new S.FireLCAddable { ProductCode = "OLD", Amount = 2 });
+            using (var dlg = new DlgAccessories(new CF3000(), settings))
+            {
+                xRun(dlg, d =>
+                {
+                    var grid = C<DataGridView>(d, "dgvProducts");
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                    C<Button>(d, "btDelete").PerformClick();
+                    C<Button>(d, "btAdd").PerformClick();
+                    Assert.Equal("B-1: Back box", grid.Rows[0].Cells[0].Value);
+                });
+                Assert.Equal(new[] { "BOX1 1" }, settings.LCAccessoryProds.Select(p => p.ProductCode + " " + p.Amount));
+            }
+        }
+
+        [Fact]
+        public void EditInputSetOffersOnlyFreeDevicesWithInputsAndHandsBackTheSet()
+        {
+            var panel = xPanel(1, xDevice(3, 1, 1, 0), xDevice(3, 2, 1, 0), xDevice(3, 3, 0, 1), xDevice(3, 4, 1, 0));
+            var site = xSite(panel);
+            var sets = new S.FireInputSets();
+            var other = new S.FireInputSet { Name = "Other" };
+            other.Devices.Add(new S.AllocatedEntry(1, 1, 0, 4));
+            sets.AddSet(other);
+            var set = new S.FireInputSet();
+            set.Devices.Add(new S.AllocatedEntry(1, 1, 0, 2));
+
+            using (var dlg = new DlgEditInputSet(set, sets, site))
+            {
+                xRun(dlg, d =>
+                {
+                    var list = C<UCAllocationList>(d, "ucAllocationList");
+                    // Device 3 has no input and device 4 belongs to the other set.
+                    Assert.Equal(new[] { 1, 2 }, list.Available.Cast<S.AllocatedEntry>().Select(e => e.Address));
+                    Assert.Equal("Input 2", C<TextBox>(d, "txtName").Text);
+                    C<NumericUpDown>(d, "numZone").Value = 5;
+                    C<CheckBox>(d, "chkDayNight").Checked = true;
+                    C<CheckBox>(d, "chkSetZoneName").Checked = false;
+                });
+            }
+            Assert.Equal("Input 2", set.Name);
+            Assert.Equal(5, set.ZoneNumber);
+            Assert.False(set.SetZoneName);
+            Assert.True(set.InputMode.DayNight);
+            Assert.Equal(new[] { 2 }, set.Devices.Select(e => e.Address));
+        }
+
+        [Fact]
+        public void FireReportOptionsReachTheReport()
+        {
+            var panel = xPanel(1, xDevice(3, 1, 1, 0));
+            panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
+            panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 1 });
+            var site = xSite(panel);
+            var report = new FireReport(site, null, null, null);
+            using (var dlg = new DlgFireReport(report, site, 1, null, null))
+            {
+                xRun(dlg, d =>
+                {
+                    Assert.Equal(1, ((Option)C<ComboBox>(d, "cboPanel").SelectedItem).Value);
+                    C<ComboBox>(d, "cboLoop").SelectedIndex = 1;
+                    C<ComboBox>(d, "cboZone").SelectedIndex = 1;
+                    C<CheckBox>(d, "chkLoopDetails").Checked = true;
+                });
+            }
+            Assert.Equal(RES("ZoneReport"), report.Name);
+            Assert.EndsWith("overview.xslt", report.XSLTPath);
+            var sent = report.XSLTParams;
+            Assert.Equal("1", sent["onlypanel"]);
+            Assert.Equal("1", sent["onlyloopno"]);
+            Assert.Equal("1", sent["onlyzoneno"]);
+            Assert.Equal("true", sent["showloopdetails"]);
+            Assert.Equal("false", sent["showzonegroups"]);
+            Assert.False(sent.ContainsKey("onlydevicetype"));
+        }
+
+        private static string RES(string name)
+        {
+            return new System.Resources.ResourceManager("Lorletor.SI.Fire.Properties.Resources", typeof(FireReport).Assembly).GetString(name);
+        }
+
+        [Fact]
+        public void FanControllerSlavesAddedGetSixChannelsAndTheirSettings()
+        {
+            var target = xDevice(3, 1, 0, 1);
+            var fc = new S.FireDevice(xCreate(FanController.TYPEID)) { Address = 2, TypeID = FanController.TYPEID, ZoneNumber = 1 };
+            var panel = xPanel(1, target, fc);
+            var site = xSite(panel);
+            var settings = (S.FireDevice)fc.Clone();
+
+            using (var dlg = new DlgFanController(site, panel, panel.Loops[0], settings, xCreate(FanController.TYPEID), new CF3000()))
+            {
+                xRun(dlg, d =>
+                {
+                    C<Button>(d, "btAdd").PerformClick();
+                    C<Button>(d, "btAdd").PerformClick();
+                    C<TextBox>(d, "txtName").Text = "Car park";
+                    C<ComboBox>(d, "cboType").SelectedIndex = 1;
+                    Assert.Equal(6, C<TabControl>(d, "tabChannels").TabPages.Count);
+                });
+            }
+            Assert.Equal(new[] { "0 0 ", "1 1 Car park" }, settings.FanController.Slaves.Select(s => s.Address + " " + s.TypeID + " " + s.Text));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, settings.FanController.Slaves[1].Channels.Select(c => c.Number));
+            // The dialog worked on the clone it was given.
+            Assert.Empty(fc.FanController.Slaves);
+        }
+
+        [Fact]
+        public void LoopDetailCountsTheDevicesOfEachTypeAndListsTheZones()
+        {
+            var panel = xPanel(1, xDevice(GasReleasePanel.TYPEID, 1, 0, 0), xDevice(FanController.TYPEID, 2, 0, 0), xDevice(GasReleasePanel.TYPEID, 3, 0, 0));
+            panel.ZoneBaseAddress = 11;
+            panel.Zones.Add(new S.FireZone { Number = 2, Text = "Hall" });
+            panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 2 });
+            var supported = new Dictionary<int, Device> { { GasReleasePanel.TYPEID, xCreate(GasReleasePanel.TYPEID) } };
+
+            using (var uc = new UCLoopDetail(panel, panel.Loops[0], supported))
+            {
+                Assert.Equal(new[] { supported[GasReleasePanel.TYPEID].DeviceTypeName + " 2", FanController.TYPEID + " 1" },
+                    C<ListView>(uc, "lvDevices").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
+                Assert.Equal("3", C<Label>(uc, "lblDevicesCount").Text);
+                ListViewItem zone = C<ListView>(uc, "lvZones").Items.Cast<ListViewItem>().Single();
+                Assert.Equal("12 Hall", zone.Text + " " + zone.SubItems[1].Text);
+            }
+        }
+
+        private class Root : Unit
+        {
+            public Root() : base(null, new ActionHandler()) { }
+            public override System.Drawing.Image Icon16 { get { return null; } }
+            public override System.Drawing.Image Icon32 { get { return null; } }
+            public override System.Drawing.Image Icon64 { get { return null; } }
+            public override string Title { get { return "root"; } }
+            public override ISettingsIdentifiable ID { get { return null; } }
+        }
+
+        /// <summary>Builds the device's properties page under a loop grid of its site.</summary>
+        private static UCFireDeviceProps xProps(Form form, S.FireSite site, S.FirePanel panel, S.FireDevice settings)
+        {
+            var siteUnit = new FireSiteUnit(new Root(), site, false);
+            var panelUnit = new FirePanelUnit(siteUnit, panel, new CF3000());
+            var device = xCreate(settings.TypeID);
+            var loop = new UCLoop(form, panelUnit, panelUnit, 1, null, "Loop 1", siteUnit.Settings, panel, panel.Loops[0], null,
+                null, "Zone", true, false, null, null, null, null, null, null, null);
+            var cell = new LoopDeviceCell(loop, form.Font, settings.Address, device, settings, 1, null, null, null);
+            return new UCFireDeviceProps(settings, panel.Loops[0], (Lorletor.Devices.Fire.FireDevice)device, new CF3000(), loop, cell);
+        }
+
+        [Fact]
+        public void DevicePropertiesWriteNameZoneAndVolumeToTheDevice()
+        {
+            var sounder = new S.FireDevice(true, false, false, false, false, 0, 1) { Address = 4, TypeID = GasReleasePanel.TYPEID, ZoneNumber = 1, Text = "Old" };
+            var panel = xPanel(1, sounder);
+            panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 1 });
+            panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 2 });
+            using (var form = new Form())
+            {
+                var uc = xProps(form, xSite(panel), panel, sounder);
+                form.Controls.Add(uc);
+                form.Show();
+                C<TextBox>(uc, "txtText").Text = "Stairs";
+                C<ComboBox>(uc, "cboZone").SelectedIndex = 1;
+                C<ComboBox>(uc, "cboVolume").SelectedIndex = (int)S.FireSounder.VOLUME.High;
+                Assert.True(C<ComboBox>(uc, "cboZone").Enabled);
+            }
+            Assert.Equal("Stairs", sounder.Text);
+            Assert.Equal(2, sounder.ZoneNumber);
+            Assert.Equal((int)S.FireSounder.VOLUME.High, sounder.Sounder.Volume);
+        }
+
+        [Fact]
+        public void DevicePropertiesKeepTheZoneOfADeviceTheGridMapPlaces()
+        {
+            var device = xDevice(GasReleasePanel.TYPEID, 4, 1, 0);
+            var panel = xPanel(1, device);
+            var site = xSite(panel);
+            var set = new S.FireInputSet { Name = "Set" };
+            set.Devices.Add(new S.AllocatedEntry(1, 1, 0, 4));
+            site.InputSets.AddSet(set);
+            site.GridMap.Enabled = true;
+            using (var form = new Form())
+            {
+                var uc = xProps(form, site, panel, device);
+                Assert.False(C<ComboBox>(uc, "cboZone").Enabled);
+            }
+        }
+    }
+}
