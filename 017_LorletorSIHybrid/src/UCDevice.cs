@@ -215,7 +215,7 @@ namespace Lorletor.SI.Hybrid
         this.lblSource.Visible = false;
       }
 
-      // These two only apply to smoke and wideband sensors
+      // These two only apply to sounders and detectors with a sounder
       if ( category == RFDevices.DEVITECATEGORY.Sounder 
         || category == RFDevices.DEVITECATEGORY.DetectorAV )
       {

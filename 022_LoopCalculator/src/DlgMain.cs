@@ -319,7 +319,7 @@ namespace LoopCalculator
             {			
 				// Descriptions are refreshed from the active catalogue before writing.
 				mSettings.UpdateProductDescriptions(Program.ProductsByID);
-                Settings.sSave(file, mSettings);
+                mSettings.Save(file);
 
                 mSettingsFilePath = file;
                 // The snapshot is replaced only after a successful write, so a failed save leaves
