@@ -18,7 +18,7 @@ namespace Dallatia.Tests.SICommon
         {
             // An object made without its constructor must not reach a finalizer (a control's would
             // run Dispose on it).
-            foreach (var type in new[] { typeof(SISettings.FireSite), typeof(SISettings.ECSite), typeof(UCLoop), typeof(TestPanelUnit) })
+            foreach (var type in new[] { typeof(SISettings.FireSite), typeof(SISettings.ECSite), typeof(UCLoop), typeof(FloorViewUnit), typeof(TestPanelUnit) })
                 System.GC.SuppressFinalize(FormatterServices.GetUninitializedObject(type));
         }
     }

@@ -1,2 +1,0 @@
-using Xunit;
-namespace Dallatia.Tests.LoopCalc { public class Probe { [Fact] public void P() { var a = System.Reflection.Assembly.GetEntryAssembly(); System.Console.WriteLine("ENTRY=" + (a == null ? "null" : a.Location) + " CWD=" + System.Environment.CurrentDirectory + " BASE=" + System.AppDomain.CurrentDomain.BaseDirectory); Assert.True(false, "ENTRY=" + (a == null ? "null" : a.Location) + " CWD=" + System.Environment.CurrentDirectory); } } }
