@@ -43,10 +43,12 @@ namespace Dallatia.Tests.LoopCalc
         /// </summary>
         public static string Start()
         {
+            System.IO.File.AppendAllText("/tmp/lc/trace.txt", "start entry=" + Assembly.GetEntryAssembly() + "\n");
             if (!msRan)
             {
                 AppDomain.CurrentDomain.ExecuteAssembly(Exe, new[] { "/licensed" });
                 msRan = true;
+                System.IO.File.AppendAllText("/tmp/lc/trace.txt", "ran entry=" + Assembly.GetEntryAssembly() + "\n");
             }
             string imported = Path.Combine(Path.GetTempPath(), "lc-imported-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(imported);
@@ -84,7 +86,8 @@ namespace Dallatia.Tests.LoopCalc
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(r => r.Modal).ToArray())
+                    System.IO.File.AppendAllText("/tmp/lc/trace.txt", "tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(r => r.GetType().Name)) + "\n");
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                     {
                         FieldInfo text = f.GetType().GetField("msgbox_text", ALL);
                         if (text != null)
