@@ -19,7 +19,9 @@ namespace Dallatia.Tests.SIFire
 {
     /// <summary>
     /// The Fire site's unit tree. A FireSite's constructor makes its FloorView, whose WPF colours
-    /// cannot load under Mono, so the sites here are made without running that constructor.
+    /// cannot load under Mono, so the sites here are made without running that constructor. The
+    /// site's children (FloorViewUnit) and the loop view with its device menu (UCLoop) hold
+    /// FloorView fields and are not built here.
     /// </summary>
     [Collection("SIFire windows")]
     public class FireSiteTests
@@ -125,35 +127,6 @@ namespace Dallatia.Tests.SIFire
 
             Assert.False(unit.IdentifyUnitSelect(site, new S.AllocatedEntry(2, 5, 0, 7), out primary, out sub));
             Assert.False(unit.IdentifyUnitSelect(site, new S.AllocatedEntry { Panel = 9 }, out primary, out sub));
-        }
-
-        [Theory]
-        [InlineData(Lorletor.Devices.Fire.Repeater.TYPEID, "EditRepeater", "SendRepeater")]
-        [InlineData(Lorletor.Devices.Fire.FanController.TYPEID, "EditFanController", "SendToPanel", "RetrieveFromPanel")]
-        [InlineData(Lorletor.Devices.Fire.GasReleasePanel.TYPEID, "EditARO", "SendToARO", "RetrieveFromARO")]
-        [InlineData(Lorletor.Devices.Fire.RFHybridAddressable.TYPEID, "ManageHybrid")]
-        public void EachDeviceKindGetsItsOwnCommandsAfterTheCommonOnes(int typeID, params string[] kindItems)
-        {
-            var res = new System.Resources.ResourceManager("Lorletor.SI.Fire.Properties.Resources", typeof(FireSiteUnit).Assembly);
-            var settings = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = typeID, ZoneNumber = 1 };
-            var panel = xPanel(1, settings);
-            var siteUnit = new FireSiteUnit(new Root(new ActionHandler()), xSite(panel), false);
-            var panelUnit = new FirePanelUnit(siteUnit, panel, new CF3000());
-            var device = Lorletor.Devices.Common.Device.sCreate(typeof(Lorletor.Devices.Fire.FireDevice), typeID, Lorletor.Devices.Common.Device.FAILACTION.THROW);
-            using (var form = new Form())
-            {
-                var loop = new UCLoop(form, panelUnit, panelUnit, 1, null, "Loop 1", siteUnit.Settings, panel, panel.Loops[0], null,
-                    null, "Zone", true, false, null, null, null, null, null, null, null);
-                var cell = new LoopDeviceCell(loop, form.Font, 3, device, settings, 1, null, null, null);
-
-                ToolStripItem[] items = new DeviceHandler().GenerateExtraMenuItems(form, cell);
-
-                var expected = new[] { "EditDeviceDetails", "CopyConfiguration", "ChangeDeviceType" }.Concat(kindItems).Select(n => Translations.Format(res.GetString(n)));
-                Assert.Equal(expected, items.Where(i => !(i is ToolStripSeparator)).Select(i => i.Text));
-                // Sending needs repeater or fan controller settings the new device does not have yet.
-                if (typeID == Lorletor.Devices.Fire.Repeater.TYPEID || typeID == Lorletor.Devices.Fire.FanController.TYPEID)
-                    Assert.False(items.Single(i => i.Text == Translations.Format(res.GetString(kindItems[1]))).Enabled);
-            }
         }
 
         /// <summary>Closes each dialog the code under test opens, counting them.</summary>
