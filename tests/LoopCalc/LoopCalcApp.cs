@@ -39,21 +39,37 @@ namespace Dallatia.Tests.LoopCalc
         /// <summary>
         /// Runs the program once with /licensed, which ends at once: that makes it the entry
         /// assembly, whose folder holds the bundled product sets. Then loads the sets with an empty
-        /// folder of imported sets and activates the Fire set.
+        /// folder of imported sets and activates the Fire set. The plug-in scan (panel and device
+        /// classes) is pointed at the test folder and made again.
         /// </summary>
         public static string Start()
         {
-            System.IO.File.AppendAllText("/tmp/lc/trace.txt", "start entry=" + Assembly.GetEntryAssembly() + "\n");
             if (!msRan)
             {
                 AppDomain.CurrentDomain.ExecuteAssembly(Exe, new[] { "/licensed" });
                 msRan = true;
-                System.IO.File.AppendAllText("/tmp/lc/trace.txt", "ran entry=" + Assembly.GetEntryAssembly() + "\n");
+                // The test runner may run a shadow copy of the program: its bundled sets go
+                // beside that copy, and plug-ins are looked for in the test folder.
+                string exeDir = Path.GetDirectoryName(Program.Assembly.Location);
+                Directory.CreateDirectory(Path.Combine(exeDir, "Products"));
+                foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Products"), "*.xml"))
+                    File.Copy(file, Path.Combine(exeDir, "Products", Path.GetFileName(file)), true);
+                // Mono looks for the native stand-ins beside the assembly that calls them.
+                string utilsDir = Path.GetDirectoryName(typeof(Lorletor.Utils.ProgressBarText).Assembly.Location);
+                foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "lib*.so"))
+                    if (!File.Exists(Path.Combine(utilsDir, Path.GetFileName(file))))
+                        File.Copy(file, Path.Combine(utilsDir, Path.GetFileName(file)));
             }
+            // The panel and device assemblies are loaded first, so the scan of the test folder
+            // finds the instances the tests use.
+            GC.KeepAlive(new[] { typeof(Lorletor.Panels.FireAll.FirePanel), typeof(Lorletor.Devices.Fire.FireDevice) });
+            Lorletor.Utils.Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
+            typeof(Lorletor.Utils.Reflection).GetField("assemblyTypesCache", ALL).SetValue(null, null);
             string imported = Path.Combine(Path.GetTempPath(), "lc-imported-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(imported);
             Program.GetField("ImportedXMLDataPath").SetValue(null, imported);
             Call(Program, "sLoadProductSets", (object)null);
+
             Call(Program, "sLoadProducts", null, ProductSets.First(r => r.ID == "Fire"));
             return imported;
         }
@@ -76,17 +92,21 @@ namespace Dallatia.Tests.LoopCalc
         }
 
         /// <summary>
-        /// Answers every modal window the program opens while action runs: message boxes get
-        /// answer, a DlgEditList is confirmed. Returns the texts of the message boxes.
+        /// Answers every window the program opens while action runs: message boxes get answer,
+        /// a DlgEditList is confirmed, and after 30 s anything still open is closed, so a test
+        /// cannot hang. Returns the texts of the message boxes.
         /// </summary>
         public static List<string> Answering(DialogResult answer, Action action)
         {
             var seen = new List<string>();
+            int ticks = 0;
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    System.IO.File.AppendAllText("/tmp/lc/trace.txt", "tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(r => r.GetType().Name)) + "\n");
+                    if (++ticks > 300)
+                        foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                            f.Close();
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                     {
                         FieldInfo text = f.GetType().GetField("msgbox_text", ALL);

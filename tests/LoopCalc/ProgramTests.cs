@@ -41,8 +41,8 @@ namespace Dallatia.Tests.LoopCalc
             Directory.CreateDirectory(userImported);
             string setFile = sSave(userImported, sSet("LcTestSecond", 1, DateTime.Now));
             string quote = Path.Combine(imported, "start.lcq");
-            QuoteSettings q = App.Quote(3);
-            q.ProductSet = string.Empty;
+            // No panels: the window then paints no loop bars, which need MONO_VISUAL_STYLES=gtkplus.
+            var q = new QuoteSettings { ProductSet = string.Empty };
             q.Setup.Name = "Start site";
             q.Save(quote);
 
@@ -62,7 +62,8 @@ namespace Dallatia.Tests.LoopCalc
             timer.Start();
             try
             {
-                AppDomain.CurrentDomain.ExecuteAssembly(App.Exe, new[] { "/productset:LcTestSecond", quote, "/skipargs", "ignored.lcq" });
+                App.Answering(DialogResult.No, () =>
+                    AppDomain.CurrentDomain.ExecuteAssembly(App.Exe, new[] { "/productset:LcTestSecond", quote, "/skipargs", "ignored.lcq" }));
             }
             finally
             {
@@ -99,7 +100,11 @@ namespace Dallatia.Tests.LoopCalc
             string v3 = sSave(Path.GetTempPath(), sSet("Fire", 3, new DateTime(2024, 3, 1)));
             string v2 = sSave(Path.GetTempPath(), sSet("Fire", 2, new DateTime(2024, 2, 1)));
 
-            Assert.True((bool)App.Call(App.Program, "sImportProductFile", null, v3));
+            using (var dlg = new DlgImportProducts { FilePath = v3 })
+            {
+                App.Answering(DialogResult.OK, () => App.Call(dlg, "btImport_Click", null, EventArgs.Empty));
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            }
             Assert.Equal(3, App.Products.Version);
 
             bool imported = true;
