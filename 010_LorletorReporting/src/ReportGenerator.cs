@@ -32,7 +32,8 @@ namespace Lorletor.Reporting
             xsl.Load(XSLTPath);
 
             // Translation runs on the loaded stylesheet document before compiling, so the compiled
-            // transform already holds the translated texts.
+            // transform already holds the translated texts, with the cultures of this thread.
+            Cultures.InitCultures();
             Cultures.ResourceTranslate(xsl.DocumentElement);
 
             var _transform = new XslCompiledTransform();

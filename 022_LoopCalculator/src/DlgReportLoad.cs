@@ -40,9 +40,6 @@ namespace LoopCalculator
             Refresh();
             try
             {
-                // The report generator translates the stylesheet's texts with the cultures of
-                // this thread.
-                Cultures.InitCultures();
                 mGenerate();
                 DialogResult = DialogResult.OK;
             }

@@ -172,7 +172,6 @@ namespace Dallatia.Tests.LoopCalc
             var results = new UCResults();
             results.Settings = q;
 
-            Lorletor.Utils.Cultures.InitCultures();
             string load = Path.Combine(dir, "load.html");
             LoopCalcReport.Generate(DlgReportLoad.sGetXSLTPath(DlgReportLoad.LOAD_REPORT_XSLT), DlgReportLoad.sBuildCalcData(results, q),
                 new ReportParams(), null, load);

@@ -24,7 +24,6 @@ namespace Dallatia.Tests.WPF
                     "</xsl:stylesheet>");
                 string output = Path.Combine(dir, "out.xml");
                 Reflection.InitReflection(System.AppDomain.CurrentDomain.BaseDirectory);
-                Cultures.InitCultures();
                 var parameters = new ReportParams { { "site", "North" } };
 
                 using (var logo = new Bitmap(2, 2))
