@@ -497,9 +497,12 @@ namespace Dallatia.Stubs.HubSim
 
         byte[] xStartEnableDisable(bool enable, string target, byte index, byte ackCode, bool echo)
         {
-            bool wasStarted = mStarted && mMode == (enable ? ENABLE : DISABLE);
-            byte[] reply = xStart(enable ? ENABLE : DISABLE, index, ackCode, echo);
-            if (!wasStarted && mStarted)
+            byte mode = enable ? ENABLE : DISABLE;
+            bool wasStarted = mStarted && mMode == mode;
+            byte[] reply = xStart(mode, index, ackCode, echo);
+            // Only a session of this kind that this request started applies it; a busy reply
+            // leaves another session's start as it is.
+            if (!wasStarted && mStarted && mMode == mode)
                 xEnableDisable(enable, target, index);
             return reply;
         }

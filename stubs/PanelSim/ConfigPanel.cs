@@ -46,7 +46,8 @@ namespace Dallatia.Stubs.PanelSim
             mLog = log;
         }
 
-        static byte[] sVersionPacket(Version v)
+        /// <summary>A version as major, minor, build and their byte sum (the repeater gives its own the same way).</summary>
+        internal static byte[] sVersionPacket(Version v)
         {
             var p = new byte[] { (byte)v.Major, (byte)v.Minor, (byte)Math.Max(0, v.Build), 0 };
             p[3] = Sums.Sum8(p, 1);

@@ -38,8 +38,7 @@ namespace Dallatia.Stubs.PanelSim
             mLink.Discard();
             mLink.Write(REPEATER_ACK);
             mLink.Await(REPEATER_ACK, 60000);
-            int build = Math.Max(0, version.Build);
-            mLink.Write((byte)version.Major, (byte)version.Minor, (byte)build, (byte)(version.Major + version.Minor + build));
+            mLink.Write(ConfigPanel.sVersionPacket(version));
             mLink.Await(REPEATER_ACK, mLink.TimeoutMS);
 
             byte[] pc = xRepeaterPacket(4);
