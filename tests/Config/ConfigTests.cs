@@ -17,7 +17,7 @@ namespace Dallatia.Tests.Config
     /// </summary>
     public class ConfigTests
     {
-        static S.FireSite sSite(params S.FirePanel[] panels)
+        internal static S.FireSite sSite(params S.FirePanel[] panels)
         {
             var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
             typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
+using Dallatia.Tests.Config;
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.FireAll;
@@ -25,15 +24,6 @@ namespace Dallatia.Tests.FireTrans
         public FireConfigTransferTests(PanelSimFixture sim)
         {
             mSim = sim;
-        }
-
-        internal static S.FireSite sSite(params S.FirePanel[] panels)
-        {
-            var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
-            typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);
-            site.Panels = new SettingsList<S.FirePanel>();
-            site.Panels.AddRange(panels);
-            return site;
         }
 
         static S.FireDevice sAdd(S.FireLoop loop, int address, int zone, string text, int typeID)
@@ -107,7 +97,7 @@ namespace Dallatia.Tests.FireTrans
 
         string xSend(S.FirePanel panel, string command)
         {
-            var send = new FireConfigTransfer.Send(PC, "send", sSite(panel), panel, false, false);
+            var send = new FireConfigTransfer.Send(PC, "send", ConfigTests.sSite(panel), panel, false, false);
             string line = mSim.Run(send, command);
             Assert.True(send.Result.SuccessResult != null, send.Result.FailureResult as string);
             return line;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using Dallatia.Tests.Config;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.FireAll;
 using Lorletor.SI.FireFileImport;
@@ -63,7 +64,7 @@ namespace Dallatia.Tests.FireTrans
             }
 
             var import = new FireImport("Acme", "Planner");
-            var site = FireConfigTransferTests.sSite();
+            var site = ConfigTests.sSite();
             typeof(FireImport).GetField("mSite", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(import, site);
             sCall(import, "xOpenDB", path);
             var db2 = (IDbConnection)typeof(FireImport).GetField("mDB", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import);

@@ -16,8 +16,6 @@ namespace Dallatia.Tests.LoopCalc
     /// </summary>
     public class FormTests
     {
-        static string R018(string key) => new System.Resources.ResourceManager("Lorletor.SI.LoopCalculator.Properties.Resources", typeof(Loop).Assembly).GetString(key);
-
         static QuoteSettings.PanelLoopLocation Loc(int panel, int loop) => new QuoteSettings.PanelLoopLocation(panel, loop);
 
         /// <summary>
@@ -154,7 +152,7 @@ namespace Dallatia.Tests.LoopCalc
 
             UCResults.PanelSet set = results.PanelSets.Single();
             Assert.Equal(250, set.Loops.Single().DeviceCount);
-            Assert.Equal(R018("TooManyDevices"), set.Loops[0].Message);
+            Assert.Equal(LoopMathTests.R("TooManyDevices"), set.Loops[0].Message);
             Assert.Equal(PnlLoopStats.STATE.OK, set.Panel.State);
 
             App.Call(results, "btCloseAll_Click", null, EventArgs.Empty);
@@ -178,7 +176,7 @@ namespace Dallatia.Tests.LoopCalc
             string html = File.ReadAllText(load);
             Assert.Contains("Report site", html);
             Assert.Contains("DF6000", html);
-            Assert.Contains(R018("TooManyDevices"), html);
+            Assert.Contains(LoopMathTests.R("TooManyDevices"), html);
 
             string products = Path.Combine(dir, "products.html");
             q.UpdateProductDescriptions(App.Get<System.Collections.Generic.Dictionary<string, OrderProduct>>(App.Program, "ProductsByID"));

@@ -19,7 +19,7 @@ namespace Dallatia.Tests.SICommon
             return site;
         }
 
-        private static RootUnit xRoot(ActionHandler handler)
+        internal static RootUnit xRoot(ActionHandler handler)
         {
             // New() would write the settings file, and XmlSerializer reaches the FloorView too, so the
             // empty configuration is handed in through the property's own setter.

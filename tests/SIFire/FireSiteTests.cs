@@ -1,13 +1,10 @@
 using System;
-using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
+using Dallatia.Tests.Config;
+using Dallatia.Tests.SICommon;
 using Lorletor.Panels.FireAll;
 using Lorletor.SI.Common;
-using Lorletor.SI.Config;
 using Lorletor.SI.Fire;
 using Lorletor.SI.FireTrans;
 using Lorletor.Utils;
@@ -31,43 +28,20 @@ namespace Dallatia.Tests.SIFire
             Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
         }
 
-        private class Root : Unit
-        {
-            public Root(ActionHandler handler) : base(null, handler) { }
-            public override Image Icon16 { get { return null; } }
-            public override Image Icon32 { get { return null; } }
-            public override Image Icon64 { get { return null; } }
-            public override string Title { get { return "root"; } }
-            public override ISettingsIdentifiable ID { get { return null; } }
-        }
-
         private static S.FireSite xSite(params S.FirePanel[] panels)
         {
-            var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
-            typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);
+            var site = ConfigTests.sSite(panels);
             site.Name = "Main";
-            site.Panels = new SettingsList<S.FirePanel>();
-            site.Panels.AddRange(panels);
-            site.GridMap = new S.FireGridMap();
-            site.InputSets = new S.FireInputSets();
-            site.OutputSets = new S.FireOutputSets();
             return site;
         }
 
-        private static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
+        internal static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
         {
             var loop = new S.FireLoop { Number = 1 };
             loop.Devices.AddRange(devices);
             var panel = new S.FirePanel { Address = address, Text = "Panel " + address, TypeID = CF3000.TYPEID };
             panel.Loops.Add(loop);
             return panel;
-        }
-
-        private static RootUnit xRoot(ActionHandler handler)
-        {
-            var zip = new SISettingsZip(Path.GetTempPath());
-            typeof(SettingsZip<SISettings>).GetProperty("Configuration").GetSetMethod(true).Invoke(zip, new object[] { new SISettings() });
-            return new RootUnit(zip, handler);
         }
 
         [Fact]
@@ -79,7 +53,7 @@ namespace Dallatia.Tests.SIFire
                 .ToList();
             var fire = Assert.Single(generators.OfType<FireSupportedSiteGenerator>());
 
-            RootUnit root = xRoot(new ActionHandler());
+            RootUnit root = RootUnitTests.xRoot(new ActionHandler());
             root.RegisterSiteType(fire.Generate());
             var site = xSite(xPanel(1));
             root.Settings.FireSites.Add(site);
@@ -96,7 +70,7 @@ namespace Dallatia.Tests.SIFire
             Lorletor.SI.Common.Defines.AppConfig.AdaptiveEvacMode = true;
             try
             {
-                RootUnit root = xRoot(new ActionHandler());
+                RootUnit root = RootUnitTests.xRoot(new ActionHandler());
                 root.RegisterSiteType(new FireSupportedSiteGenerator().Generate());
                 root.Settings.FireSites.Add(xSite(xPanel(1)));
 
@@ -114,7 +88,7 @@ namespace Dallatia.Tests.SIFire
         {
             var device = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 7, TypeID = 3, ZoneNumber = 1 };
             var site = xSite(xPanel(2, device));
-            var unit = new FireSiteUnit(new Root(new ActionHandler()), site, false);
+            var unit = new FireSiteUnit(new TestUnit(null, new ActionHandler()), site, false);
             ISettingsIdentifiable primary, sub;
 
             Assert.True(unit.IdentifyUnitSelect(site, new S.AllocatedEntry(2, 1, 0, 7), out primary, out sub));
@@ -156,7 +130,7 @@ namespace Dallatia.Tests.SIFire
             cascading.Inputs[0].Allocated.Add(new S.AllocatedEntry { Address = 3 });
             var bad = xPanel(1, cascading);
             var good = xPanel(2, new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = 3, ZoneNumber = 1 });
-            var siteUnit = new FireSiteUnit(new Root(new ActionHandler()), xSite(bad, good), false);
+            var siteUnit = new FireSiteUnit(new TestUnit(null, new ActionHandler()), xSite(bad, good), false);
             Lorletor.SI.Common.Defines.AppConfig.DisableLoopCalc = true;
             try
             {
@@ -186,7 +160,7 @@ namespace Dallatia.Tests.SIFire
         {
             int refreshes = 0;
             var existing = xPanel(1);
-            var siteUnit = new FireSiteUnit(new Root(new ActionHandler { OnRefreshChildrenReq = u => refreshes++ }), xSite(existing), false);
+            var siteUnit = new FireSiteUnit(new TestUnit(null, new ActionHandler { OnRefreshChildrenReq = u => refreshes++ }), xSite(existing), false);
             Assert.True(siteUnit.SupportsRetrieve);
             Assert.IsType<FireConfigTransfer.Retrieve>(siteUnit.CreateRetrieve());
 

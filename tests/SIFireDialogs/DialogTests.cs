@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
+using Dallatia.Tests.Config;
+using Dallatia.Tests.SIFire;
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.FireAll;
@@ -43,27 +44,6 @@ namespace Dallatia.Tests.SIFireDialogs
             edit(dlg);
             C<Button>(dlg, "btnOK").PerformClick();
             Assert.Equal(DialogResult.OK, dlg.DialogResult);
-        }
-
-        private static S.FireSite xSite(params S.FirePanel[] panels)
-        {
-            var site = (S.FireSite)FormatterServices.GetUninitializedObject(typeof(S.FireSite));
-            typeof(SettingsIdentifiable).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(site, null);
-            site.Panels = new SettingsList<S.FirePanel>();
-            site.Panels.AddRange(panels);
-            site.GridMap = new S.FireGridMap();
-            site.InputSets = new S.FireInputSets();
-            site.OutputSets = new S.FireOutputSets();
-            return site;
-        }
-
-        private static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
-        {
-            var loop = new S.FireLoop { Number = 1 };
-            loop.Devices.AddRange(devices);
-            var panel = new S.FirePanel { Address = address, Text = "Panel " + address, TypeID = CF3000.TYPEID };
-            panel.Loops.Add(loop);
-            return panel;
         }
 
         private static S.FireDevice xDevice(int typeID, int address, int inputs, int outputs)
@@ -190,8 +170,8 @@ namespace Dallatia.Tests.SIFireDialogs
         [Fact]
         public void EditInputSetOffersOnlyFreeDevicesWithInputsAndHandsBackTheSet()
         {
-            var panel = xPanel(1, xDevice(3, 1, 1, 0), xDevice(3, 2, 1, 0), xDevice(3, 3, 0, 1), xDevice(3, 4, 1, 0));
-            var site = xSite(panel);
+            var panel = FireSiteTests.xPanel(1, xDevice(3, 1, 1, 0), xDevice(3, 2, 1, 0), xDevice(3, 3, 0, 1), xDevice(3, 4, 1, 0));
+            var site = ConfigTests.sSite(panel);
             var sets = new S.FireInputSets();
             var other = new S.FireInputSet { Name = "Other" };
             other.Devices.Add(new S.AllocatedEntry(1, 1, 0, 4));
@@ -222,10 +202,10 @@ namespace Dallatia.Tests.SIFireDialogs
         [Fact]
         public void FireReportOptionsReachTheReport()
         {
-            var panel = xPanel(1, xDevice(3, 1, 1, 0));
+            var panel = FireSiteTests.xPanel(1, xDevice(3, 1, 1, 0));
             panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
             panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 1 });
-            var site = xSite(panel);
+            var site = ConfigTests.sSite(panel);
             var report = new FireReport(site, null, null, null);
             using (var dlg = new DlgFireReport(report, site, 1, null, null))
             {
@@ -258,8 +238,8 @@ namespace Dallatia.Tests.SIFireDialogs
         {
             var target = xDevice(3, 1, 0, 1);
             var fc = new S.FireDevice(xCreate(FanController.TYPEID)) { Address = 2, TypeID = FanController.TYPEID, ZoneNumber = 1 };
-            var panel = xPanel(1, target, fc);
-            var site = xSite(panel);
+            var panel = FireSiteTests.xPanel(1, target, fc);
+            var site = ConfigTests.sSite(panel);
             var settings = (S.FireDevice)fc.Clone();
 
             using (var dlg = new DlgFanController(site, panel, panel.Loops[0], settings, xCreate(FanController.TYPEID), new CF3000()))
@@ -282,7 +262,7 @@ namespace Dallatia.Tests.SIFireDialogs
         [Fact]
         public void LoopDetailCountsTheDevicesOfEachTypeAndListsTheZones()
         {
-            var panel = xPanel(1, xDevice(GasReleasePanel.TYPEID, 1, 0, 0), xDevice(FanController.TYPEID, 2, 0, 0), xDevice(GasReleasePanel.TYPEID, 3, 0, 0));
+            var panel = FireSiteTests.xPanel(1, xDevice(GasReleasePanel.TYPEID, 1, 0, 0), xDevice(FanController.TYPEID, 2, 0, 0), xDevice(GasReleasePanel.TYPEID, 3, 0, 0));
             panel.ZoneBaseAddress = 11;
             panel.Zones.Add(new S.FireZone { Number = 2, Text = "Hall" });
             panel.Loops[0].Zones.Add(new S.FireLoopZone { Number = 2 });

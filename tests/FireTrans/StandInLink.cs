@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Dallatia.Stubs.PanelSim;
+using Lorletor.Utils;
+
+namespace Dallatia.Tests.FireTrans
+{
+    /// <summary>
+    /// A serial cable to a stand-in program of stubs/ (PanelSim.exe, HubSim.exe): socat makes a
+    /// pseudo-terminal pair, the stand-in answers on one end, and the code under test uses the other
+    /// end (PcPort) as its port. The stand-in takes its commands on standard input, answers in lines
+    /// on standard output, says "ready" once it listens and ends on "quit".
+    /// </summary>
+    public abstract class StandInLink : IDisposable
+    {
+        private readonly string mDir;
+        private readonly Process mSocat;
+        protected readonly Process mStandIn;
+
+        public readonly string PcPort;
+
+        protected StandInLink(string program, bool redirectError)
+        {
+            // Mono's SerialPort sets modem lines a pseudo-terminal lacks (see stubs/PanelSim/ptymodem.c);
+            // this process opens its end through Mono's SerialPort too.
+            PtyModem.Install();
+            Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
+
+            mDir = Path.Combine(Path.GetTempPath(), program.ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mDir);
+            string standInPort = Path.Combine(mDir, "standin");
+            PcPort = Path.Combine(mDir, "pc");
+            mSocat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={standInPort} pty,raw,echo=0,link={PcPort}") { UseShellExecute = false });
+            for (int i = 0; i < 100 && !(File.Exists(standInPort) && File.Exists(PcPort)); i++)
+                Thread.Sleep(50);
+
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program + ".exe");
+            mStandIn = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" \"{standInPort}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = redirectError
+            });
+            string ready = xReadLine(30);
+            if (ready == null || !ready.StartsWith("ready"))
+                throw new InvalidOperationException(program + " did not start: " + ready);
+        }
+
+        protected void xWriteLine(string line)
+        {
+            mStandIn.StandardInput.WriteLine(line);
+            mStandIn.StandardInput.Flush();
+        }
+
+        protected string xReadLine(int seconds)
+        {
+            var line = mStandIn.StandardOutput.ReadLineAsync();
+            return line.Wait(TimeSpan.FromSeconds(seconds)) ? line.Result : null;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                xWriteLine("quit");
+                if (!mStandIn.WaitForExit(5000))
+                    mStandIn.Kill();
+            }
+            catch { }
+            try { mSocat.Kill(); mSocat.WaitForExit(5000); } catch { }
+            try { Directory.Delete(mDir, true); } catch { }
+        }
+    }
+}
