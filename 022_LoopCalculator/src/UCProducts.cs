@@ -97,7 +97,8 @@ namespace LoopCalculator
                         new QuoteSettings.PanelLoopLocation(location), false);
                 xAddColumn(COL_TOTAL, Properties.Resources.ColTotal, mSettings.TotalWidth, null, true).Visible = mSettings.ShowTotalCol;
 
-                string category = null;
+                // Products under a closed category stay hidden until it is opened again.
+                bool categoryExpanded = true;
                 foreach (OrderProduct prod in Program.Products.Products)
                 {
                     int i = dgvProducts.Rows.Add();
@@ -105,7 +106,7 @@ namespace LoopCalculator
                     row.Tag = prod;
                     if (prod.Type == OrderProduct.TYPE.Category)
                     {
-                        category = prod.TrueID;
+                        categoryExpanded = mSettings.FindOrCreateCatSettings(prod.TrueID).Expanded;
                         row.ReadOnly = true;
                         row.DefaultCellStyle.BackColor = SystemColors.ControlLight;
                         row.DefaultCellStyle.Font = new Font(dgvProducts.Font, FontStyle.Bold);
@@ -124,8 +125,7 @@ namespace LoopCalculator
                             row.Cells[col.Index].Style.BackColor = SystemColors.Control;
                         }
                     }
-                    // Products under a closed category stay hidden until it is opened again.
-                    row.Visible = category == null || mSettings.FindOrCreateCatSettings(category).Expanded;
+                    row.Visible = categoryExpanded;
                 }
 
                 xRefreshQuantities(null, null);
