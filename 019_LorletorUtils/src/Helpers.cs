@@ -84,30 +84,12 @@ namespace Lorletor.Utils
         /// </summary>
         public static int sGenHashCode(params object[] values)
         {
-            unchecked
-            {
-                int hash = 17;
-                if (values != null)
-                {
-                    foreach (var v in values)
-                        hash = hash * 31 + (v == null ? 0 : v.GetHashCode());
-                }
-                return hash;
-            }
+            return values == null ? 17 : XML.Collections.GetHashCode(values);
         }
 
         public static int sGenHashCode(params int[] values)
         {
-            unchecked
-            {
-                int hash = 17;
-                if (values != null)
-                {
-                    foreach (var v in values)
-                        hash = hash * 31 + v;
-                }
-                return hash;
-            }
+            return values == null ? 17 : XML.Collections.GetHashCode(values);
         }
     }
 

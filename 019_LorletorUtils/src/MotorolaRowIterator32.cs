@@ -79,10 +79,7 @@ namespace Lorletor.Utils
             // A block running past the end of the buffer is padded with blank bytes.
             for (int i = 0; i < count; ++i)
                 row[5 + i] = start + i < buf.Length ? buf[start + i] : (byte)0xFF;
-            int sum = 0;
-            for (int i = 0; i < row.Length - 1; ++i)
-                sum += row[i];
-            row[row.Length - 1] = (byte)~sum;
+            row[row.Length - 1] = Checksums.Mod8_1sComp(new System.ArraySegment<byte>(row, 0, row.Length - 1));
             return row;
         }
     }

@@ -90,12 +90,7 @@ namespace Lorletor.Utils.XML
 
         public int IndexOfByRef(T item)
         {
-            for (int i = 0; i < Count; ++i)
-            {
-                if (ReferenceEquals(base[i], item))
-                    return i;
-            }
-            return -1;
+            return ListEx.IndexOfByRef<T>(this, item);
         }
 
         public new T this[int index]
@@ -300,21 +295,12 @@ namespace Lorletor.Utils.XML
 
         public bool RemoveByRef(T item)
         {
-            int idx = IndexOfByRef(item);
-            if (idx < 0)
-                return false;
-            RemoveAt(idx);
-            return true;
+            return ListEx.RemoveByRef<T>(this, item);
         }
 
         public int IndexOfByRef(T item)
         {
-            for (int i = 0; i < Count; ++i)
-            {
-                if (ReferenceEquals(this[i], item))
-                    return i;
-            }
-            return -1;
+            return ListEx.IndexOfByRef<T>(this, item);
         }
 
         protected abstract T xCopyItem(T item);
