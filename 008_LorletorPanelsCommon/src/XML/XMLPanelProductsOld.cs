@@ -24,15 +24,6 @@ namespace Lorletor.Panels.Common.XML
         public void PerformTranslations() {}
 
         /// <summary>
-        /// Overwrites any existing file.
-        /// </summary>
-        public static void sSave(string filename, XMLPanelProductsOld prods)
-        {
-            using (var fs = File.Create(filename))
-                new XmlSerializer(typeof(XMLPanelProductsOld)).Serialize(fs, prods);
-        }
-
-        /// <summary>
         /// Malformed XML throws; a root of another type gives null.
         /// </summary>
         public static XMLPanelProductsOld sLoad(string filename)
