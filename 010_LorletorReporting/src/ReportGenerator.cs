@@ -32,7 +32,8 @@ namespace Lorletor.Reporting
             xsl.Load(XSLTPath);
 
             // Translation runs on the loaded stylesheet document before compiling, so the compiled
-            // transform already holds the translated texts, with the cultures of this thread.
+            // transform already holds the translated texts; the resource table they are looked up
+            // in is built on first use.
             Cultures.InitCultures();
             Cultures.ResourceTranslate(xsl.DocumentElement);
 
