@@ -52,8 +52,8 @@ namespace Lorletor.SI.Config
                 // Comment is written to XML with its line breaks escaped and unescaped again on
                 // read, so multi-line comments survive the XML element. The raw Comment property
                 // is ignored by the serializer.
-                get { return Formatters.EscapeLineBreaks(Comment); }
-                set { Comment = Formatters.DeEscapeLineBreaks(value); }
+                get { return Comment.EscapeLineBreaks(); }
+                set { Comment = value.DeEscapeLineBreaks(); }
             }
 
             private SettingsList<FirePanelLogEntry> mLogEntries;

@@ -104,7 +104,7 @@ namespace Lorletor.SI.Fire
                 .Where(p => !Defines.AppConfig.UseOnlyPanelTypes || Defines.AppConfig.OnlyPanelTypes.Contains(p.TypeID))
                 .Select(p => (IAddable)new Addable(p.Image16, p.Image32, p.Image64, p.TypeName, p.TypeDescription, p))
                 .ToArray();
-            using (var dlg = new DlgAddItem(types, Translations.Format(Properties.Resources.AddPanel), Translations.Format(Properties.Resources.Panel)))
+            using (var dlg = new DlgAddItem(types, Translations.Format(Properties.Resources.Panel), Translations.Format(Properties.Resources.Panel)))
             {
                 if (dlg.ShowDialog(parent) != DialogResult.OK)
                     return null;

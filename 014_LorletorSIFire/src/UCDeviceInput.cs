@@ -61,9 +61,9 @@ namespace Lorletor.SI.Fire
             xDoDisables();
         }
         /// <summary>
-        /// Derives the allocation button and option states from the selected trigger. NotifyZone
-        /// and NotifyAddress both count as zone actions here, while DeviceDisable is the only
-        /// address action. Only DeviceDisable enables the cascade delay. Outside German mode the
+        /// Derives the allocation button and option states from the selected trigger. IsolateZones
+        /// and IsolateAddresses both count as zone actions here, while Cascade is the only
+        /// address action. Only Cascade enables the cascade delay. Outside German mode the
         /// delay stays visible, even when it is disabled.
         /// </summary>
         private void xDoDisables()

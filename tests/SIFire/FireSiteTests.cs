@@ -17,8 +17,7 @@ namespace Dallatia.Tests.SIFire
     /// <summary>
     /// The Fire site's unit tree. A FireSite's constructor makes its FloorView, whose WPF colours
     /// cannot load under Mono, so the sites here are made without running that constructor. The
-    /// site's children (FloorViewUnit) and the loop view with its device menu (UCLoop) hold
-    /// FloorView fields and are not built here.
+    /// site's children (FloorViewUnit) hold FloorView fields and are not built here.
     /// </summary>
     [Collection("SIFire windows")]
     public class FireSiteTests
