@@ -16,20 +16,6 @@ namespace Lorletor.Devices.Common
         int MaxOutputs { get; }
     }
 
-    /// <summary>
-    /// A device whose readings are a voltage and a current. AnalogueValue0/1 match Device's, so a
-    /// device subclass meets them through its base class.
-    /// </summary>
-    public interface IVoltageAndCurrent
-    {
-        float Current { get; }
-        float Voltage { get; }
-        bool HasVoltage { get; }
-        bool HasCurrent { get; }
-        int AnalogueValue0 { get; set; }
-        int AnalogueValue1 { get; set; }
-    }
-
     // Markers of device families.
     public interface ISounderType {}
     public interface ICallPointType {}
