@@ -69,7 +69,7 @@ namespace LoopCalculator
             //
             // tmrClose
             //
-            this.tmrClose.Interval = 1500;
+            this.tmrClose.Interval = 100;
             this.tmrClose.Tick += new System.EventHandler(this.tmrClose_Tick);
             //
             // DlgSplash

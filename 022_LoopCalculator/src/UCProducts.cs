@@ -285,8 +285,9 @@ namespace LoopCalculator
 
             // A product no longer used anywhere leaves the quote, as it does when a quote loads.
             bool removed = qp.TotalQuantity <= 0 && mSettings.Products.Remove(qp);
-            xRefreshQuantities(null, new[] { prod });
 
+            // The main window shows the new counts again as it handles the event (RefreshLoop or
+            // RefreshCalcuations).
             if (location != null && location.IsLoop)
             {
                 Program.DeviceGen.Reset(location);
