@@ -233,8 +233,8 @@ namespace Lorletor.Utils
         }
 
         /// <summary>
-        /// Disposes the collected controls that are not in the given collection, and keeps the
-        /// ones that are.
+        /// Disposes the controls of the given collection that it does not hold; the ones it holds
+        /// are kept for reuse.
         /// </summary>
         public void DisposeNotContained(Control.ControlCollection controls)
         {

@@ -152,8 +152,7 @@ namespace Lorletor.Utils
             if (thread == null)
                 return;
 
-            if (IsBusyTS)
-                mCtrl.SignalStop(reason);
+            StopAsync(reason);
             if (thread == Thread.CurrentThread)
                 return;
 

@@ -25,7 +25,7 @@ namespace Lorletor.WPF.Gfx
             lock (mImages)
             {
                 ImageSource image;
-                if (!mImages.TryGetValue(name, out image) || image == null)
+                if (!mImages.TryGetValue(name, out image))
                 {
                     image = create();
                     if (image != null)
