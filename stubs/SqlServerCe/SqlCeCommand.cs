@@ -12,6 +12,7 @@ namespace System.Data.SqlServerCe
         private SqlCeConnection connection;
         private SqlCeTransaction transaction;
         private string commandText = "";
+        private string sqliteText = "";
 
         public SqlCeCommand() { }
 
@@ -24,7 +25,10 @@ namespace System.Data.SqlServerCe
         public override string CommandText
         {
             get => commandText;
-            set => commandText = value ?? "";
+            set {
+                commandText = value ?? "";
+                sqliteText = Translate(commandText);
+            }
         }
 
         public override int CommandTimeout
@@ -130,9 +134,8 @@ namespace System.Data.SqlServerCe
 
         private void prepareInner()
         {
-            string sql = Translate(commandText);
-            if (inner.CommandText != sql) {
-                inner.CommandText = sql;
+            if (inner.CommandText != sqliteText) {
+                inner.CommandText = sqliteText;
             }
         }
 
