@@ -77,7 +77,7 @@ namespace Lorletor.SI.Common
         private void xPlaceButtons()
         {
             int right = pnlButtons.ClientSize.Width - 8;
-            if (btnCancel.Visible)
+            if (CancelButton == btnCancel)
             {
                 btnCancel.Location = new Point(right - btnCancel.Width, 6);
                 right = btnCancel.Left - 8;
