@@ -29,7 +29,7 @@ namespace Dallatia.Tests.Config
             return site;
         }
 
-        static S.FirePanel sPanel(params S.FireDevice[] devices)
+        internal static S.FirePanel sPanel(params S.FireDevice[] devices)
         {
             var loop = new S.FireLoop { Number = 1 };
             loop.Devices.AddRange(devices);

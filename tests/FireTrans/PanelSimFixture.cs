@@ -1,4 +1,3 @@
-using System.Threading;
 using Lorletor.Utils;
 
 namespace Dallatia.Tests.FireTrans
@@ -30,8 +29,7 @@ namespace Dallatia.Tests.FireTrans
             transfer.Start();
             Command(command);
             string line = Result(seconds);
-            for (int i = 0; i < seconds * 20 && transfer.IsBusyTS; i++)
-                Thread.Sleep(50);
+            WaitFor(() => !transfer.IsBusyTS, seconds);
             return line;
         }
     }

@@ -33,8 +33,7 @@ namespace Dallatia.Tests.FireTrans
             string standInPort = Path.Combine(mDir, "standin");
             PcPort = Path.Combine(mDir, "pc");
             mSocat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={standInPort} pty,raw,echo=0,link={PcPort}") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !(File.Exists(standInPort) && File.Exists(PcPort)); i++)
-                Thread.Sleep(50);
+            WaitFor(() => File.Exists(standInPort) && File.Exists(PcPort), 5);
 
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program + ".exe");
             mStandIn = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" \"{standInPort}\"")
@@ -47,6 +46,14 @@ namespace Dallatia.Tests.FireTrans
             string ready = xReadLine(30);
             if (ready == null || !ready.StartsWith("ready"))
                 throw new InvalidOperationException(program + " did not start: " + ready);
+        }
+
+        /// <summary>Polls until the condition holds or the seconds have passed.</summary>
+        public static void WaitFor(Func<bool> condition, int seconds)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!condition() && sw.Elapsed.TotalSeconds < seconds)
+                Thread.Sleep(20);
         }
 
         protected void xWriteLine(string line)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Dallatia.Tests.FireTrans;
 using Lorletor.Utils;
 
@@ -44,18 +42,9 @@ namespace Dallatia.Tests.Hybrid
 
         public static void WaitIdle(ThreadedTask task, int seconds)
         {
-            var sw = Stopwatch.StartNew();
-            while (task.IsBusyTS && sw.Elapsed.TotalSeconds < seconds)
-                Thread.Sleep(20);
+            WaitFor(() => !task.IsBusyTS, seconds);
             if (task.IsBusyTS)
                 throw new TimeoutException(task.Name + " still running");
-        }
-
-        public static void WaitFor(Func<bool> condition, int seconds)
-        {
-            var sw = Stopwatch.StartNew();
-            while (!condition() && sw.Elapsed.TotalSeconds < seconds)
-                Thread.Sleep(20);
         }
     }
 }

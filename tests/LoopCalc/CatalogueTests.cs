@@ -14,8 +14,7 @@ namespace Dallatia.Tests.LoopCalc
     {
         public static string sCataloguePath()
         {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Products", "Fire.xml");
-            return File.Exists(path) ? path : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "022_LoopCalculator", "Products", "Fire.xml");
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Products", "Fire.xml");
         }
 
         [Fact]

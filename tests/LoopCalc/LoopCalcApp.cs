@@ -87,7 +87,7 @@ namespace Dallatia.Tests.LoopCalc
             var opt = new QuoteSettings.Product { ID = "OPT100", ProductID = "OPT100" };
             opt.SetQuantityVolumes(new QuoteSettings.PanelLoopLocation(1, 1), new QuoteSettings.VolumeQuantity { Any = detectors });
             q.Products.Add(opt);
-            Get<object>(Program, "DeviceGen").GetType().GetMethod("Reset").Invoke(Get<object>(Program, "DeviceGen"), new object[] { null });
+            Call(Get<object>(Program, "DeviceGen"), "Reset", (object)null);
             return q;
         }
 

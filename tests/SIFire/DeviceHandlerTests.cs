@@ -26,10 +26,8 @@ namespace Dallatia.Tests.SIFire
         {
             Device device = Device.sCreate(typeof(FireDevice), typeID, Device.FAILACTION.NULL);
             var settings = new S.FireDevice(device) { Address = 5, TypeID = typeID, ZoneNumber = 1 };
-            var loop = new S.FireLoop { Number = 1 };
-            loop.Devices.Add(settings);
-            var panel = new S.FirePanel { Address = 1, TypeID = CF3000.TYPEID };
-            panel.Loops.Add(loop);
+            var panel = FireSiteTests.xPanel(1, settings);
+            var loop = panel.Loops[0];
             var panelUnit = new TestPanelUnit(new TestUnit(null, new ActionHandler()), panel, new CF3000());
             using (var form = new Form())
             using (var uc = new UCLoop(form, panelUnit, panelUnit, 1, null, "Loop 1", ConfigTests.sSite(panel), panel, loop, null,

@@ -36,11 +36,15 @@ namespace Dallatia.Tests.SIFire
 
         internal static S.FirePanel xPanel(int address, params S.FireDevice[] devices)
         {
-            var loop = new S.FireLoop { Number = 1 };
-            loop.Devices.AddRange(devices);
-            var panel = new S.FirePanel { Address = address, Text = "Panel " + address, TypeID = CF3000.TYPEID };
-            panel.Loops.Add(loop);
+            var panel = ConfigTests.sPanel(devices);
+            panel.Address = address;
+            panel.Text = "Panel " + address;
             return panel;
+        }
+
+        internal static S.FireDevice xDevice(int typeID, int address, int inputs, int outputs)
+        {
+            return new S.FireDevice(false, false, false, false, false, inputs, outputs) { Address = address, TypeID = typeID, ZoneNumber = 1, Text = "Device " + address };
         }
 
         [Fact]
@@ -85,7 +89,7 @@ namespace Dallatia.Tests.SIFire
         [Fact]
         public void AFloorPlanLocationSelectsItsPanelOrLoopAndTheDeviceInIt()
         {
-            var device = new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 7, TypeID = 3, ZoneNumber = 1 };
+            var device = xDevice(3, 7, 0, 0);
             var site = xSite(xPanel(2, device));
             var unit = new FireSiteUnit(new TestUnit(null, new ActionHandler()), site, false);
             ISettingsIdentifiable primary, sub;
@@ -124,11 +128,11 @@ namespace Dallatia.Tests.SIFire
         [Fact]
         public void SendingIsRefusedForAPanelWithAnErrorAndPreparedForACleanOne()
         {
-            var cascading = new S.FireDevice(false, false, false, false, false, 1, 0) { Address = 3, TypeID = 3, ZoneNumber = 1 };
+            var cascading = xDevice(3, 3, 1, 0);
             cascading.Inputs[0].Trigger = (int)S.FireInput.TRIGGERTYPE.Cascade;
             cascading.Inputs[0].Allocated.Add(new S.AllocatedEntry { Address = 3 });
             var bad = xPanel(1, cascading);
-            var good = xPanel(2, new S.FireDevice(false, false, false, false, false, 0, 0) { Address = 3, TypeID = 3, ZoneNumber = 1 });
+            var good = xPanel(2, xDevice(3, 3, 0, 0));
             var siteUnit = new FireSiteUnit(new TestUnit(null, new ActionHandler()), xSite(bad, good), false);
             Lorletor.SI.Common.Defines.AppConfig.DisableLoopCalc = true;
             try

@@ -16,6 +16,7 @@ using Lorletor.Utils.XML;
 using Xunit;
 using S = Lorletor.SI.Config.SISettings;
 using Device = Lorletor.Devices.Common.Device;
+using static Dallatia.Tests.SIFire.FireSiteTests;
 
 namespace Dallatia.Tests.SIFireDialogs
 {
@@ -44,11 +45,6 @@ namespace Dallatia.Tests.SIFireDialogs
             edit(dlg);
             C<Button>(dlg, "btnOK").PerformClick();
             Assert.Equal(DialogResult.OK, dlg.DialogResult);
-        }
-
-        private static S.FireDevice xDevice(int typeID, int address, int inputs, int outputs)
-        {
-            return new S.FireDevice(false, false, false, false, false, inputs, outputs) { Address = address, TypeID = typeID, ZoneNumber = 1, Text = "Device " + address };
         }
 
         private static Device xCreate(int typeID)
