@@ -287,11 +287,6 @@ namespace Lorletor.Utils
             get { return mStream != null; }
         }
 
-        public string LockPath
-        {
-            get { return mPath; }
-        }
-
         /// <summary>
         /// Takes the lock, releasing any lock held before; throws Exception_LockFailed when the
         /// file is held by someone else.
