@@ -100,7 +100,7 @@ namespace Dallatia.Stubs.HubSim
                     case "fire":
                     case "clear":
                         Slot d = mTable[n];
-                        xSetStatus(n, d.St1, (byte)(command == "fire" ? d.St2 | 0x10 : d.St2 & ~0x10));
+                        xSetStatus(n, d.St1, (byte)(command == "fire" ? d.St2 | 0x08 : d.St2 & ~0x08));
                         return "ok";
                     case "noise": mNoise = true; return "ok";
                     case "split": mSplit = true; return "ok";
@@ -341,18 +341,18 @@ namespace Dallatia.Stubs.HubSim
                 case 0x25: return R(0xA5);
                 case 0x16:                                                   // soft reset: latched alarms clear
                     for (int i = 0; i < 32; i++)
-                        xSetStatus(i, mTable[i].St1, (byte)(mTable[i].St2 & ~0x10));
+                        xSetStatus(i, mTable[i].St1, (byte)(mTable[i].St2 & ~0x08));
                     return R(0x96);
                 case 0x17:
                 case 0x18:                                                   // silence / evacuate
                     for (int i = 0; i < 32; i++)
                         if (mTable[i].Commissioned && mTable[i].IsSounder && (code == 0x17 || mTable[i].Disable == ENABLED))
-                            xSetStatus(i, (byte)(code == 0x18 ? mTable[i].St1 | 0x06 : mTable[i].St1 & ~0x06), mTable[i].St2);
+                            xSetStatus(i, (byte)(code == 0x18 ? mTable[i].St1 | 0x03 : mTable[i].St1 & ~0x03), mTable[i].St2);
                     return R(code == 0x17 ? (byte)0x97 : (byte)0x98);
                 case 0x2C:
                     xQuiet();
                     for (int i = 0; i < 32; i++)
-                        xSetStatus(i, (byte)(mTable[i].St1 & ~0x06), (byte)(mTable[i].St2 & ~0x04));
+                        xSetStatus(i, (byte)(mTable[i].St1 & ~0x03), (byte)(mTable[i].St2 & ~0x04));
                     mEvents.Enqueue(new byte[] { ALL, 0, 0 });
                     return R(0xAC);
 

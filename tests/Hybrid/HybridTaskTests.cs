@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Lorletor.Devices.Fire;
 using Lorletor.SI.Config;
 using Lorletor.SI.Hybrid;
 using Lorletor.Utils;
@@ -185,6 +186,20 @@ namespace Dallatia.Tests.Hybrid
             xRun(new HybridTask.DoEnableDisable(mCom, mSettings, true, HybridTask.DoEnableDisable.TARGET.All, 0));
             Assert.Equal(DS.DISABLESTATE.AddressEnabled, mSettings.Devices[1].DisableState);
             Assert.All(mHub.Table().Values, e => Assert.Equal("0", e[4]));
+        }
+
+        [Fact]
+        public void AlarmAndEvacuate_ReadBackAsTheToolReadsStatuses()
+        {
+            xConnectAndRetrieve();
+            mHub.Command("fire 0");
+            xRun(new HybridTask.DoEvacuate(mCom, mSettings));
+            xRun(new HybridTask.RetrieveSettings(mCom, mSettings));
+
+            DS detector = mSettings.Devices[0], sounder = mSettings.Devices[1];
+            Assert.True(RFDevices.sIsInAlarm(RFDevices.sGetCategory(detector.Type), detector.Status1, detector.Status2));
+            Assert.False(RFDevices.sIsFault(RFDevices.sGetCategory(detector.Type), detector.Status1, detector.Status2));
+            Assert.True(RFDevices.sIsSounderActive(RFDevices.sGetCategory(sounder.Type), sounder.Status1, sounder.Status2));
         }
 
         [Fact]

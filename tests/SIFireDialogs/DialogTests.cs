@@ -87,6 +87,16 @@ namespace Dallatia.Tests.SIFireDialogs
         }
 
         [Fact]
+        public void DeviceDetailsShowWhereTheDeviceSits()
+        {
+            var device = xDevice(3, 7, 0, 0);
+            var panel = FireSiteTests.xPanel(2, device);
+            panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
+            using (var dlg = new DlgDeviceDetails(ConfigTests.sSite(panel), panel, panel.Loops[0], device, xCreate(3)))
+                Assert.EndsWith(" 2, loop 1, address 7", C<Label>(dlg, "txtLocation").Text);
+        }
+
+        [Fact]
         public void SelectZoneInSingleModeHandsBackTheSelectedZone()
         {
             using (var dlg = new DlgSelectZone("Zone", "Zones", null, 1, 3, false))
