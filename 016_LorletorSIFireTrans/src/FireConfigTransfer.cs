@@ -496,7 +496,7 @@ namespace Lorletor.SI.FireTrans
         mCtrl.RecordTry(Lorletor.SI.FireTrans.Properties.Resources.RetrPacketSizes, false);
         mCtrl.StartNextStage(1);
 
-        byte[] packetLens  = xRecvAndChecksum(16, false);
+        byte[] packetLens  = xRecvAndChecksum(16);
         mTranPanel.ZonePacketSize    = BitConverter.ToUInt16(packetLens, 0);
         mTranPanel.DevicePacketSize  = BitConverter.ToUInt16(packetLens, 2);
         mTranPanel.OutputPacketSize  = BitConverter.ToUInt16(packetLens, 4);
@@ -519,7 +519,7 @@ namespace Lorletor.SI.FireTrans
         mCtrl.RecordTry(Lorletor.SI.FireTrans.Properties.Resources.RetrPanelAttr, false);
         mCtrl.StartNextStage(1);
 
-        byte[] attributes = xRecvAndChecksum(mTranPanel.PanelPacketSize, false);
+        byte[] attributes = xRecvAndChecksum(mTranPanel.PanelPacketSize);
 
         mRecvSettings.Address = attributes[0];
         // Older panels send shorter attribute packets. Each optional field is read only when the

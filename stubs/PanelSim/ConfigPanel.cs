@@ -207,6 +207,13 @@ namespace Dallatia.Stubs.PanelSim
 
         void xSendCounted(byte[] data, int corruptAt) { xSend(data, ++mPackets == corruptAt); }
 
+        /// <summary>The PC acknowledges the sizes and the attributes twice: the packet's OK, then one of its own.</summary>
+        void xSecondOK()
+        {
+            if (mLink.Read() != OK)
+                throw new Exception("no second OK");
+        }
+
         /// <summary>Offers a context; false when the PC does not take it.</summary>
         bool xOffer(byte context, IEnumerable<ContextPacket> packets, int corruptAt)
         {
@@ -250,7 +257,9 @@ namespace Dallatia.Stubs.PanelSim
             byte[] sizes = (byte[])cfg.Sizes.Clone();
             sizes[14] = (byte)(offers ? sizes[14] | 0x01 : sizes[14] & ~0x01);
             xSendCounted(sizes, corruptAt);
+            xSecondOK();
             xSendCounted(cfg.Attributes, corruptAt);
+            xSecondOK();
             foreach (var z in cfg.Zones) xSendCounted(z, corruptAt);
             foreach (var l in cfg.Loops) xSendCounted(l, corruptAt);
             foreach (var d in cfg.Devices)
