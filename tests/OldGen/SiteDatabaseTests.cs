@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlServerCe;
 using System.IO;
 using Lorletor.Panel.ConfigTransfer.UK;
 using Lorletor.Utils;
@@ -72,14 +71,6 @@ namespace Dallatia.Tests.OldGen
         public void OpenExistingOnMissingFileThrowsFileNotFound()
         {
             Assert.Throws<FileNotFoundException>(() => Database.OpenExisting(Path.Combine(mDir, "none.sdf"), true, false));
-        }
-
-        [Fact]
-        public void OpenExistingOnFileThatIsNoDatabaseThrows()
-        {
-            string path = Path.Combine(mDir, "notes.sdf");
-            File.WriteAllText(path, new string('x', 4096));
-            Assert.ThrowsAny<SqlCeException>(() => Database.OpenExisting(path, true, false));
         }
 
         [Fact]

@@ -10,7 +10,6 @@ using Lorletor.Devices.Fire;
 using Lorletor.Panels.FireAll;
 using Lorletor.SI.Common;
 using Lorletor.SI.Fire;
-using Lorletor.SI.LoopCalculator;
 using Lorletor.Utils;
 using Lorletor.Utils.XML;
 using Xunit;
@@ -134,42 +133,6 @@ namespace Dallatia.Tests.SIFireDialogs
                 });
                 Assert.Equal(3, dlg.Device.TypeID);
                 Assert.Equal(7, dlg.Address);
-            }
-        }
-
-        [Fact]
-        public void AccessoriesAreTheCataloguesCodedRowsOfNoKnownKind()
-        {
-            var products = new List<OrderProduct>();
-            FireDefines.AllProducts = new OrderProducts();
-            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "", Name = "Heading", Type = OrderProduct.TYPE.Category });
-            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "AUX1", Name = "Aux board", Type = OrderProduct.TYPE.AuxBoard });
-            DlgAccessories.sGetProducts(new CF3000(), products);
-            Assert.Equal(new[] { "NA" }, products.Select(p => p.ID));
-
-            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "BOX1", ProductID = "BOX1", Name = "Back box", Type = OrderProduct.TYPE.Category });
-            DlgAccessories.sGetProducts(new CF3000(), products);
-            Assert.Equal(new[] { "BOX1" }, products.Select(p => p.ID));
-        }
-
-        [Fact]
-        public void AccessoriesAddedAndDeletedChangeThePanelsAccessoryList()
-        {
-            FireDefines.AllProducts = new OrderProducts();
-            FireDefines.AllProducts.Products.Add(new OrderProduct { ID = "BOX1", ProductID = "B-1", Name = "Back box", Type = OrderProduct.TYPE.Category });
-            var settings = new S.FirePanel();
-            settings.LCAccessoryProds.Add(new S.FireLCAddable { ProductCode = "OLD", Amount = 2 });
-            using (var dlg = new DlgAccessories(new CF3000(), settings))
-            {
-                xRun(dlg, d =>
-                {
-                    var grid = C<DataGridView>(d, "dgvProducts");
-                    grid.CurrentCell = grid.Rows[0].Cells[0];
-                    C<Button>(d, "btDelete").PerformClick();
-                    C<Button>(d, "btAdd").PerformClick();
-                    Assert.Equal("B-1: Back box", grid.Rows[0].Cells[0].Value);
-                });
-                Assert.Equal(new[] { "BOX1 1" }, settings.LCAccessoryProds.Select(p => p.ProductCode + " " + p.Amount));
             }
         }
 

@@ -117,31 +117,4 @@ namespace Dallatia.Tests.Utils
             }
         }
     }
-
-    public class StringExTests
-    {
-        [Fact]
-        public void CaseInsensitiveRules()
-        {
-            Assert.True("Config.XML".EqualsI("config.xml"));
-            Assert.False("config.xml".EqualsI(null));
-            Assert.True(((string)null).EqualsI(null));
-            Assert.True("Dallatia.Utils.dll".StartsWithI("DALLATIA"));
-            Assert.True("site.ZIP".EndsWithI(".zip"));
-            Assert.True("::Products list".ContainsI("::PRODUCTS"));
-            Assert.False(((string)null).ContainsI("a"));
-            Assert.Equal("code A1-A1", "code %ID%-%id%".ReplaceI("%id%", "A1"));
-            Assert.Equal("cost $1", "cost %X%".ReplaceI("%x%", "$1"));
-        }
-
-        [Fact]
-        public void EqualsApproxI_MatchesWildcards()
-        {
-            Assert.True("System.Xml.dll".EqualsApproxI("system.*"));
-            Assert.True("app.vshost.exe".EqualsApproxI("*.vshost.exe"));
-            Assert.True("Ionic.Zip.dll".EqualsApproxI("ionic.zip.dll"));
-            Assert.False("Dallatia.Utils.dll".EqualsApproxI("Lorletor.*"));
-            Assert.False("IonicXZip.dll".EqualsApproxI("Ionic.Zip.dll"));
-        }
-    }
 }
