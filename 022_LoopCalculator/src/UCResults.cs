@@ -481,6 +481,7 @@ namespace LoopCalculator
                 calcDev.Count = 1;
                 calcDev.IsSounder = device.Device is ISounderType;
                 calcDev.IsIO = device.Device is IIOType;
+                calcDev.IsZMU = device.Device is IZMUType;
                 QuoteSettings.Device.Populate(device.OrderProduct, 0, 28M, loop, device.Settings, calcDev, device.SounderVolume);
                 calcDev.TypeDesc = device.Device.DeviceTypeName;
                 calcDev.ProductDesc = device.OrderProduct.ProductIDAndFullName;

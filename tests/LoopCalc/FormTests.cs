@@ -143,6 +143,17 @@ namespace Dallatia.Tests.LoopCalc
         }
 
         [Fact]
+        public void ZoneMonitorIsCountedAsAZMUInItsLoopsResults()
+        {
+            App.Start();
+            QuoteSettings q = App.Quote(0);
+            q.Panels[0].Loops[0].Devices.Add(new QuoteSettings.Device { ID = "CZMU352", Address = 1 });
+            var results = new UCResults();
+            results.Settings = q;
+            Assert.Equal(1, results.PanelSets[0].Loops[0].ZMUDeviceCount);
+        }
+
+        [Fact]
         public void ResultsShowEachLoopsStateAndFoldAway()
         {
             App.Start();
