@@ -1044,6 +1044,7 @@ namespace Lorletor.SI.UI
             }
             else
             {
+              SettingsApp<UIData>.sDefault.ApplyToDefines();
               break;
             }
           }

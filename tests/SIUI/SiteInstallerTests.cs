@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Windows.Forms;
 using Lorletor.SI.Common;
 using Lorletor.SI.Config;
 using Lorletor.SI.Fire;
@@ -119,6 +120,42 @@ namespace Dallatia.Tests.SIUI
                 SettingsApp<UIData>.sLoad(path + ".missing");
                 SettingsApp<UIData>.sDefault.ApplyToDefines();
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// A send or retrieve with no port set asks for one: the port chosen in the settings
+        /// dialog reaches Defines, which the panel debug-log recorder reads.
+        /// </summary>
+        [Fact]
+        public void Port_chosen_at_a_transfer_prompt_reaches_the_defines()
+        {
+            var missing = Path.Combine(Path.GetTempPath(), "siui_" + Guid.NewGuid().ToString("N") + ".xml");
+            SettingsApp<UIData>.sLoad(missing);   // the defaults: no port set
+            try
+            {
+                using (var main = new DlgMain(null, true))
+                using (var transfer = new XModem("test"))
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (var dlg in Application.OpenForms.OfType<DlgSettings>().ToArray())
+                        {
+                            dlg.Controls["cboPort"].Text = "/dev/ttyUSB7";
+                            dlg.AcceptButton.PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    var ok = typeof(DlgMain).GetMethod("xSetCommPort", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { transfer });
+                    Assert.True((bool)ok);
+                }
+                Assert.Equal("/dev/ttyUSB7", Defines.CommPort);
+            }
+            finally
+            {
+                SettingsApp<UIData>.sLoad(missing);
+                SettingsApp<UIData>.sDefault.ApplyToDefines();
             }
         }
 
