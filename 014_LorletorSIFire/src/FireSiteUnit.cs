@@ -362,7 +362,9 @@ namespace Lorletor.SI.Fire
 
         private void Hybrid_Click(object sender, EventArgs e)
         {
-            using (var dlg = new Hybrid.DlgMain(true, Defines.AppConfig.TechMode, null, null, CompanyLogoSmall, DropMenuBackImg, StatusBackImg, TopRightBackImg, ButtonMenuBackImg, Defines.Branding.CompanyTitle))
+            var settings = new SISettings.HybridSettings();
+            settings.CreateDefaultDevices();
+            using (var dlg = new Hybrid.DlgMain(true, Defines.AppConfig.TechMode, settings, null, CompanyLogoSmall, DropMenuBackImg, StatusBackImg, TopRightBackImg, ButtonMenuBackImg, Defines.Branding.CompanyTitle))
                 dlg.ShowDialog(mParentForm);
         }
 

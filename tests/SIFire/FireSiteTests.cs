@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Dallatia.Tests.Config;
+using Dallatia.Tests.Hybrid;
 using Dallatia.Tests.SICommon;
 using Lorletor.Panels.FireAll;
 using Lorletor.SI.Common;
@@ -175,6 +177,50 @@ namespace Dallatia.Tests.SIFire
             Assert.Same(other, siteUnit.HandleRetrieved(new Retrieved(other)));
             Assert.Equal(new[] { 1, 4 }, siteUnit.Settings.EnumerateFirePanels(true).Select(p => p.Address));
             Assert.Equal(2, refreshes);
+        }
+
+        [Fact]
+        public void ManageHybridConnectsToTheHubAndListsItsDevices()
+        {
+            using (var hub = new HubLink())
+            using (var logo = new Bitmap(60, 24))
+            using (var back = new Bitmap(240, 72))
+            using (var parent = new Form())
+            {
+                var handler = new ActionHandler { OnGetCompanyLogoSmall = () => logo, OnGetDropMenuBackImg = () => back, OnGetStatusBackImg = () => back, OnGetTopRightBackImg = () => back, OnGetButtonMenuBackImg = () => back };
+                var unit = new FireSiteUnit(new TestUnit(null, handler), xSite(), false);
+                var manage = unit.CreateExtraTools(parent).Single(i => i.Text == "Manage hybrid");
+                int listed = -1;
+                // Plays the user: Connect, the hub's port in the settings that opens, the first
+                // button (Yes to reading the hub, or OK) of each message box; then closes the tool.
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        Form top = Application.OpenForms.Cast<Form>().Last();
+                        if (top is Lorletor.SI.Hybrid.DlgMain && listed < 0)
+                        {
+                            listed = 0;
+                            top.BeginInvoke((Action)(() =>
+                            {
+                                ((Button)top.Controls.Find("btConnect", true)[0]).PerformClick();
+                                listed = top.Controls.Find("flpMain", true)[0].Controls.Count;
+                                top.Close();
+                            }));
+                        }
+                        else if (top is Lorletor.SI.Hybrid.DlgSettings)
+                        {
+                            top.Controls["cboPort"].Text = hub.PcPort;
+                            top.AcceptButton.PerformClick();
+                        }
+                        else if (top.GetType().Name == "MessageBoxForm")
+                            top.Controls.OfType<Button>().First().PerformClick();
+                    };
+                    timer.Start();
+                    manage.PerformClick();
+                }
+                Assert.Equal(4, listed);
+            }
         }
     }
 }

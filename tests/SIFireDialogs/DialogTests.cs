@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Dallatia.Tests.Config;
 using Dallatia.Tests.SIFire;
 using Lorletor.Devices.Common;
 using Lorletor.Devices.Fire;
 using Lorletor.Panels.FireAll;
+using Lorletor.Reporting;
 using Lorletor.SI.Common;
 using Lorletor.SI.Fire;
 using Lorletor.SI.LoopCalculator;
@@ -232,6 +236,42 @@ namespace Dallatia.Tests.SIFireDialogs
             Assert.Equal("true", sent["showloopdetails"]);
             Assert.Equal("false", sent["showzonegroups"]);
             Assert.False(sent.ContainsKey("onlydevicetype"));
+        }
+
+        /// <summary>
+        /// TextReportData as XmlSerializer writes it, less its Site: serialising a FireSite field
+        /// loads FloorView's WPF colours, which Mono lacks.
+        /// </summary>
+        [XmlRoot("TextReportData")]
+        public class TextData : ReportData
+        {
+            public string ReportName = "Text";
+            public List<string> Columns = new List<string>();
+            [XmlArray("Contents"), XmlArrayItem("Strings")]
+            public List<List<string>> Contents = new List<List<string>>();
+        }
+
+        [Fact]
+        public void TextManagerReportIsTheGridAsATable()
+        {
+            var site = ConfigTests.sSite(FireSiteTests.xPanel(1, xDevice(3, 1, 0, 0), xDevice(3, 2, 0, 0)));
+            var data = new TextData();
+            using (var dlg = new DlgTextManager(null, site, null, null))
+            {
+                dlg.Show();
+                // The columns and rows btReport_Click hands the generator.
+                var grid = C<DataGridView>(dlg, "dgvDevices");
+                data.Columns.AddRange(grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                data.Contents.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToList()));
+            }
+            string output = Path.GetTempFileName();
+            new ReportGenerator(FireReport.sGenXLSTPath("textmanager")).Generate(data, new ReportParams(), null, output);
+            string html = File.ReadAllText(output);
+            File.Delete(output);
+
+            Assert.Contains("<th>Device text</th>", html);
+            Assert.Contains("<td>Device 2</td>", html);
+            Assert.Equal(3, Regex.Matches(html, "<tr>").Count);
         }
 
         private static string RES(string name)
