@@ -1,5 +1,5 @@
 // Stand-in for a fire panel (see Program.cs): the panel's side of the configuration transfer
-// (Lorletor.SI.FireTrans.FireConfigTransfer).
+// (Lorletor.SI.FireTrans.FireConfigTransfer, and the older Lorletor.Panel.ConfigTransfer.UK.PanelConfig).
 using System;
 using System.Collections.Generic;
 using System.Linq;

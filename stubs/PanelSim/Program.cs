@@ -20,11 +20,16 @@
 //     receive-aro / send-aro                      ARO gas extinguishing settings (FireAROTransfer)
 //     fan-controller                              loop fan controller send/retrieve (FireFCTransfer)
 //     receive-logo                                display logo (FireLogoTransfer)
+//     receive-logo-bytestuff [width=160] [height=80]  logo over the byte-stuffed link (ImageUploadByteStuff)
 //     receive-firmware                            firmware S-records (FireFirmwareTransfer)
 //     send-eventlog                               event log over XModem (Lorletor.Utils.XModem)
 //     send-debuglog                               debug log lines (FireLogRecorder)
 //     quit
 //
+// The older UK transfers (Lorletor.Panel.ConfigTransfer.UK) use the same sessions:
+// PanelConfig.SaveToPanel and DownloadFromPanel (receive-config, send-config), ImageUploadDF6K
+// (receive-logo), ImageUploadByteStuff (receive-logo-bytestuff), FanControllerUpload
+// (fan-controller) and S32SerialTransmit (receive-firmware).
 // The panel keeps what it was sent and sends that back; it works out every sum, CRC and reply
 // from what it receives. noise=N damages the Nth packet received once (as line noise would),
 // corrupt=N sends the Nth packet once with a wrong sum. Its event and debug logs list what it has
@@ -81,6 +86,7 @@ namespace Dallatia.Stubs.PanelSim
                             case "send-aro": result = units.SendAro(); break;
                             case "fan-controller": result = units.FanController(); break;
                             case "receive-logo": result = units.ReceiveLogo(); break;
+                            case "receive-logo-bytestuff": result = units.ReceiveStuffedLogo(int.Parse(option("width", "160")), int.Parse(option("height", "80"))); break;
                             case "receive-firmware": result = units.ReceiveFirmware(); break;
                             case "send-eventlog": result = units.SendEventLog(); break;
                             case "send-debuglog": result = units.SendDebugLog(); break;

@@ -1,5 +1,6 @@
 // Stand-in for a fire panel (see Program.cs): the panel's side, or that of a unit on its loop,
-// of the other serial transfers of the Site Installer (Lorletor.SI.Fire and Lorletor.Utils).
+// of the other serial transfers of the Site Installer (Lorletor.SI.Fire and Lorletor.Utils) and of
+// the older UK ones (Lorletor.Panel.ConfigTransfer.UK).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -286,6 +287,70 @@ namespace Dallatia.Stubs.PanelSim
             int set = pixels.Sum(p => Enumerable.Range(0, 8).Count(i => (p & (1 << i)) != 0));
             mLog(string.Format("Logo received: {0}x{1}", width, height));
             return string.Format("size={0}x{1} set={2}", width, height, set);
+        }
+
+        const byte FF = 0xFF, STUFF_SEND_WITH_ACK = 0xFC, STUFF_EOT = 0xFD, STUFF_ACK = 0xFB;
+
+        /// <summary>
+        /// A display chassis asking for its logo over the byte-stuffed link (Lorletor.Utils.ByteStuff):
+        /// a frame is FF FC, the payload, a counter and the complement of the byte sum of both, then
+        /// FF FD, with a run of FF inside sent as FF FF and its length; it is answered FF FB and its
+        /// sum. The display asks (0x10, its width and height in 8-pixel units) and takes a header
+        /// (0x11, width and height) and then one frame per row (0x12, the pixels one bit each).
+        /// </summary>
+        public string ReceiveStuffedLogo(int width, int height)
+        {
+            mLink.Discard();
+            byte[] request = { 0x10, (byte)(width / 8), (byte)(height / 8), 1, 0 };
+            request[4] = (byte)~Sums.Sum8(request, 1);
+            mLink.Write(FF, STUFF_SEND_WITH_ACK);
+            foreach (byte b in request)
+                mLink.Write(b == FF ? new byte[] { FF, FF, 1 } : new[] { b });
+            mLink.Write(FF, STUFF_EOT);
+            mLink.Await(FF, 60000);
+            if (mLink.Read() != STUFF_ACK || mLink.Read() != request[4])
+                throw new Exception("request not acknowledged");
+
+            byte[] header = xStuffedFrame();
+            if (header[0] != 0x11)
+                throw new Exception("no header");
+            width = header[1] * 8;
+            height = header[2] * 8;
+            int set = 0;
+            for (int row = 0; row < height; row++)
+            {
+                byte[] line = xStuffedFrame();
+                if (line[0] != 0x12 || line.Length != 2 + width / 8 || line[line.Length - 1] != (byte)(header[header.Length - 1] + row + 1))
+                    throw new Exception("row " + row + " wrong");
+                set += line.Skip(1).Take(width / 8).Sum(p => Enumerable.Range(0, 8).Count(i => (p & (1 << i)) != 0));
+            }
+            mLog(string.Format("Logo received: {0}x{1}", width, height));
+            return string.Format("size={0}x{1} set={2}", width, height, set);
+        }
+
+        /// <summary>Reads and decodes one frame, checks its sum and acknowledges it; returns the payload and counter.</summary>
+        byte[] xStuffedFrame()
+        {
+            mLink.Await(FF, mLink.TimeoutMS);
+            if (mLink.Read() != STUFF_SEND_WITH_ACK)
+                throw new Exception("frame without FF FC");
+            var data = new List<byte>();
+            for (byte b; ; )
+            {
+                if ((b = mLink.Read()) != FF)
+                    data.Add(b);
+                else if ((b = mLink.Read()) == FF)
+                    data.AddRange(Enumerable.Repeat(FF, mLink.Read()));
+                else if (b == STUFF_EOT)
+                    break;
+                else
+                    throw new Exception("unknown escape " + b);
+            }
+            byte sum = data[data.Count - 1];
+            if ((byte)~Sums.Sum8(data, 1) != sum)
+                throw new Exception("frame sum wrong");
+            mLink.Write(FF, STUFF_ACK, sum);
+            return data.Take(data.Count - 1).ToArray();
         }
 
         // ---------------------------------------------------------------- firmware

@@ -1,3 +1,6 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Lorletor.Utils;
 
 namespace Dallatia.Tests.FireTrans
@@ -30,6 +33,22 @@ namespace Dallatia.Tests.FireTrans
             Command(command);
             string line = Result(seconds);
             WaitFor(() => !transfer.IsBusyTS, seconds);
+            return line;
+        }
+
+        /// <summary>
+        /// The same for a transfer that runs on the caller's thread (the older UK ones): it runs
+        /// beside the panel session, and its exception is rethrown. It is given a second to open
+        /// (and empty) its port before the session starts, as a user starts the PC side first.
+        /// </summary>
+        public string Run(Action transfer, string command, int seconds = 60)
+        {
+            var task = Task.Run(transfer);
+            Thread.Sleep(1000);
+            Command(command);
+            string line = Result(seconds);
+            if (!task.Wait(TimeSpan.FromSeconds(seconds)))
+                throw new TimeoutException(command);
             return line;
         }
     }

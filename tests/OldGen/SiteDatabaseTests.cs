@@ -29,7 +29,7 @@ namespace Dallatia.Tests.OldGen
             Directory.Delete(mDir, true);
         }
 
-        private static object scalar(IDbConnection db, string sql, params object[] values)
+        internal static object scalar(IDbConnection db, string sql, params object[] values)
         {
             using (IDbCommand cmd = Database.createCommand(sql, db)) {
                 for (int i = 0; i < values.Length; i++) {
