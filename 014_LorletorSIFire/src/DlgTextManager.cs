@@ -89,7 +89,7 @@ namespace Lorletor.SI.Fire
             }
 
             this.xFill();
-            this.colPanel.HeaderText = Translations.Format(this.colPanelText.HeaderText);
+            this.colPanel.HeaderText = Translations.Format(this.colPanel.HeaderText);
             this.colPanelText.HeaderText = Translations.Format(this.colPanelText.HeaderText);
             
         }

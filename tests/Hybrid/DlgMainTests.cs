@@ -10,9 +10,8 @@ using Xunit;
 namespace Dallatia.Tests.Hybrid
 {
     /// <summary>
-    /// The Site Installer opens the hybrid tool only from a loop device of a FireSite, which Mono
-    /// cannot load (WPF types); the window is opened here as DeviceHandler does, with a
-    /// HybridSettings made in the test.
+    /// The window is opened here as DeviceHandler does for a loop device's hybrid part (the site's
+    /// "Manage hybrid" is tested in FireSiteTests), with a HybridSettings made in the test.
     /// </summary>
     public class DlgMainTests
     {

@@ -232,6 +232,7 @@ namespace Dallatia.Tests.SIFireDialogs
             string html = File.ReadAllText(output);
             File.Delete(output);
 
+            Assert.Contains("<th>Panel</th>", html);
             Assert.Contains("<th>Device text</th>", html);
             Assert.Contains("<td>Device 2</td>", html);
             Assert.Equal(3, Regex.Matches(html, "<tr>").Count);
