@@ -454,7 +454,7 @@ namespace Lorletor.Charting
             float hoverIndicatorRadius = 4;
 
             // Recalc mouse pos in axis points
-            float mouseX = xDescalePos(axisXlen, axisXRange, mx);
+            float mouseX = mLowX + xDescalePos(axisXlen, axisXRange, mx);
 
             List<LinePos> infoList = new List<LinePos>();
             DataLine xLine = new DataLine();
@@ -571,7 +571,7 @@ namespace Lorletor.Charting
             foreach (LinePos info in infoList)
             {
                 if (info.Line == xLine) continue;
-                xDrawDot(g, ColorHoverBoxBG, pen, xScalePos(axisXlen, axisXRange, info.X), xScalePos(axisYlen, axisYRange, info.Y), hoverIndicatorRadius * 2, hoverIndicatorRadius * 2);
+                xDrawDot(g, ColorHoverBoxBG, pen, xScalePos(axisXlen, axisXRange, info.X - mLowX), xScalePos(axisYlen, axisYRange, info.Y - mLowY), hoverIndicatorRadius * 2, hoverIndicatorRadius * 2);
             }
 
             // Draw box
@@ -760,12 +760,12 @@ namespace Lorletor.Charting
             float height = Math.Max(0, mHeight - BorderWidth - BorderWidth);
             float axisXRange = mHighX - mLowX;
             float axisYRange = mHighY - mLowY;
-            float lastX = (float)xScalePos(width, axisXRange, line.Values[0].X);
-            float lastY = (float)xScalePos(height, axisYRange, line.Values[0].Y);
+            float lastX = (float)xScalePos(width, axisXRange, line.Values[0].X - mLowX);
+            float lastY = (float)xScalePos(height, axisYRange, line.Values[0].Y - mLowY);
             for (int i = 1; i < line.Values.Count; i++)
             {
-                float curX = (float)xScalePos(width, axisXRange, line.Values[i].X);
-                float curY = (float)xScalePos(height, axisYRange, line.Values[i].Y);
+                float curX = (float)xScalePos(width, axisXRange, line.Values[i].X - mLowX);
+                float curY = (float)xScalePos(height, axisYRange, line.Values[i].Y - mLowY);
 
                 xDrawLine(g, linePen, lastX, lastY, curX, curY);
                 lastX = curX;
@@ -1109,8 +1109,8 @@ namespace Lorletor.Charting
                 float axisXRange = mHighX - mLowX;
                 float axisXlen = Math.Max(0, mWidth - BorderWidth - BorderWidth);
 
-                float secondX = xDescalePos(axisXlen, axisXRange, startX);
-                float secondY = xDescalePos(axisXlen, axisXRange, endX);
+                float secondX = mLowX + xDescalePos(axisXlen, axisXRange, startX);
+                float secondY = mLowX + xDescalePos(axisXlen, axisXRange, endX);
 
                 if (mXIsTime == true)
                 {
