@@ -63,6 +63,7 @@ namespace Lorletor.Panels.Common.XML
 				if (vals.Length != mType.Count)
 					throw new FormatException(Properties.Resources.UnknownLocationType);
 				mValues = vals;
+				xCalcLocationSpecificLevel();
 				// Raises every area property, because any of them may have changed along with the
 				// type.
 				xPropertyChanged("XMLRaw");
