@@ -346,8 +346,8 @@ namespace Lorletor.Panels.Common.XML
                 return (values[(int) DeviceIndex] & 0x0000_00FF) | //5
                        ((values[(int) LineIndex] & 0x0000_00FF) << 8) | //5
                        ((values[(int) BoardIndex] & 0x0000_00FF) << 16) | //4
-                       ((values[(int) PanelIndex] & 0x0000_00FF) << 24) | //3
-                       (values[(int) NetworkIndex] & 0x0000_00FF); //2
+                       ((long) (values[(int) PanelIndex] & 0x0000_00FF) << 24) | //3
+                       ((long) (values[(int) NetworkIndex] & 0x0000_00FF) << 32); //2
             }
 
             public new static readonly AREATYPE[] PATHMAP =
@@ -381,8 +381,8 @@ namespace Lorletor.Panels.Common.XML
                 // ZS takes the low 16 bits, so the board goes in at bit 16 rather than bit 8.
                 return (values[(int) ZSIndex] & 0x0000_FFFF) | //4
                        ((values[(int) BoardIndex] & 0x0000_00FF) << 16) | //3
-                       ((values[(int) PanelIndex] & 0x0000_00FF) << 24) | //2
-                       (values[(int) NetworkIndex] & 0x0000_00FF); //1
+                       ((long) (values[(int) PanelIndex] & 0x0000_00FF) << 24) | //2
+                       ((long) (values[(int) NetworkIndex] & 0x0000_00FF) << 32); //1
             }
 
             public new static readonly AREATYPE[] PATHMAP =
