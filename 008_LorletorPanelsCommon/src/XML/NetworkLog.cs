@@ -540,7 +540,7 @@ namespace Lorletor.Panels.Common.XML
                         parts.Add(Resources.FPE);
                         break;
                     case ASPECT.ClassChange:
-                        parts.Add(Resources.Partial);
+                        parts.Add(Resources.ClassChange);
                         break;
                     case ASPECT.AuxRelay:
                         parts.Add(Resources.AuxRelay);
@@ -570,7 +570,7 @@ namespace Lorletor.Panels.Common.XML
                         parts.Add(Resources.Card);
                         break;
                     case ASPECT.System :
-                        parts.Add(Resources.Partial);
+                        parts.Add(Resources.System);
                         break;
                     case ASPECT.Network:
                         parts.Add(Resources.Network);
