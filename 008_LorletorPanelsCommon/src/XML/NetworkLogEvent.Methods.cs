@@ -103,7 +103,7 @@ namespace Lorletor.Panels.Common.XML
                     return false;
             }
 
-            if (search.EventType != null && (EventType & search.EventType & search.EventType.GetValueOrDefault()) > NetworkLog.EVENTTYPE.None)
+            if (search.EventType != null && (EventType & search.EventType & search.EventType.GetValueOrDefault()) == NetworkLog.EVENTTYPE.None)
                 return false;
 
             // Extended Data.
