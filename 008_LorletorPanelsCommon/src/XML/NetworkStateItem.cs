@@ -352,7 +352,7 @@ namespace Lorletor.Panels.Common.XML
         {
             child.RemoveStates();
 
-            foreach (var subChild in child.mChildren)
+            foreach (var subChild in child.xGetChildren())
             {
                 subChild.PreRemovingChild(false, subChild);
             }
