@@ -569,7 +569,7 @@ namespace Lorletor.Panels.Common.XML
                             z.Location.Set(new FlexLocationType.NetworkZone());
                             n.Zones.Add(z);
 
-                            if (null != zone.SettingsParent) zone.BuildParentTree(z);
+                            if (null != n.SettingsParent) n.BuildParentTree(z);
                         }
                     }
             }
