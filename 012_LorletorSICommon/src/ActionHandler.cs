@@ -207,9 +207,8 @@ namespace Lorletor.SI.Common
         /// </summary>
         public object Clone()
         {
-            // Only the handlers assigned below are carried over. OnGetDropMenuBackImg,
-            // OnGetButtonMenuBackImg, OnGetTopRightBackImg, OnGetStatusBackImg, OnGetSettings,
-            // OnLockCurrentPanel and OnUnlockCurrentPanel start null in the copy.
+            // Only the handlers assigned below are carried over. Every delegate field of this
+            // class is assigned.
             var ah = new ActionHandler();
             // Any of these may still be null if the source never set it, and invoking a null
             // delegate field throws.
@@ -232,6 +231,13 @@ namespace Lorletor.SI.Common
             ah.OnGetLogo256 = OnGetLogo256;
             ah.OnGetCompanyLogoSmall = OnGetCompanyLogoSmall;
             ah.OnGetCompanyLogoBig = OnGetCompanyLogoBig;
+            ah.OnGetDropMenuBackImg = OnGetDropMenuBackImg;
+            ah.OnGetButtonMenuBackImg = OnGetButtonMenuBackImg;
+            ah.OnGetTopRightBackImg = OnGetTopRightBackImg;
+            ah.OnGetStatusBackImg = OnGetStatusBackImg;
+            ah.OnGetSettings = OnGetSettings;
+            ah.OnLockCurrentPanel = OnLockCurrentPanel;
+            ah.OnUnlockCurrentPanel = OnUnlockCurrentPanel;
             return ah;
         }
     }

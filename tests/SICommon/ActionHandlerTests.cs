@@ -40,7 +40,7 @@ namespace Dallatia.Tests.SICommon
 
             var clone = (ActionHandler)handler.Clone();
             Assert.Same(handler.OnRefreshChildrenReq, clone.OnRefreshChildrenReq);
-            Assert.Null(clone.OnGetSettings);
+            Assert.Same(handler.OnGetSettings, clone.OnGetSettings);
             new TestUnit(null, clone).DeviceSizeViewChange(0);
             Assert.Equal("size 0", calls.Last());
         }
