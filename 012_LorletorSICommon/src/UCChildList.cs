@@ -173,7 +173,8 @@ namespace Lorletor.SI.Common
                 // ret holds the result of the last delete only. That result is selected
                 // afterwards.
                 foreach (Unit child in selected)
-                    ret = mUnit.ProcessDeleteChild(mParent, child);
+                    if (mUnit.CanDeleteChild(child))
+                        ret = mUnit.ProcessDeleteChild(mParent, child);
                 //
                 xUpdate();
             }
