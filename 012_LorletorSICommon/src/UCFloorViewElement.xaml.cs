@@ -590,9 +590,12 @@ namespace Lorletor.SI.Common
 
       private void UserControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
       {
-         // A device double-click needs PropsWindow to be set.
+         // A device double-click does nothing unless PropsWindow is set.
          if (Element is FloorViewDevice)
-            PropsWindow.JumpToLoopView();
+         {
+            if (PropsWindow != null)
+               PropsWindow.JumpToLoopView();
+         }
          else
          {
             // Double-clicking the primary element goes up to its settings parent. Any other
