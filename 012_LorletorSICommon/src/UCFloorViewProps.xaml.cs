@@ -338,7 +338,7 @@ namespace Lorletor.SI.Common
                 dlg.Height = 400;
                 dlg.ShowDialog(mParent.ParentForm);
             }
-            (cboImage.SettingElement as ComboBox).Items.Refresh();
+            LoadFor(mParent, mViewElement);
         }
         private void btAdd_Click(object sender, RoutedEventArgs e)
         {
