@@ -511,7 +511,7 @@ namespace Lorletor.SI.Common
 
 			RefreshAllCells();
 			this.xMakeOnlySelected( ldFocus, true );
-			Unit.NotifyZonesChanged();
+			Unit?.NotifyZonesChanged();
 		}
 
 		private LoopDeviceCell[] xGetSelected()
@@ -580,7 +580,7 @@ namespace Lorletor.SI.Common
 
 			RefreshAllCells();
 			xUpdateSelection( false );
-			Unit.NotifyZonesChanged();
+			Unit?.NotifyZonesChanged();
 		}
 
 		private void xPerformInsert()
@@ -611,7 +611,7 @@ namespace Lorletor.SI.Common
 			}
 			this.SiteSettings.RemoveAddresses( this.PanelSettings, this.LoopSettings, removeList );
 			this.xRefreshLoop( true );
-			Unit.NotifyZonesChanged();
+			Unit?.NotifyZonesChanged();
 		}
 
 		private void xPerformMoveToThisZone()
@@ -636,7 +636,7 @@ namespace Lorletor.SI.Common
 			ucImageGrid.RefreshCells(refreshCells);
 			this.LoopSettings.MoveToZone( moves, this.mSelectedZone.Value );
 			this.xUpdateSelection( false );
-			Unit.NotifyZonesChanged();
+			Unit?.NotifyZonesChanged();
 		}
 
 
@@ -975,12 +975,12 @@ namespace Lorletor.SI.Common
 			// cells.
 			if( Defines.DeviceCellSize > 0 )
 			{
-				this.Unit.DeviceSizeViewChange( 0 );
+				this.Unit?.DeviceSizeViewChange( 0 );
 				btSwitchView.Text = Properties.Resources.Larger;
 			}
 			else
 			{
-				this.Unit.DeviceSizeViewChange( 1 );
+				this.Unit?.DeviceSizeViewChange( 1 );
 				btSwitchView.Text = Properties.Resources.Smaller;
 			}
 		}
