@@ -821,12 +821,11 @@ namespace Lorletor.SI.Config
                 for (int i = 1; i <= 128; i++)
                 {
                     bool s = (l[(i - 1) / 8] & (1 << ((i - 1) % 8))) > 0;
-                    // A panel is listed here when its bit in the status bitmap (bytes 0-15)
-                    // differs from its bit in the second bitmap (bytes 16-31). It is not listed
-                    // when both bits are set or both are clear. Example: panel 9 reads bit 0 of
-                    // byte 1 and bit 0 of byte 17; values 1 and 0 put it in the list.
+                    // A panel is listed here when its bit in the second bitmap (bytes 16-31) is
+                    // set, whatever its bit in the status bitmap (bytes 0-15). Example: panel 9
+                    // reads bit 0 of byte 17; value 1 puts it in the list.
                     bool c = (l[16 + (i - 1) / 8] & (1 << ((i - 1) % 8))) > 0;
-                    if (s != c)
+                    if (c)
                     {
                         this.IgnoreCommandsPanels.Add(i);
                     }
