@@ -148,11 +148,10 @@ namespace Lorletor.SI.Config
             [XmlIgnore()]
             public bool HasBuildError
             {
-                // Setting true clears the message to null, which reads back as false; setting
-                // false only turns null into an empty string. The setter never yields a true
-                // value.
+                // Setting false clears the message to null; setting true keeps an existing
+                // message and only turns null into an empty string.
                 get { return !string.IsNullOrEmpty(this.BuildErrorMsg); }
-                set { if (value) { this.BuildErrorMsg = null; } 
+                set { if (!value) { this.BuildErrorMsg = null; } 
                       else if (BuildErrorMsg == null) { this.BuildErrorMsg = string.Empty; }
                     }
             }
@@ -287,8 +286,7 @@ namespace Lorletor.SI.Config
                     xsCauseAndEffectZones(siteCp, effectedPanels, availableZGs, zgMode);
 
                     site.CopyFrom(siteCp);
-                    // Setting HasBuildError to false turns a null message into an empty string but
-                    // keeps a non-null one, so an earlier message would remain after a successful
+                    // Setting HasBuildError to false clears any earlier message after a successful
                     // build.
                     site.GridMap.HasBuildError = false;
                 }
