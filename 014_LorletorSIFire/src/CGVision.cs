@@ -105,12 +105,12 @@ namespace Lorletor.SI.Fire
 
                 Panel panel = new Panel();
                 panel.Address = p_Panel.Address;
-                // "hh" is the 12-hour specifier and no AM/PM marker is written, so 08:00 and 20:00
-                // both come out as 08:00:00; the date part is always today's date, as only the
+                // "HH" is the 24-hour specifier, so 08:00 and 20:00 come out as 08:00:00 and
+                // 20:00:00; the date part is always today's date, as only the
                 // time of day carries meaning.
-                panel.DayStart = (DateTime.Today + p_Panel.DayStart).ToString("dd/MM/yyyy hh:mm:ss");
+                panel.DayStart = (DateTime.Today + p_Panel.DayStart).ToString("dd/MM/yyyy HH:mm:ss");
                 panel.Name = ptype.TypeName;
-                panel.NightStart = (DateTime.Today + p_Panel.NightStart).ToString("dd/MM/yyyy hh:mm:ss");
+                panel.NightStart = (DateTime.Today + p_Panel.NightStart).ToString("dd/MM/yyyy HH:mm:ss");
                 // Panel IDs are 1-based positions in export order (first panel 1, third panel 3);
                 // they are not taken from the settings, so reordering the panels in the settings
                 // renumbers them.
