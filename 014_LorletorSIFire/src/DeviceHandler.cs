@@ -116,7 +116,7 @@ namespace Lorletor.SI.Fire
                 // creates them on demand.
                 m = new ToolStripMenuItem(Translations.Format(Properties.Resources.SendToPanel), Properties.Resources.uploadio16, xUploadFC_Click) { Tag = device, Enabled = (fireDevice.FanController != null) };
                 ret.Add(m);
-                m = new ToolStripMenuItem(Translations.Format(Properties.Resources.RetrieveFromPanel), Properties.Resources.downloadio16, xDownloadFC_Click) { Tag = device, Enabled = (fireDevice.FanController != null) };
+                m = new ToolStripMenuItem(Translations.Format(Properties.Resources.RetrieveFromPanel), Properties.Resources.downloadio16, xDownloadFC_Click) { Tag = device };
                 ret.Add(m);
             }
 
