@@ -112,10 +112,7 @@ namespace Lorletor.SI.Fire
             if (MessageBox.Show(this, Properties.Resources.DistributeConfirmMsg, Properties.Resources.PleaseConfirm, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
                 return;
 
-		    // Every listed loop, the source loop included, is emptied before any row is added
-		    // back.
-		    foreach (int i in mLoopIDs.Keys)
-			    mSettings.FindLoop(i).LCEstDevices.Clear();
+		    List<KeyValuePair<int, SISettings.FireLCEstDevice>> pending = new List<KeyValuePair<int, SISettings.FireLCEstDevice>>();
 			foreach (DataGridViewRow row in dgvDevices.Rows)
 			{
 				foreach (int i in mLoopIDs.Keys)
@@ -142,9 +139,15 @@ namespace Lorletor.SI.Fire
 						}
 						return;
 					}
-					mSettings.FindLoop(i).LCEstDevices.Add(device);
+					pending.Add(new KeyValuePair<int, SISettings.FireLCEstDevice>(i, device));
 				}
 			}
+		    // Every listed loop, the source loop included, is emptied before any row is added
+		    // back.
+		    foreach (int i in mLoopIDs.Keys)
+			    mSettings.FindLoop(i).LCEstDevices.Clear();
+			foreach (KeyValuePair<int, SISettings.FireLCEstDevice> entry in pending)
+				mSettings.FindLoop(entry.Key).LCEstDevices.Add(entry.Value);
             if (chkCopyAll.Checked)
             {
                 foreach (int loopID in mLoopIDs.Keys)
