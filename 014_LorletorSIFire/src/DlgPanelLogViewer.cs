@@ -760,6 +760,10 @@ namespace Lorletor.SI.Fire
                }
             }
          }
+         catch (Exception ex)
+         {
+            MessageBox .Show (ex .Message, Properties.Resources.OpenLog, MessageBoxButtons.OK, MessageBoxIcon.Error);
+         }
          finally
          {
             xDoDisables ();
