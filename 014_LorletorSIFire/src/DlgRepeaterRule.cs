@@ -48,6 +48,10 @@ namespace Lorletor.SI.Fire
          {
             types = mRepeaterType.GetSupportedInputs();
          }
+         if (types.Length == 0)
+         {
+            types = new RepeaterType.InputType[] { new RepeaterType.InputType(Lorletor.Devices.Fire.Repeater.INPUTTYPE.FIRE) };
+         }
          lstType.DataSource = types;
 
          RepeaterRuleSource rs = null;
@@ -159,9 +163,8 @@ namespace Lorletor.SI.Fire
       /// </summary>
       private bool xTrySelect(RadioButton owner, List<RepeaterRuleSource> stored, ComboBox lst, RepeaterRuleSource rs)
       {
-         // Index i of stored becomes the combo index, so both must hold the same items in the same
-         // order.
-         for (int i = 0; i < stored.Count && i < lst.Items.Count; i++)
+         // The combo may omit some entries of stored, so the combo index is looked up by item.
+         for (int i = 0; i < stored.Count; i++)
          {
             // Each source list is assumed to hold one source type, so only the first entry's type
             // is checked. If it differs from rs, the whole list is skipped.
@@ -169,9 +172,10 @@ namespace Lorletor.SI.Fire
             {
                break;
             }
-            if (xTrySelect(owner, stored[i], rs))
+            int index = lst.Items.IndexOf(stored[i]);
+            if (index >= 0 && xTrySelect(owner, stored[i], rs))
             {
-               lst.SelectedIndex = i;
+               lst.SelectedIndex = index;
                return true;
             }
          }
