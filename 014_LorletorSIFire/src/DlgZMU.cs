@@ -135,10 +135,16 @@ namespace Lorletor.SI.Fire
             }
             if (prod != null)
             {
-                // Keeps the text before the first colon, so "1234: Name" gives "1234". With a
-                // leading colon or no colon, the whole text is kept.
+                // A listed product is stored by its ID. Other text keeps the part before the first
+                // colon, so "1234: Name" gives "1234". With a leading colon or no colon, the whole
+                // text is kept.
                 int idx = prod.IndexOf(':');
-                if (idx > 0)
+                int pIdx = colDevice.Items.IndexOf(prod);
+                if (pIdx >= 0 && pIdx < mProductsCache.Count)
+                {
+                    prod = mProductsCache[pIdx].ID;
+                }
+                else if (idx > 0)
                 {
                     prod = prod.Substring(0, idx);
                 }
