@@ -201,6 +201,10 @@ namespace Lorletor.SI.Fire
 
 		private void btnOK_Click (object sender, EventArgs e)
 		{
+			if (this.lvNames.SelectedItems.Count == 0)
+			{
+				return;
+			}
 			this.Choice = CHOICE.Accept;
 			// Accept and Skip both return OK, so callers must read Choice to tell them apart.
 			this.DialogResult = DialogResult.OK;
