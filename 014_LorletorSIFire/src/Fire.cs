@@ -676,11 +676,12 @@ namespace Lorletor.SI.Fire
         {
             mCtrl.RecordTry(Translations.Format(Properties.Resources.RecordPanelDebugLog), true);
 
-            // A new log is made for each run, which starts the entry list empty while
-            // mTakenEntries keeps its count.
+            // A new log is made for each run, which starts the entry list empty, and
+            // mTakenEntries starts again at zero.
             mLog = new Lorletor.SI.Config.SISettings.FirePanelLog();
             lock (mLog)
             {
+                mTakenEntries = 0;
                 mLog.Created = mCreateDate;
                 mLog.Comment = string.Format(Translations.Format(Properties.Resources.DebugLogDefaultComment),
                     mPanel.Text, mPanel.Address);
@@ -756,6 +757,8 @@ namespace Lorletor.SI.Fire
             Devices.Clear();
             InputTriggers.Clear();
             OutputTriggers.Clear();
+            Zones.Clear();
+            Repeaters.Clear();
 
             // Only panels that are FirePanel are listed. Each fire device of each panel gets one
             // input entry for every TRIGGERTYPE value, so the entries grow with panels times
