@@ -301,9 +301,9 @@ namespace Lorletor.SI.Fire
 
         public void EditZone_Click(Object sender, EventArgs e)
         {
-            // FindZone must return a zone here; unlike Title, this path does not check for null,
-            // so the rename command assumes the zone exists in the panel settings.
-            using (DlgEditText f = new DlgEditText(Properties.Resources.EditZone, Properties.Resources.Zone, mPanelUnit.Settings.FindZone(mSettings.Number).Text))
+            // As in Title, a zone missing from the panel settings gives empty starting text.
+            FireZone editZone = mPanelUnit.Settings.FindZone(mSettings.Number);
+            using (DlgEditText f = new DlgEditText(Properties.Resources.EditZone, Properties.Resources.Zone, (editZone != null) ? editZone.Text : String.Empty))
             {
                 if (f.ShowDialog(mParentForm) == DialogResult.Cancel) return;
                 // Related zones are looked up by the calculated zone number, the panel-relative
