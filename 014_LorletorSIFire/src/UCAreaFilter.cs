@@ -79,6 +79,7 @@ namespace Lorletor.SI.Fire
         cboLoop.Items.Clear();
         cboDeviceType.Items.Clear();
         cboZone.Items.Clear();
+        mZoneText.Clear();
 
         if (mSettings == null)
           return;
