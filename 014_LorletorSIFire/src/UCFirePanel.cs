@@ -505,6 +505,10 @@ namespace Lorletor.SI.Fire
                                 for (int idx = 0; idx < temp.Length; ++idx)
                                 {
                                     AllocatedEntry ae = temp[idx];
+                                    if (!zg.Allocated.Any(x => ReferenceEquals(x, ae)))
+                                    {
+                                        continue;
+                                    }
                                     foreach (AllocatedEntry dupe in
                                         zg.Allocated.FindAll(lhs => lhs.Equals(ae) && lhs != ae))
                                     {
