@@ -115,7 +115,7 @@ namespace Lorletor.SI.Fire {
 				ImageKey = "log",
 				SelectedImageKey = "log",
 				Tag = content,
-				Text = created.ToString("hh:mm:ss dd MMM yyyy"),
+				Text = created.ToString("HH:mm:ss dd MMM yyyy"),
 			};
 		}
 		//	append a line to the log
@@ -135,7 +135,7 @@ namespace Lorletor.SI.Fire {
 		}
 		//	generate a line string
 		private string xGenLine(FirePanelLogEntry entry) {
-			return string.Format("{0} -> {1}", entry.Time.ToString("hh:mm:ss dd MMM yyyy"), entry.Content);
+			return string.Format("{0} -> {1}", entry.Time.ToString("HH:mm:ss dd MMM yyyy"), entry.Content);
 		}
 		//	load a log into the interface
 		private void xLoadLog(FirePanelLog log) {
@@ -270,7 +270,7 @@ namespace Lorletor.SI.Fire {
 			using (SaveFileDialog dialog = new SaveFileDialog()) {
 				// The suggested file name is the panel log title followed by the log's creation
 				// time.
-				dialog.FileName = string.Format(Properties.Resources.TextSpaceText, Translations.Format(Properties.Resources.PanelLog), log.Created.ToString("hhmmss dd MMM yyyy"));
+				dialog.FileName = string.Format(Properties.Resources.TextSpaceText, Translations.Format(Properties.Resources.PanelLog), log.Created.ToString("HHmmss dd MMM yyyy"));
 				dialog.Filter = Properties.Resources.TextFileFilter;
 				if (dialog.ShowDialog(mParent) == DialogResult.OK) {
 					//	write data
@@ -332,7 +332,7 @@ namespace Lorletor.SI.Fire {
 			else {
 				// The recorder finished on its own, so it is shut down and saved through the same
 				// path as the stop button.
-				xStopSaveNew();
+				btStop_Click(sender, e);
 			}
 		}
 		//	stop recording
