@@ -61,8 +61,8 @@ namespace Lorletor.SI.Fire
             if (dgMap.ItemsSource != mData)
             {
                 dgMap.ItemsSource = mData;
-                xRefreshGrid();
             }
+            xRefreshGrid();
 
             if (mSettings.GridMap.HasBuildError)
                 lblErrorMsg.Visibility = Visibility.Visible;
@@ -124,10 +124,9 @@ namespace Lorletor.SI.Fire
                 {
                     var fooRow = new Row(input);
 
-                    // This loop walks the output sets in their stored order while the columns are
-                    // ordered by Number. The cell index therefore matches the column only when
-                    // Sets is already sorted by Number.
-                    foreach (var output in mSettings.OutputSets.Sets)
+                    // This loop walks the output sets ordered by Number, the same order as the
+                    // columns, so the cell index matches the column.
+                    foreach (var output in mSettings.OutputSets.Sets.OrderBy(r => r.Number))
                     {
                         var foo = mSettings.GridMap.FindLink(input.Number, output.Number);
                         if (foo == null)
@@ -268,7 +267,7 @@ namespace Lorletor.SI.Fire
             SISettings.FireInputSet input = rowData.InputSet;
             // The column's display index is used to look up both the output set and the cell, so
             // reordering the columns would pick the wrong output.
-            SISettings.FireOutputSet output = mSettings.OutputSets.Sets[c.DisplayIndex];
+            SISettings.FireOutputSet output = mSettings.OutputSets.Sets.OrderBy(r => r.Number).ElementAt(c.DisplayIndex);
             Cell cellData = rowData.Cells[c.DisplayIndex];
             cell.IsSelected = true;
 
