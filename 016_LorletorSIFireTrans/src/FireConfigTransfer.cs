@@ -524,7 +524,7 @@ namespace Lorletor.SI.FireTrans
         mRecvSettings.Address = attributes[0];
         // Older panels send shorter attribute packets. Each optional field is read only when the
         // packet is long enough for it: code page at 59-60, type at 50, RF data at 61-67.
-        if (attributes.Length >= 60)
+        if (attributes.Length >= 61)
           mTranPanel.CodePage = BitConverter.ToInt16(attributes, 59);
         else
           mTranPanel.Encoding = Encoding.Default;
@@ -1951,7 +1951,7 @@ namespace Lorletor.SI.FireTrans
           xOfferContext(0xAA, true);
           byte[] cadenceData = new byte[4];
           foreach (FirePanelOutput o in mTranPanel.Panel.Outputs)
-            if (o.Type == 0xFFFF00 && o.ULNumber < cadenceData.Length)
+            if (o.Type == 0xFFFF00 && o.ULNumber <= cadenceData.Length)
               cadenceData[o.ULNumber - 1] = unchecked((byte)o.ULCadence);
           xOfferAndSendMsg(0x03, cadenceData, true);
           xSendPanelEnd();
