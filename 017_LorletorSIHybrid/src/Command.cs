@@ -334,7 +334,7 @@ namespace Lorletor.SI.Hybrid
             {
             if(!IsSystemRescan)
               throw new InvalidOperationException();
-            return (byte)(StateRaw - 32);
+            return (byte)(StateRaw - 33);
             }
           }
 
