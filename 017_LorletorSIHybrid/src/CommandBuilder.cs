@@ -62,6 +62,12 @@ namespace Lorletor.SI.Hybrid
                 this.mIsComplete = true;
                 return;
             }
+            // A length of 0 cannot describe a frame, so it is dropped at once.
+            if (this.mData.Count == 0 && b == 0)
+            {
+                Reset();
+                return;
+            }
             this.mData.Add(b);
         }
 
