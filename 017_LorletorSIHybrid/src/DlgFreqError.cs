@@ -11,8 +11,8 @@ namespace Lorletor.SI.Hybrid {
   public class DlgFreqError : Form {
 
     /// <summary>
-    /// Maps a device's address index to its grid row. Rows are never removed, so stored row indices
-    /// stay valid.
+    /// Maps a device's address index to its grid row. Sorting can move rows, so rows are looked up
+    /// by the index column.
     /// </summary>
     Dictionary<int, int> mAddressIndexToRowIndexMap = new Dictionary<int, int>();
     SISettings.HybridSettings mSettings;
@@ -95,9 +95,12 @@ namespace Lorletor.SI.Hybrid {
     void xAddResult(HybridTask.RetrFreqError.RESULT result) {
       if (result == null) { return; }
       if (mAddressIndexToRowIndexMap.ContainsKey(result.AddressIndex)) {
-        var r = dgvResults.Rows[mAddressIndexToRowIndexMap[result.AddressIndex]];
-        r.Cells[colAtHybrid.Index].Value = xHzIt(result.HybridHz);
-        r.Cells[colAtDevice.Index].Value = xHzIt(result.DeviceHz);
+        foreach (DataGridViewRow r in dgvResults.Rows) {
+          if (!object.Equals(r.Cells[colIndex.Index].Value, result.AddressIndex.ToString())) { continue; }
+          r.Cells[colAtHybrid.Index].Value = xHzIt(result.HybridHz);
+          r.Cells[colAtDevice.Index].Value = xHzIt(result.DeviceHz);
+          break;
+        }
       } else {
         // An address with no row gets one typed as unknown. It is mapped at once, so later results
         // update that row.
