@@ -178,6 +178,7 @@ namespace Lorletor.SI.Hybrid
       if ( !mSettings.IsCommissioned )
       {
         this.NeedsDisplaying = false;
+        this.mFlashColors.Clear();
         this.lblEnabledFire.Text = "-";
         this.lblStatus.Text = "-";
         this.lblTitle.Text = "-";
