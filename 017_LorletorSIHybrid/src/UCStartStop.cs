@@ -100,6 +100,10 @@ namespace Lorletor.SI.Hybrid
 				{
 				lblStatus.Text = mTask.Status.ToString();
 
+				// The busy state is read before the results, so a finished task's last results are
+				// always taken before it is disposed.
+				bool busy = mTask.IsBusyTS;
+
 				object[] newRes = mTask.TakeNewResults();
 
 				// OnNewResults is raised only when there is at least one new result.
@@ -111,7 +115,7 @@ namespace Lorletor.SI.Hybrid
 
 				String msg = null;
 
-				if(mTask.IsBusyTS == false)
+				if(busy == false)
 					{
 					lblStatus.Text = string.Format(Hybrid.Properties.Resources.TextDashText, Hybrid.Properties.Resources.Finished, mTask.Status.ToString());
 
