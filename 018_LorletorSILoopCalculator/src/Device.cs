@@ -76,9 +76,9 @@ namespace Lorletor.SI.LoopCalculator
         }
         public override int GetHashCode()
         {
-            // Starts from the default object hash, and SpurDevices is hashed by list reference, so
-            // equal devices usually get different hashes.
-            var hash = base.GetHashCode();
+            // Built only from the compared fields, with SpurDevices hashed by element, so equal
+            // devices get equal hashes.
+            var hash = 0;
             hash ^= Address.GetHashCode();
             hash ^= Type.GetHashCode();
             hash ^= Count.GetHashCode();
@@ -93,7 +93,8 @@ namespace Lorletor.SI.LoopCalculator
             hash ^= NetPriceKnown.GetHashCode();
             hash ^= NetProdCode.GetHashCode();
             hash ^= NetPrice.GetHashCode();
-            hash ^= SpurDevices.GetHashCode();
+            foreach (var sd in SpurDevices)
+                hash ^= sd.GetHashCode();
             hash ^= SpurCableLength0.GetHashCode();
             hash ^= SpurCableLength1.GetHashCode();
             hash ^= SpurDevicesInAlarm0.GetHashCode();
