@@ -39,10 +39,10 @@ namespace Lorletor.SI.LoopCalculator
         }
         public override int GetHashCode()
         {
-            // Mixes in the object's default hash, so two equal results will usually hash
-            // differently.
-            return base.GetHashCode()
-                ^ Device.GetHashCode()
+            // Combines the hashes of the fields that Equals compares, so equal results hash
+            // alike. Device is compared by reference, so its reference hash is used; this also
+            // stops the recursion through Device.Results.
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(Device)
                 ^ VoltageDropIdle.GetHashCode() ^ VoltageDropAlarm.GetHashCode()
                 ^ SpurVoltageDropIdle.GetHashCode() ^ SpurVoltageDropAlarm.GetHashCode()
                 ^ CurrentIdle.GetHashCode() ^ CurrentAlarm.GetHashCode();
