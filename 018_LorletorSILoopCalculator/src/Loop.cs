@@ -61,9 +61,9 @@ namespace Lorletor.SI.LoopCalculator
         }
         public override int GetHashCode()
         {
-            // The default object hash and the Devices list reference are both mixed in, so equal
-            // loops usually hash differently.
-            return base.GetHashCode()
+            // Only values compared by Equals are mixed in; the device list adds its count, so equal
+            // loops hash the same.
+            return 0
                 ^ Number.GetHashCode() ^ Voltage.GetHashCode()
                 ^ CableType.GetHashCode()
                 ^ LEDsIlluminated.GetHashCode()
@@ -73,7 +73,7 @@ namespace Lorletor.SI.LoopCalculator
                 ^ LoopSignalCurrent.GetHashCode()
                 ^ CurrentMarkUp.GetHashCode() ^ LowWarningPercent.GetHashCode() ^ HighWarningPercent.GetHashCode()
                 ^ MaxVoltDrop.GetHashCode()
-                ^ Devices.GetHashCode()
+                ^ Devices.Count.GetHashCode()
                 ^ SettingLength.GetHashCode() ^ SettingLengthStart.GetHashCode() ^ SettingLengthEnd.GetHashCode();
         }
 
