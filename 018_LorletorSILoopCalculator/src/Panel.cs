@@ -68,11 +68,9 @@ namespace Lorletor.SI.LoopCalculator
         }
         public override int GetHashCode()
         {
-            // Mixes in the default object hash and list references, so equal panels usually hash
-            // differently.
-            return base.GetHashCode()
-                ^ Name.GetHashCode() ^ Type.GetHashCode()
-                ^ Loops.GetHashCode()
+            // Uses list counts rather than list references, so equal panels hash alike.
+            return Name.GetHashCode() ^ Type.GetHashCode()
+                ^ Loops.Count.GetHashCode()
                 ^ MaxBatteryPower.GetHashCode()
                 ^ AmpsRequirementStandby.GetHashCode() ^ AmpsRequirementAlarm.GetHashCode()
                 ^ MaxCurrentPerLoop.GetHashCode() ^ MaxCurrentSounders.GetHashCode()
@@ -80,7 +78,7 @@ namespace Lorletor.SI.LoopCalculator
                 ^ DiscountRate.GetHashCode()
                 ^ NetPriceKnown.GetHashCode() ^ NetPrice.GetHashCode() ^ NetProdCode.GetHashCode()
                 ^ BatteryStandbyTimeHours.GetHashCode() ^ BatteryAlarmTimeMins.GetHashCode()
-                ^ ConvSounders.GetHashCode() ^ AuxBoards.GetHashCode() ^ Accessories.GetHashCode()
+                ^ ConvSounders.Count.GetHashCode() ^ AuxBoards.Count.GetHashCode() ^ Accessories.Count.GetHashCode()
                 ^ MaxConvSoundersOutputs.GetHashCode() ^ MaxLoopLength.GetHashCode();
         }
 
@@ -148,11 +146,9 @@ namespace Lorletor.SI.LoopCalculator
         }
         public override int GetHashCode()
         {
-            // Uses the default object hash and the Panels reference, so equal calcs usually hash
-            // differently.
-            return base.GetHashCode()
-                ^ SiteName.GetHashCode()
-                ^ Panels.GetHashCode();
+            // Uses the Panels count rather than its reference, so equal calcs hash alike.
+            return SiteName.GetHashCode()
+                ^ Panels.Count.GetHashCode();
         }
         public object Clone()
         {
