@@ -333,6 +333,8 @@ namespace Lorletor.SI.LoopCalculator
             decimal[] startVoltages = new decimal[mLoop.Devices.Count], endVoltages = new decimal[mLoop.Devices.Count];
             decimal[] deviceIdleCurrents = new decimal[mLoop.Devices.Count], deviceAlarmCurrents = new decimal[mLoop.Devices.Count];
             List<KeyValuePair<int, decimal>> spurDevicesLedCurrent = new List<KeyValuePair<int, decimal>>();
+            List<int> spurDevicesLedResult = new List<int>();
+            int[] firstResults = new int[mLoop.Devices.Count];
             int ioCount = 0, sndrCount = 0, zmuCount = 0;
             for (int x = 0; x < mLoop.Devices.Count; x++)
             {
@@ -341,6 +343,7 @@ namespace Lorletor.SI.LoopCalculator
                 deviceIdleCurrents[x] = 0;
                 deviceAlarmCurrents[x] = 0;
                 lineLengths[x + 1] = mLoop.Devices[x].LengthToNext;
+                firstResults[x] = ret.Count;
                 // A Device entry with Count greater than one stands for that many identical
                 // devices. Each repeat adds its currents to the totals and to that entry's
                 // per-device slot, and adds its own DeviceResult.
@@ -362,6 +365,7 @@ namespace Lorletor.SI.LoopCalculator
                     if (ledExtra > 0) 
                     {
                         spurDevicesLedCurrent.Add(new KeyValuePair<int, decimal>(x, ledExtra));
+                        spurDevicesLedResult.Add(ret.Count);
                     }
                     currentIdle         += ledIdle;
                     currentAlarm        += ledMax;
@@ -439,7 +443,7 @@ namespace Lorletor.SI.LoopCalculator
                     int p = (int)linePoint;
                     deviceAlarmCurrents[spurDevicesLedCurrent[p].Key] += spurDevicesLedCurrent[p].Value;
                     currentAlarm += spurDevicesLedCurrent[p].Value;
-                    ret[spurDevicesLedCurrent[p].Key].CurrentAlarm += spurDevicesLedCurrent[p].Value;
+                    ret[spurDevicesLedResult[p]].CurrentAlarm += spurDevicesLedCurrent[p].Value;
                     linePoint += spurSplitLED;
                 }
             }
@@ -458,8 +462,8 @@ namespace Lorletor.SI.LoopCalculator
             {
                 Device d = mLoop.Devices[x];
                 /*Prep the outgoing values as negatives.*/
-                ret[x].SpurVoltageDropIdle = (decimal)-1;
-                ret[x].SpurVoltageDropAlarm = (decimal)-1;
+                decimal spurDropIdle = (decimal)-1;
+                decimal spurDropAlarm = (decimal)-1;
                 if (d.SpurDevices.Count > 0)
                 {
                     //Find separate lines.
@@ -488,18 +492,24 @@ namespace Lorletor.SI.LoopCalculator
                         // Only measured spur cables take part, and the larger of the two cables is
                         // kept for the device.
                         if (voltages_spurIdle[y] > -1)
-                            ret[x].SpurVoltageDropIdle = Math.Max(voltages_spurIdle[y], ret[x].SpurVoltageDropIdle);
+                            spurDropIdle = Math.Max(voltages_spurIdle[y], spurDropIdle);
                         if (voltages_spurAlarm[y] > -1)
-                            ret[x].SpurVoltageDropAlarm = Math.Max(voltages_spurAlarm[y], ret[x].SpurVoltageDropAlarm);
+                            spurDropAlarm = Math.Max(voltages_spurAlarm[y], spurDropAlarm);
                     }
-                    if (ret[x].SpurVoltageDropIdle > spurVoltageIdle)
+                    if (spurDropIdle > spurVoltageIdle)
                     {
-                        spurVoltageIdle = ret[x].SpurVoltageDropIdle;
+                        spurVoltageIdle = spurDropIdle;
                     }
-                    if (ret[x].SpurVoltageDropAlarm > spurVoltageAlarm)
+                    if (spurDropAlarm > spurVoltageAlarm)
                     {
-                        spurVoltageAlarm = ret[x].SpurVoltageDropAlarm;
+                        spurVoltageAlarm = spurDropAlarm;
                     }
+                }
+                // Each repeat of the entry has its own result, and all get the entry's spur drops.
+                for (int k = 0; k < d.Count; k++)
+                {
+                    ret[firstResults[x] + k].SpurVoltageDropIdle = spurDropIdle;
+                    ret[firstResults[x] + k].SpurVoltageDropAlarm = spurDropAlarm;
                 }
             }
             // These track the lowest device voltage in each state. With no devices they stay at
@@ -508,13 +518,15 @@ namespace Lorletor.SI.LoopCalculator
 
             for(int w = 0; w < startVoltages.Length; w ++)
             {
-                ret[w].VoltageDropIdle = mLoop.Voltage - startVoltages[w];
+                for (int k = 0; k < mLoop.Devices[w].Count; k++)
+                    ret[firstResults[w] + k].VoltageDropIdle = mLoop.Voltage - startVoltages[w];
                 voltageIdle = Math.Min(voltageIdle, startVoltages[w]);
             }
             
             for (int w = 0; w < endVoltages.Length; w ++)
             {
-                ret[w].VoltageDropAlarm = mLoop.Voltage - endVoltages[w];
+                for (int k = 0; k < mLoop.Devices[w].Count; k++)
+                    ret[firstResults[w] + k].VoltageDropAlarm = mLoop.Voltage - endVoltages[w];
                 voltageAlarm = Math.Min(voltageAlarm, endVoltages[w]);
             }
 
