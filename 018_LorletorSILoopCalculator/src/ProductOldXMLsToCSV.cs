@@ -63,9 +63,9 @@ namespace Lorletor.SI.LoopCalculator
 				// The type tag is written bare, not through sAppendEntry, so it is the only
 				// unquoted field in each row.
 				csv.Append("PANEL"); csv.Append(",");
-				// The ID and the ';'-joined aliases are concatenated with no separator between
-				// them, e.g. ID "A1" with aliases "B","C" gives "A1B;C".
-				sAppendEntry(csv, a.ID + String.Join(";", a.AliasIDs)); csv.Append(",");
+				// The ID and the aliases are joined with ';', e.g. ID "A1" with aliases "B","C"
+				// gives "A1;B;C".
+				sAppendEntry(csv, String.Join(";", new[] { a.ID }.Concat(a.AliasIDs))); csv.Append(",");
 				sAppendEntry(csv, a.IDAndFullName); csv.Append(",");
 				sAppendEntry(csv, String.Join(";", a.DeviceTypes)); csv.Append(",");
 				sAppendEntry(csv, a.Loops); csv.Append(",");
@@ -81,7 +81,7 @@ namespace Lorletor.SI.LoopCalculator
 			foreach (XMLLoopDeviceProductOld a in loopProds.Devices)
 			{
 				csv.Append("LOOP"); csv.Append(",");
-				sAppendEntry(csv, a.ID + String.Join(";", a.AliasIDs)); csv.Append(",");
+				sAppendEntry(csv, String.Join(";", new[] { a.ID }.Concat(a.AliasIDs))); csv.Append(",");
 				sAppendEntry(csv, a.Name); csv.Append(",");
 				sAppendEntry(csv, String.Join(";", a.DeviceTypes)); csv.Append(",");
 				sAppendEntry(csv, ""); csv.Append(",");//loops
@@ -97,7 +97,7 @@ namespace Lorletor.SI.LoopCalculator
 			foreach (XMLConventionalDeviceProductOld a in convProds.Devices)
 			{
 				csv.Append("CONV"); csv.Append(",");
-				sAppendEntry(csv, a.ID + String.Join(";", a.AliasIDs)); csv.Append(",");
+				sAppendEntry(csv, String.Join(";", new[] { a.ID }.Concat(a.AliasIDs))); csv.Append(",");
 				sAppendEntry(csv, a.Name); csv.Append(",");
 				sAppendEntry(csv, ""); csv.Append(",");//devtypes
 				sAppendEntry(csv, ""); csv.Append(",");//loops
@@ -113,7 +113,7 @@ namespace Lorletor.SI.LoopCalculator
 			foreach (XMLAuxBoardProductOld a in auxboardProds.AuxBoards)
 			{
 				csv.Append("AUXBOARD"); csv.Append(",");
-				sAppendEntry(csv, a.ID + String.Join(";", a.AliasIDs)); csv.Append(",");
+				sAppendEntry(csv, String.Join(";", new[] { a.ID }.Concat(a.AliasIDs))); csv.Append(",");
 				sAppendEntry(csv, a.Name); csv.Append(",");
 				sAppendEntry(csv, ""); csv.Append(",");//devtypes
 				sAppendEntry(csv, ""); csv.Append(",");//loops
