@@ -280,6 +280,10 @@ namespace Lorletor.Utils
                     m_aRxPacket = null;
                 }
             }
+            else
+            {
+                m_aRxPacket = null;
+            }
 
             GoToInStateIdle();
         }
@@ -350,17 +354,24 @@ namespace Lorletor.Utils
                     {
                         byte[] l_aPacket = bytestuff.GetAckPacket();
                         // GetAckPacket is null when the sender did not ask for an acknowledgement,
-                        // in which case this Write call receives null.
-                        port.Write(l_aPacket, 0, l_aPacket.Length);
+                        // in which case nothing is written.
+                        if (l_aPacket != null)
+                        {
+                            port.Write(l_aPacket, 0, l_aPacket.Length);
+                        }
 
                         this.ProcessPacket(bytestuff.GetRxPacket());
                         bytestuff.ClearRx();
-                        // SendNext dequeues unconditionally, so the transmit queue must not be
-                        // empty at this point.
-                        SendNext(port);
+                        // SendNext dequeues unconditionally, so it is only called when the
+                        // transmit queue is not empty.
+                        if (txQueue.Count > 0)
+                        {
+                            SendNext(port);
+                        }
                     }
                     else if (bytestuff.RxAck())
                     {
+                        bytestuff.ClearRx();
                         if (txQueue.Count > 0)
                         {
                             SendNext(port);
