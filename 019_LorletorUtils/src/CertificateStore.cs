@@ -82,7 +82,7 @@ namespace Lorletor.Utils {
 					if (!string.IsNullOrEmpty(StoragePath)) {
 						Directory.CreateDirectory(StoragePath);
 					}
-					DirectoryInfo d = new DirectoryInfo(StoragePath);
+					DirectoryInfo d = new DirectoryInfo(string.IsNullOrEmpty(StoragePath) ? Directory.GetCurrentDirectory() : StoragePath);
 					foreach (FileInfo f in d.GetFiles("*" + EXTENSION)) {
 						// A file that cannot be read as a certificate is skipped, so one bad file
 						// does not stop the others from loading.
