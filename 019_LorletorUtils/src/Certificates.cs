@@ -494,9 +494,21 @@ namespace Lorletor.Utils
                 // and C defaults to "UK".
                 return string.Format(
                     "CN={0},E={1},O={2},OU={3},L={4},ST={5},C={6}",
-                    xFilterQuotes(CommonName), xFilterQuotes(Email), xFilterQuotes(Organization), xFilterQuotes(Department),
-                    xFilterQuotes(City), xFilterQuotes(State), xFilterQuotes(Country)
+                    xEscapeDN(xFilterQuotes(CommonName)), xEscapeDN(xFilterQuotes(Email)), xEscapeDN(xFilterQuotes(Organization)), xEscapeDN(xFilterQuotes(Department)),
+                    xEscapeDN(xFilterQuotes(City)), xEscapeDN(xFilterQuotes(State)), xEscapeDN(xFilterQuotes(Country))
                 );
+            }
+
+            private string xEscapeDN(string value)
+            {
+                var sb = new System.Text.StringBuilder();
+                foreach (char c in value)
+                {
+                    if (c == '\\' || c == ',' || c == '+')
+                        sb.Append('\\');
+                    sb.Append(c);
+                }
+                return sb.ToString();
             }
 
             /// <summary>
