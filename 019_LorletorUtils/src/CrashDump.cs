@@ -140,12 +140,13 @@ namespace Lorletor.Utils
                     // Each header line is written separately so one failing value does not stop
                     // the rest of the dump.
                     xTryWriteLine(file, string.Format("Time:    {0}", tm.ToStringDateTimeLong()));
-                    xTryWriteLine(file, string.Format("File:    {0}", Reflection.GetEntryAssemblyExe()));
-                    // GetEntryAssembly can be null when hosted from unmanaged code; the resulting
-                    // exception abandons the dump through the outer catch.
-                    xTryWriteLine(file, string.Format("Name:    {0}", Assembly.GetEntryAssembly().FullName));
+                    // GetEntryAssembly can be null when hosted from unmanaged code; it is then
+                    // written as unknown.
+                    var entry = Assembly.GetEntryAssembly();
+                    xTryWriteLine(file, string.Format("File:    {0}", entry != null ? Reflection.GetEntryAssemblyExe() : "Unknown"));
+                    xTryWriteLine(file, string.Format("Name:    {0}", entry != null ? entry.FullName : "Unknown"));
                     xTryWriteLine(file, string.Format("Thread:  {0}", Thread.CurrentThread.Name ?? ("Unnamed")));
-                    xTryWriteLine(file, string.Format("Version: {0}", Assembly.GetEntryAssembly().GetName().Version));
+                    xTryWriteLine(file, string.Format("Version: {0}", entry != null ? entry.GetName().Version.ToString() : "Unknown"));
                     xTryWriteLine(file, string.Format(".NET:    {0}", Environment.Version));
                     xTryWriteLine(file, string.Format("PC:      {0}", Environment.MachineName));
                     xTryWriteLine(file, string.Format("OS:      {0}", Environment.OSVersion));
