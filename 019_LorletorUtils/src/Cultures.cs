@@ -105,6 +105,19 @@ namespace Lorletor.Utils
             }
         }
 
+        private static bool AssemblyHasSatelliteForCulture( Assembly ass , CultureInfo ci )
+        {
+            try
+            {
+                ass.GetSatelliteAssembly( ci );
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
         /// <summary>
         /// Enumerates all cultures in the given Assembly, that we have translations for
         /// </summary>
@@ -114,7 +127,7 @@ namespace Lorletor.Utils
         {
             List<CultureInfo> culti = new List<CultureInfo>( new List<DirectoryInfo>( new DirectoryInfo( Path.GetDirectoryName( ass.Location ) ).GetDirectories() )
                 .ConvertAll<CultureInfo>( CultureForDirectory )
-                 .FindAll( WeHaveASatelliteForCulture ) );
+                 .FindAll( delegate( CultureInfo ci ) { return AssemblyHasSatelliteForCulture( ass , ci ); } ) );
 
             // English GB is appended at the end, so it comes after any cultures that were found on
             // disk.
@@ -244,6 +257,7 @@ namespace Lorletor.Utils
                 // replacing "${A:b}" (6 chars) with "xy" moves every later match 4 characters
                 // left.
                 str = str.Remove(m.Index + counter, m.Length);
+                counter -= m.Length;
 
                 string resDir = m.Groups[1].Value;
                 try
@@ -256,8 +270,8 @@ namespace Lorletor.Utils
                         try
                         {
                             string res = Translations.Format( rmgr.GetString(m.Groups[2].Value));
-                            str = str.Insert(m.Index + counter, res);
-                            counter += res.Length - m.Length;
+                            str = str.Insert(m.Index + counter + m.Length, res);
+                            counter += res.Length;
                             break;
                         }
                         catch
