@@ -31,7 +31,7 @@ namespace Lorletor.Utils
         public static void Compact(string str)
         {
             using (SqlCeEngine engine = new SqlCeEngine(str)) {
-                engine.Compact(str);
+                engine.Compact(null);
             }
         }
 
