@@ -126,7 +126,7 @@ namespace Lorletor.Utils.Dialogs
             {
                 // lblTitle and pnlSepHost are kept because they are added again below. Every other
                 // control in the panel is disposed.
-                foreach (var ctl in pnlLines.Controls.OfType<IDisposable>().Where(r => lblTitle != r && pnlSepHost != r))
+                foreach (var ctl in pnlLines.Controls.OfType<IDisposable>().Where(r => lblTitle != r && pnlSepHost != r).ToList())
                 {
                     ctl.Dispose();
                 }
@@ -187,6 +187,7 @@ namespace Lorletor.Utils.Dialogs
         private void xUpdateSize()
         {
             var labels = pnlLines.Controls.OfType<Label>().ToList();
+            foreach (var lbl in labels) lbl.MaximumSize = System.Drawing.Size.Empty;
             int width = MIN_WIDTH;
             foreach (var lbl in labels)
                 width = Math.Max(width, lbl.PreferredWidth);
