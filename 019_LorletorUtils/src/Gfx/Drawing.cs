@@ -61,9 +61,9 @@ namespace Lorletor.Utils.Gfx
 		public static void sDrawDot(Graphics g, Color bg, Pen border, float x, float y, float sizeX, float sizeY)
 		{
 			x -= sizeX / 2;
-			// Shifts x left by half the width but y down by half the height, so the dot is not
-			// centred on y.
-			y += sizeY / 2;
+			// Shifts x left by half the width and y up by half the height, so the dot is
+			// centred on the given point.
+			y -= sizeY / 2;
 
 			g.FillEllipse(new SolidBrush(bg), x, y, sizeX, sizeY);
 			g.DrawEllipse(border, x, y, sizeX, sizeY);
