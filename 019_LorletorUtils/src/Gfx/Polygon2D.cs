@@ -99,8 +99,9 @@ namespace Lorletor.Utils.Gfx
 				}
 			}
 
-			// Clockwise if est is negative:
-			return(est < 0);
+			// Clockwise if the signed area is negative; est only decides when the area is zero:
+			double area = this.xPolygonConvexArea();
+			return(area != 0 ? area < 0 : est < 0);
 		}
 		public void OrderPointsAntiClockwise()
 		{
