@@ -238,6 +238,7 @@ namespace Lorletor.Utils {
           nCheckSum = 0;
           buffer = "";
           nAddress = position + m_baseAddr;
+          if (nAddress > 0xFFFF) throw new Exception("Address does not fit in a 16-bit S1 record.");
 
           while ((position < m_aBuffer.Length) && (m_aBuffer[position] != 0xFF) && (nBytesThisRecord < 16)) {
             nBytesThisRecord++;
