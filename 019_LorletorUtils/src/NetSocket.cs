@@ -99,7 +99,7 @@ namespace Lorletor.Utils
 
 		public IAsyncResult ConnectStart(String hostOrIP, int port)
 		{
-			return this.xConnectStart(hostOrIP, null, port, false);
+			return this.xConnectStart(hostOrIP, null, port, true);
 		}
 
 		public void ConnectCompleteBlock()
@@ -164,14 +164,14 @@ namespace Lorletor.Utils
 
 			Stream net = this.ObtainStream();
 
+			this.mSSLStartVerifyRemoteCert = verifyRemoteCert;
+
+			this.mLastBadRemoteCert = null;
+
 			this.mSSL = new SslStream(net, false, this.xRemoteCertificateValidationCallback);
 			this.mSSLResult = this.mSSL.BeginAuthenticateAsClient(this.mNetClientHost, null, null);
 
 			this.State = STATE.SSLCONNECTING;
-
-			this.mSSLStartVerifyRemoteCert = verifyRemoteCert;
-
-			this.mLastBadRemoteCert = null;
 
 			return this.mSSLResult;
 		}
@@ -409,10 +409,10 @@ namespace Lorletor.Utils
 
 		public void AssesConnection()
 		{
-			if (this.State >= STATE.CONNECTED)
+			if (this.State >= STATE.CONNECTED && this.State != STATE.LISTENING)
 			{
 				this.xTestSocketNoBlock();
-				if (!this.mNet.Connected || this.mStream == null || !this.mStream.CanWrite)
+				if (!this.mNet.Connected || (this.mStream != null && !this.mStream.CanWrite))
 					this.ShutdownAndClose();
 			}
 		}
