@@ -196,9 +196,9 @@ namespace Lorletor.Utils
         protected byte xRecvByte() { return xRecvByte(this.mTimeOutMS); }
 
         /// <summary>
-        /// This overload calls xRecvByte, so it does check for cancellation.
+        /// This overload calls xRecvByteForce, so it does not check for cancellation.
         /// </summary>
-        protected byte xRecvByteForce() { return xRecvByte(this.mTimeOutMS); }
+        protected byte xRecvByteForce() { return xRecvByteForce(this.mTimeOutMS); }
 
         protected byte xRecvByteNoTimout()
         {
