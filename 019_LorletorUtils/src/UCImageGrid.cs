@@ -305,13 +305,13 @@ namespace Lorletor.Utils
 
             var fullWidth = Math.Max(Math.Max(this.Width, CellGapX), 1);
             // Example: Width 200, CellWidth 50, gap 1 gives (200 - 1) / 51 = 3 cells per row.
-            var cellsPerRow = (fullWidth - CellGapX) / (CellWidth + CellGapX);
+            var cellsPerRow = Math.Max((fullWidth - CellGapX) / (CellWidth + CellGapX), 1);
             // Example: 7 cells at 3 per row gives 7 / 3 + 1 = 3 rows, so 3 * 51 + 1 = 154 pixels.
             var fullHeight = (mCells.Count / cellsPerRow + 1) * (CellGapY + CellHeight) + CellGapY;
             if (fullHeight > this.Height) {
                 // VerticalScrollbar will reveal. Take its width into account on the next pass.
                 fullWidth = Math.Max(Math.Max(this.Width - SystemInformation.VerticalScrollBarWidth, CellGapX), 1);
-                cellsPerRow = (fullWidth - CellGapX) / (CellWidth + CellGapX);
+                cellsPerRow = Math.Max((fullWidth - CellGapX) / (CellWidth + CellGapX), 1);
                 fullHeight = (mCells.Count / cellsPerRow + 1) * (CellGapY + CellHeight) + CellGapY;
             }
 
@@ -334,7 +334,7 @@ namespace Lorletor.Utils
                         int x = CellGapX;
                         // Positions are assigned here, so X, Y, Index, XIndex and YIndex are only
                         // valid after a RefreshImage pass.
-                        while (x + CellWidth + CellGapX < fullWidth && cellIndex < mCells.Count) {
+                        while ((x + CellWidth + CellGapX <= fullWidth || row.Count == 0) && cellIndex < mCells.Count) {
 
                             var cell = mCells[cellIndex];
 
