@@ -331,7 +331,7 @@ namespace Lorletor.Utils
             else
             {
                 int maxSmallImageWidth = (int)Math.Max(1f, LEFTRIGHT_WIDTH / 2);
-                if (x > maxSmallImageWidth)
+                if (x > this.Width - maxSmallImageWidth)
                 {
                     return true;
                 }
