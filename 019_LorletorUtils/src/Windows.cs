@@ -302,7 +302,7 @@ namespace Lorletor.Utils
 			// The association properties are object paths, and sParse reduces each one to a
 			// DeviceID so it can be compared with the other queries.
 			var phyTopart=sGetPhysicalToPartitionDisks(supressErrors).Select(r=>new {Physical=PNPRelationship.sParse(r.Antecedent),Partition=PNPRelationship.sParse(r.Dependent)}).ToArray();
-			var logTopart=sGetLogicalToPartitionDisks(supressErrors).Select(r=>new {Logical=PNPRelationship.sParse(r.Antecedent),Partition=PNPRelationship.sParse(r.Dependent)}).ToArray();
+			var logTopart=sGetLogicalToPartitionDisks(supressErrors).Select(r=>new {Logical=PNPRelationship.sParse(r.Dependent),Partition=PNPRelationship.sParse(r.Antecedent)}).ToArray();
 			
 			// A drive is returned only when the whole chain exists: logical disk, then partition,
 			// then physical disk. Network and optical drives, which have no partition, are left
