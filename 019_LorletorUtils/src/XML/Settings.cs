@@ -123,8 +123,8 @@ namespace Lorletor.Utils.XML
         sSafeCopy<T>(
             T   rhs)
         {
-            // Values that do not implement ICloneable come back as default, not as the same
-            // instance.
+            // Values that do not implement ICloneable come back as the same value or instance,
+            // not as a copy.
             if (rhs == null) { return default(T) ; }
 
             ICloneable cl = rhs as ICloneable ;
@@ -132,7 +132,7 @@ namespace Lorletor.Utils.XML
             {
                 return (T)cl.Clone();
             }
-            return default(T) ;
+            return rhs ;
         }
         public static
         SettingsList<T>
