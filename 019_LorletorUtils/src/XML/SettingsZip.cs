@@ -398,8 +398,8 @@ namespace Lorletor.Utils.XML
 
         public virtual void Save()
         {
-            // This throws "Invalid settings." because a null path is rejected by SaveZip.
-            Save(null as string, null as ProgressEvent);
+            // Saves to the current SaveLocation.
+            Save(SaveLocation, null as ProgressEvent);
         }
 
         public virtual void Save(ProgressEvent onProgress)
