@@ -44,7 +44,11 @@ namespace Lorletor.WPF
     public static MessageBoxResult MessageBoxError(this DependencyObject o, string msg)
     {
       // The owner is the nearest Window above o, or null when o is not inside one.
-      return System.Windows.MessageBox.Show(FindParentWindow(o), msg,
+      Window owner = FindParentWindow(o);
+      if (owner == null)
+        return System.Windows.MessageBox.Show(msg, Resources.GeneralError,
+          MessageBoxButton.OK, MessageBoxImage.Exclamation);
+      return System.Windows.MessageBox.Show(owner, msg,
         Resources.GeneralError,
         MessageBoxButton.OK, MessageBoxImage.Exclamation);
     }
