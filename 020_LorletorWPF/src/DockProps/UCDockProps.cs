@@ -261,8 +261,8 @@ namespace Lorletor.WPF.DockProps
 		xUpdateButtons()
 		{
 			iLock.Source = !Locked
-				? new BitmapImage(new Uri("pack://application:,,/Dallatia.WPF;component/Resources/padlockopen16.png"))
-				: new BitmapImage(new Uri("pack://application:,,/Dallatia.WPF;component/Resources/padlockclosed16.png"));
+				? new BitmapImage(new Uri("pack://application:,,,/Dallatia.WPF;component/Resources/padlockopen16.png"))
+				: new BitmapImage(new Uri("pack://application:,,,/Dallatia.WPF;component/Resources/padlockclosed16.png"));
 
 			btClose.IsEnabled = !Locked;
 		}
