@@ -192,7 +192,7 @@ namespace Lorletor.WPF.EditTree
       if ( IsSeperator )
         return new System.Windows.Controls.Separator ();
 
-      var result = sGenerateMenuItem ( GenerateImage ( tree, 16 ), Text, item_Click );
+      var result = sGenerateMenuItem ( ImageUri == null ? null : GenerateImage ( tree, 16 ), Text, item_Click );
       result.IsEnabled = Enabled;
       // Lets sUpdatePermenantCommands find the command again from the element.
       result.Tag = this;
