@@ -210,9 +210,9 @@ namespace Lorletor.WPF.EditTree
       // so a root item never offers them.
       if (SupportsAdd)
         yield return new TreeCommand(new TreeID(TreeUnit.ID_ADD), UseChildUnitTypeDesc ? string.Format(Properties.Resources.AddText, ChildUnitType) : Properties.Resources.Add, UriChildDefaultIcon ?? UriIcon, UCEditTree.IMAGE_ADD, true, xAddClick);
-      if (Parent != null && SupportsDelete)
+      if (Parent != null && Parent.SupportsDelete)
         yield return new TreeCommand(new TreeID(TreeUnit.ID_DELETE), UseUnitTypeDesc ? string.Format(Properties.Resources.DeleteText, UnitType) : Properties.Resources.Delete, UriIcon, UCEditTree.IMAGE_DELETE, true, xDeleteClick);
-      if (Parent != null && SupportsDuplicate)
+      if (Parent != null && Parent.SupportsDuplicate)
         yield return new TreeCommand(new TreeID(TreeUnit.ID_DUPLICATE), UseUnitTypeDesc ? string.Format(Properties.Resources.DuplicateText, UnitType) : Properties.Resources.Duplicate, UriIcon, UCEditTree.IMAGE_DUPLICATE, true, xDuplicateClick);
     }
 
