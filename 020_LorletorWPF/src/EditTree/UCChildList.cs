@@ -58,12 +58,16 @@ namespace Lorletor.WPF.EditTree
         }
 
         /// <summary>
-        /// Only swaps Unit. The buttons, texts and listed children stay as they were built for the
-        /// earlier unit.
+        /// Swaps Unit and rebuilds the buttons, texts and listed children for the new unit.
         /// </summary>
         public void Reattach(TreeUnit unit)
         {
             this.Unit = unit;
+            this.DataContext = unit;
+            this.mSelectedChild = null;
+            xUpdateAddDelete();
+            xFillChildren();
+            xDoDisables();
         }
 
         /// <summary>
