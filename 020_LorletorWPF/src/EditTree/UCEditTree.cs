@@ -168,9 +168,16 @@ namespace Lorletor.WPF.EditTree
                 this.RefreshAll();
                 return;
             }
+            TreeID removedID = (current != null && this.xFindTreeNode(node.Items, current.ID) != null) ? current.ID : null;
             this.xDeleteChildren(node);
             this.xUpdateTreeNode(node, unit);
             this.xBuildTreeChildren(node, unit);
+            if (removedID != null)
+            {
+                this.mSelectedUnit = null;
+                this.mSelectedNode = null;
+                this.xSelectTreeItem(removedID, null, null);
+            }
 
             // The panel is redrawn only when this unit is the selected one and opts in through
             // UpdateViewOnChildRefresh.
@@ -369,7 +376,7 @@ namespace Lorletor.WPF.EditTree
         {
             foreach (TreeViewItem node in tvMain.Items.OfType<TreeViewItem>().ToArray())
             {
-                this.xDeleteNode(node);
+                this.xRemoveRootNode(node);
             }
             // Every node is gone, so the selection state is reset. No selection event fires,
             // because of the ignore flag.
@@ -542,6 +549,25 @@ namespace Lorletor.WPF.EditTree
                 {
                     tvMain.Items.RemoveByRef(node);
                 }
+            }
+            finally
+            {
+                this.mIngoreSelectionChanges = ignore;
+            }
+        }
+
+        private void xRemoveRootNode(TreeViewItem node)
+        {
+            Boolean ignore = this.mIngoreSelectionChanges;
+            try
+            {
+                this.mIngoreSelectionChanges = true;
+
+                // The root unit is reused for the rebuild, so it is detached but kept alive.
+                xDeleteChildren(node);
+                node.IsSelected = false;
+                ((TreeUnit)node.Tag).UnsubscribePropertyChanged(this, treeUnit_PropChanged);
+                tvMain.Items.RemoveByRef(node);
             }
             finally
             {
