@@ -129,6 +129,8 @@ namespace Lorletor.WPF.Gfx
     // ----------------------------------------------------------
     public static Pixels sGetPixels ( System.Windows.Media.Imaging.BitmapSource source )
     {
+      if ( source.Format != System.Windows.Media.PixelFormats.Bgra32 )
+        source = new System.Windows.Media.Imaging.FormatConvertedBitmap ( source, System.Windows.Media.PixelFormats.Bgra32, null, 0 );
       // Rows are packed with no padding: stride is width times the bytes per BGRA pixel.
       var stride = source.PixelWidth * PixelFormat.BGRA.ByteSize;
       var pixels = new byte[stride * source.PixelHeight];
