@@ -32,7 +32,10 @@ namespace Lorletor.WPF.Gfx
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(image));
                 encoder.Save(ms);
-                bitmap = new System.Drawing.Bitmap(ms);
+                using (Bitmap decoded = new System.Drawing.Bitmap(ms))
+                {
+                    bitmap = new System.Drawing.Bitmap(decoded);
+                }
             }
             return bitmap;
         }
