@@ -276,7 +276,7 @@ namespace Lorletor.WPF.Gfx
             // The count includes the live cursor point. The test is a square box around Points[0],
             // not a circle.
             return
-                mPolygon.Points.Count >= 3
+                mPolygon.Points.Count >= 4
                 && vec.I >= mPolygon.Points[0].I - tolerance
                 && vec.I <= mPolygon.Points[0].I + tolerance
                 && vec.J >= mPolygon.Points[0].J - tolerance
