@@ -37,6 +37,7 @@ namespace Lorletor.WPF.Tasks
 			// Status is polled every 5 ms on the control's own dispatcher. The timer starts only
 			// in Loaded.
 			this.mTimer = new DispatcherTimer(TimeSpan.FromMilliseconds(5), DispatcherPriority.Normal, this.xTimer, this.Dispatcher);
+			this.mTimer.Stop();
 
 			this.txtStatus.Text = string.Empty;
 			this.HasTopBar = false;
