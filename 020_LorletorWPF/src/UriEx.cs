@@ -6,7 +6,7 @@ namespace Lorletor.WPF
 {
 	public static class UriEx
 	{
-		// { assembly, name } to "pack://application:,,/assembly;component/Resources/name"
+		// { assembly, name } to "pack://application:,,,/assembly;component/Resources/name"
 		public static Uri
 		sToResource(
 			this System.Reflection.Assembly	assembly,
@@ -18,7 +18,7 @@ namespace Lorletor.WPF
 			return (sToResource(assembly.GetName().Name, name));
 		}
 
-		// { assembly, name, size, .png } to "pack://application:,,/assembly;component/Resources/name$size.png"
+		// { assembly, name, size, .png } to "pack://application:,,,/assembly;component/Resources/name$size.png"
 		// - .png default extension
 		public static Uri
 		sToSizedImage(
@@ -31,17 +31,17 @@ namespace Lorletor.WPF
 			return (sToResource(assembly, name + size + ".png"));
 		}
 
-		// { assembly, name } to "pack://application:,,/assembly;component/Resources/name"
+		// { assembly, name } to "pack://application:,,,/assembly;component/Resources/name"
 		public static Uri
 		sToResource(
 			string						assembly,
 			string						name
 		)
 		{
-			return (new Uri("pack://application:,,/" + assembly + ";component/Resources/" + name));
+			return (new Uri("pack://application:,,,/" + assembly + ";component/Resources/" + name));
 		}
 
-		// { assembly, name } to "pack://application:,,/assembly;path"
+		// { assembly, name } to "pack://application:,,,/assembly;component/path"
 		public static Uri
 		sToPacked(
 			System.Reflection.Assembly	assembly,
@@ -51,14 +51,14 @@ namespace Lorletor.WPF
 			return (sToPacked(assembly.GetName().Name, name));
 		}
 
-		// { assembly, name } to "pack://application:,,/assembly;path"
+		// { assembly, name } to "pack://application:,,,/assembly;component/path"
 		public static Uri
 		sToPacked(
 			string						assembly,
 			string						name
 		)
 		{
-			return (new Uri("pack://application:,,/" + assembly + ";/" + name));
+			return (new Uri("pack://application:,,,/" + assembly + ";component/" + name));
 		}
 
 		// { path } to full local path
