@@ -272,11 +272,13 @@ namespace LoopCalculator
                 Program.ProductsByID.TryGetValue(prod.TrueID, out oldDev);
 
                 var qtyVols = prod.GetQuantityVolumes(mLocation);
-                // The unit is taken from the original volume's count. If that adjustment reports
-                // failure, it comes from the count with no volume instead.
-                if (!qtyVols.AdjustValue(mDeviceSettingsOrig.Volume, -1))
+                // The unit is taken from the original volume's count, or the no-volume count when
+                // volume was unused. If that adjustment reports failure, it comes from the other of
+                // the two counts instead.
+                QuoteSettings.VOLUME? origVolume = mDeviceSettingsOrig.UseVolume ? mDeviceSettingsOrig.Volume : (QuoteSettings.VOLUME?)null;
+                if (!qtyVols.AdjustValue(origVolume, -1))
                 {
-                    qtyVols.AdjustValue(null, -1);
+                    qtyVols.AdjustValue(origVolume.HasValue ? (QuoteSettings.VOLUME?)null : mDeviceSettingsOrig.Volume, -1);
                 }
 
                 // A total below 1 drops this location's entry instead of storing zero. The product
