@@ -36,6 +36,13 @@ namespace LoopCalculator
       RefreshSettings();
     }
 
+    private Cable xOwnCustomCable(Cable source)
+    {
+      Cable own = Cable.sGetAllCables().First(c => c.Type == Cable.TYPE.CUSTOM);
+      own.CopyValuesOnlyFrom(source);
+      return own;
+    }
+
     private void xDoDisables()
     {
       Cable cable = cboCableType.SelectedItem as Cable;
@@ -115,9 +122,9 @@ namespace LoopCalculator
         if (cableSelection != null)
         {
           cboCableType.SelectedItem = cableSelection;
-          // The loop now holds the list's own Cable instance, so custom impedance edits change
-          // that list item too; the copy above reloads it for each loop.
-          mSettings.Cable = cableSelection;
+          // A custom cable is held by the loop as its own instance, so impedance edits change only
+          // this loop; the copy above reloads the list item for display.
+          mSettings.Cable = cableSelection == custCableOption ? xOwnCustomCable(cableSelection) : cableSelection;
         }
         else if (cboCableType.Items.Count > 0)
         {
@@ -171,7 +178,9 @@ namespace LoopCalculator
         // flag makes that nested call return at once.
         mIgnoreChanges = true;
 
-        mSettings.Cable = (Cable)cboCableType.SelectedItem;
+        Cable cableSelected = (Cable)cboCableType.SelectedItem;
+        if (cableSelected.Type != Cable.TYPE.CUSTOM || mSettings.Cable == null || mSettings.Cable.Type != Cable.TYPE.CUSTOM)
+          mSettings.Cable = cableSelected.Type == Cable.TYPE.CUSTOM ? xOwnCustomCable(cableSelected) : cableSelected;
         if (mSettings.Cable.Type != Cable.TYPE.CUSTOM)
           numImpedance.Value = mSettings.Cable.Impedance;   //Make sure UI matches preset type
         else
