@@ -117,6 +117,7 @@ namespace LoopCalculator
             }
 
             // Refresh
+            this.Enabled = true;
             xRefreshTrees();
         }
 
@@ -1190,6 +1191,9 @@ namespace LoopCalculator
 
             // Remove the available product
             var prod = mSettings.Products.FirstOrDefault(r => r.TrueID == panel.ID);
+            OrderProduct panelProd;
+            if (Program.ProductsByID.TryGetValue(panel.ID, out panelProd) && panelProd != null)
+                prod = mSettings.Products.FirstOrDefault(r => r.TrueID == panelProd.TrueID) ?? prod;
             if (prod != null)
             {
                 prod.UnloopedQuantity--;
