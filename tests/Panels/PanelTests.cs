@@ -153,6 +153,16 @@ namespace Dallatia.Tests.Panels
         }
 
         [Fact]
+        public void LocationLoadedFromXmlSortsAsItsKind()
+        {
+            var device = new FlexLocation { XMLRaw = sDevice(1, 2, 3, 4).XMLRaw };
+            var panel = new FlexLocation(new FlexLocationType.NetworkPanel()) { NetworkAddress = 1, PanelAddress = 2 };
+
+            // Broadest first: the panel comes before its device.
+            Assert.Equal(new[] { "panel", "device" }, FlexLocation.sSort(new[] { Tuple.Create(device, "device"), Tuple.Create(panel, "panel") }));
+        }
+
+        [Fact]
         public void FlexLocationMatchTextNamesEachSetPart()
         {
             var m = new FlexLocationMatch { NetworkAddress = 1, PanelAddress = 2, Board = 3 };
