@@ -163,6 +163,18 @@ namespace Dallatia.Tests.Panels
         }
 
         [Fact]
+        public void BoardLocationsOnOtherNetworksAreDistinct()
+        {
+            var a = new FlexLocation(new FlexLocationType.NetworkPanelBoardLineDevice()) { NetworkAddress = 2, PanelAddress = 1, Board = 1, LineNumber = 1, DeviceAddress = 1 };
+            var b = new FlexLocation(new FlexLocationType.NetworkPanelBoardLineDevice()) { NetworkAddress = 0, PanelAddress = 1, Board = 1, LineNumber = 1, DeviceAddress = 3 };
+            Assert.False(a.EqualsIgnoreExtras(b));
+
+            var zsA = new FlexLocation(new FlexLocationType.NetworkPanelBoardZS()) { NetworkAddress = 2, PanelAddress = 1, Board = 1, ZSNumber = 1 };
+            var zsB = new FlexLocation(new FlexLocationType.NetworkPanelBoardZS()) { NetworkAddress = 0, PanelAddress = 1, Board = 1, ZSNumber = 3 };
+            Assert.False(zsA.EqualsIgnoreExtras(zsB));
+        }
+
+        [Fact]
         public void FlexLocationMatchTextNamesEachSetPart()
         {
             var m = new FlexLocationMatch { NetworkAddress = 1, PanelAddress = 2, Board = 3 };
