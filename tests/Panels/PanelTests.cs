@@ -175,6 +175,15 @@ namespace Dallatia.Tests.Panels
         }
 
         [Fact]
+        public void LogSearchByEventTypeKeepsEventsOfThatType()
+        {
+            var search = new NetworkLogSearch { EventType = NetworkLog.EVENTTYPE.InAlarm };
+
+            Assert.True(new NetworkLogEvent { EventType = NetworkLog.EVENTTYPE.AlarmStart }.DoesMatch(search));
+            Assert.False(new NetworkLogEvent { EventType = NetworkLog.EVENTTYPE.FaultStart }.DoesMatch(search));
+        }
+
+        [Fact]
         public void FlexLocationMatchTextNamesEachSetPart()
         {
             var m = new FlexLocationMatch { NetworkAddress = 1, PanelAddress = 2, Board = 3 };
