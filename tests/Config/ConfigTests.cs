@@ -182,6 +182,25 @@ namespace Dallatia.Tests.Config
         }
 
         [Fact]
+        public void NetworkDataListsPanelsWhoseCommandBitIsSet()
+        {
+            var panel = sPanel();
+            var bitmaps = new SettingsStructList<byte>();
+            bitmaps.AddRange(new byte[32]);
+            bitmaps[1] = 0x01;  // panel 9: status and commands ignored
+            bitmaps[17] = 0x03; // panels 9 and 10: commands ignored
+            panel.Data.Add(new S.FirePanelData { ContextID = 8, PacketID = 1, Data = new SettingsStructList<byte> { 1 } });
+            panel.Data.Add(new S.FirePanelData { ContextID = 8, PacketID = 2, Data = new SettingsStructList<byte> { 0, 0 } });
+            panel.Data.Add(new S.FirePanelData { ContextID = 8, PacketID = 3, Data = bitmaps });
+
+            var set = new S.SetFireAddiData();
+            set.LoadFrom(panel);
+
+            Assert.Equal(new[] { 9 }, set.Network.IgnoreStatusPanels);
+            Assert.Equal(new[] { 9, 10 }, set.Network.IgnoreCommandsPanels);
+        }
+
+        [Fact]
         public void PanelCopyIsDeepAndEqualUntilChanged()
         {
             var panel = sPanel(sDevice(1, true), sDevice(2, outputs: 1));
