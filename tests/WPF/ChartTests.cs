@@ -61,6 +61,36 @@ namespace Dallatia.Tests.WPF
         }
 
         [Fact]
+        public void Dragging_AsksForTheRangeUnderTheMouse()
+        {
+            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), ClientSize = new Size(600, 400), FormBorderStyle = FormBorderStyle.None })
+            using (var chart = new Chart { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(chart);
+                form.Show();
+                Application.DoEvents();
+                float low = 0, high = 0;
+                chart.RangeSelected += (s, e) => { low = s; high = e; };
+                chart.SetAxisSize(10, 30, 0, 1);
+                chart.UpdateAndRedraw();
+                Control pb = chart.Controls[0];
+
+                // The axis runs from x 80 to 520, so 190 is a quarter along (15) and 410 three
+                // quarters (25).
+                Cursor.Position = pb.PointToScreen(new Point(190, 200));
+                Application.DoEvents();
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(pb, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 190, 200, 0) });
+                Cursor.Position = pb.PointToScreen(new Point(410, 200));
+                Application.DoEvents();
+                xMouseUp(chart, MouseButtons.Left);
+
+                Assert.Equal(15f, low);
+                Assert.Equal(25f, high);
+            }
+        }
+
+        [Fact]
         public void RightClick_InTimeModeClampsToTheHighestTime()
         {
             using (var chart = new Chart())
