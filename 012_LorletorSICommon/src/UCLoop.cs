@@ -645,7 +645,7 @@ namespace Lorletor.SI.Common
 			if( !xIsDeviceJumpable( ld ) )
 				return;
 
-			Unit.SelectUnit( FloorViewSettings, ld.Settings );
+			Unit?.SelectUnit( FloorViewSettings, ld.Settings );
 		}
 
 		private Device xCreateDevice( int typeID )
