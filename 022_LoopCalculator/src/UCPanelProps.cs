@@ -282,6 +282,9 @@ namespace LoopCalculator
                 if (mSettingsPanel.ID != mSettingsPanelOrig.ID)
                 {
                     QuoteSettings.Product p = mSettingsAll.Products.FirstOrDefault(r => r.TrueID == mSettingsPanelOrig.ID);
+                    OrderProduct origProd;
+                    if (Program.ProductsByID.TryGetValue(mSettingsPanelOrig.ID, out origProd) && origProd != null)
+                        p = mSettingsAll.Products.FirstOrDefault(r => r.TrueID == origProd.TrueID) ?? p;
                     if(p!=null)
                     {
                         OrderProduct chk = null;
