@@ -1281,11 +1281,13 @@ namespace LoopCalculator
             if (product != null)
             {
                 var qty = product.GetQuantityVolumes(location);
-                // The count is first taken off the device's own sounder-volume bucket. If that
-                // bucket does not adjust, it is taken off the Any bucket instead. The loop entry
-                // is removed once its total falls below 1.
-                if (!qty.AdjustValue(device.Device.SounderVolume, -1))
-                    qty.AdjustValue(null, -1);
+                // The count is first taken off the device's own sounder-volume bucket, or the Any
+                // bucket for a saved device that uses no volume. If that bucket does not adjust, it
+                // is taken off the other one instead. The loop entry is removed once its total
+                // falls below 1.
+                QuoteSettings.VOLUME? volume = deviceSetting != null && !deviceSetting.UseVolume ? (QuoteSettings.VOLUME?)null : device.Device.SounderVolume;
+                if (!qty.AdjustValue(volume, -1))
+                    qty.AdjustValue(volume.HasValue ? (QuoteSettings.VOLUME?)null : device.Device.SounderVolume, -1);
 
                 // Set less (or remove)
                 if (qty.Total < 1)
