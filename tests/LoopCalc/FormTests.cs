@@ -116,6 +116,26 @@ namespace Dallatia.Tests.LoopCalc
         }
 
         [Fact]
+        public void EachLoopKeepsItsOwnCustomCable()
+        {
+            App.Start();
+            QuoteSettings q = App.Quote(0);
+            QuoteSettings.Panel panel = q.Panels[0];
+            panel.CreateAnyReqLoops(2);
+            panel.Loops[1].Cable = new Cable(Cable.TYPE.CUSTOM) { Impedance = 30 };
+
+            var loopProps = new UCLoopProps();
+            loopProps.InitSettings(q, panel, panel.Loops[0]);
+            var cables = App.Get<ComboBox>(loopProps, "cboCableType");
+            cables.SelectedItem = cables.Items.Cast<Cable>().First(r => r.Type == Cable.TYPE.CUSTOM);
+            App.Get<NumericUpDown>(loopProps, "numImpedance").Value = 20;
+            loopProps.InitSettings(q, panel, panel.Loops[1]);
+
+            Assert.Equal(20M, panel.Loops[0].Cable.Impedance);
+            Assert.Equal(30M, panel.Loops[1].Cable.Impedance);
+        }
+
+        [Fact]
         public void ZoneMonitorTakesConventionalDevicesOnItsSpurs()
         {
             App.Start();
