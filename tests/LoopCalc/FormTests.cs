@@ -136,6 +136,27 @@ namespace Dallatia.Tests.LoopCalc
         }
 
         [Fact]
+        public void ChangingTheCodeOfADeviceWithoutVolumeTakesItOffTheNoVolumeCount()
+        {
+            App.Start();
+            QuoteSettings q = App.Quote(0);
+            QuoteSettings.Panel panel = q.Panels[0];
+            var device = new QuoteSettings.Device { ID = "OPT100", Address = 1 };
+            panel.Loops[0].Devices.Add(device);
+            // This device is counted with no volume; another OPT100 on the loop has the low volume.
+            q.Products.Single(r => r.ID == "OPT100").SetQuantityVolumes(Loc(1, 1), new QuoteSettings.VolumeQuantity { Low = 1, Any = 1 });
+
+            var props = new UCDeviceProps(new UCPanelsLoopsParallel());
+            props.InitSettings(q, panel, panel.Loops[0], device, null, true);
+            var codes = App.Get<ComboBox>(props, "cboCode");
+            codes.SelectedItem = codes.Items.Cast<Option>().First(r => (string)r.Value == "MCP100");
+
+            QuoteSettings.VolumeQuantity left = q.Products.Single(r => r.ID == "OPT100").GetQuantityVolumes(Loc(1, 1));
+            Assert.Equal(1, left.Low);
+            Assert.Equal(0, left.Any);
+        }
+
+        [Fact]
         public void ZoneMonitorTakesConventionalDevicesOnItsSpurs()
         {
             App.Start();
