@@ -112,8 +112,12 @@ namespace Lorletor.SI.Fire
             {
                 // The combo text has the form "ProductID: Name". Everything before the first colon
                 // is stored, and text with no colon, or a leading one, is stored whole.
+                // A listed product is stored by its ID instead.
                 int iPos = sDevice.IndexOf(':');
-                if (iPos > 0)
+                int iProd = colDevice.Items.IndexOf(sDevice);
+                if (iProd >= 0 && iProd < mProductsCache.Count)
+                    sDevice = mProductsCache[iProd].ID;
+                else if (iPos > 0)
                     sDevice = sDevice.Substring(0, iPos);
             }
             else
