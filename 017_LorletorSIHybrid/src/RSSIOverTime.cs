@@ -75,9 +75,9 @@ namespace Lorletor.SI.Hybrid
             {
                 DateTime dt = DateTime.Now;
                 mWrite.WriteLine(dt.ToString("dd/MM/yyyy"));
-                // "hh" is the 12-hour clock with no AM/PM, so 14:05 and 02:05 are written the
-                // same; the reader skips this line.
-                mWrite.WriteLine(dt.ToString("hh:mm:ss"));
+                // "HH" is the 24-hour clock, so 14:05 and 02:05 are told apart; the reader skips
+                // this line.
+                mWrite.WriteLine(dt.ToString("HH:mm:ss"));
                 mWrite.Flush();
             }
         }

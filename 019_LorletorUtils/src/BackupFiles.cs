@@ -119,9 +119,8 @@ namespace Lorletor.Utils
             var backupString = new StringBuilder("backup-");
             if (!string.IsNullOrEmpty(preNamePart))
                 backupString.Append(preNamePart + "-");
-            // "hh" is a 12-hour clock, so morning and evening backups can share a timestamp; the
-            // counter keeps the names distinct.
-            backupString.Append(DateTime.Now.ToString("yyyyMMddhhmmss-"));
+            // "HH" is the 24-hour clock; the counter keeps names made in the same second distinct.
+            backupString.Append(DateTime.Now.ToString("yyyyMMddHHmmss-"));
             if (count > 0)
                 backupString.Append(count + "-");
             backupString.Append(mSourceFilenameOnly);

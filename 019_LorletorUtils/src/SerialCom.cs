@@ -195,7 +195,7 @@ namespace Lorletor.Utils
 		protected void xSendBytes(byte[] buf)
 		{
 			if (mLog != null) {
-				mLog.WriteLine(DateTime.Now.ToString("hh:mm:ss") + ": " + xPacketToText(true, buf));
+				mLog.WriteLine(DateTime.Now.ToString("HH:mm:ss") + ": " + xPacketToText(true, buf));
 				mLog.Flush();
 			}
 			mNet.Write(buf, 0, buf.Length);
