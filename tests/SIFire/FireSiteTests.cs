@@ -180,6 +180,17 @@ namespace Dallatia.Tests.SIFire
         }
 
         [Fact]
+        public void SiteReportDataObtainedAgainListsEachZoneOnce()
+        {
+            var panel = xPanel(1, xDevice(3, 1, 1, 0));
+            panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
+            var data = new FireReportData("Site") { Site = xSite(panel) };
+            data.ObtainData();
+            data.ObtainData();
+            Assert.Equal(new[] { "Hall" }, data.Zones.Select(z => z.Text));
+        }
+
+        [Fact]
         public void ManageHybridConnectsToTheHubAndListsItsDevices()
         {
             using (var hub = new HubLink())
