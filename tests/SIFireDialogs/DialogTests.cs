@@ -173,6 +173,30 @@ namespace Dallatia.Tests.SIFireDialogs
         }
 
         [Fact]
+        public void DistributeWithABadCountKeepsTheEstimatedDevices()
+        {
+            var panel = FireSiteTests.xPanel(1);
+            panel.Loops.Add(new S.FireLoop { Number = 2 });
+            var est = new S.FireLCEstDevice { DeviceTypeID = 3, Amount = 4 };
+            panel.Loops[0].LCEstDevices.Add(est);
+            using (var dlg = new DlgDistribute(new CF3000(), new Lorletor.SI.LoopCalculator.OrderProduct { Loops = 2 }, panel.Loops[0], panel))
+            using (var timer = new Timer { Interval = 100 })
+            {
+                // Answers the confirmation and the bad-count message with their first button.
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.Controls.OfType<Button>().First().PerformClick();
+                };
+                dlg.Show();
+                C<DataGridView>(dlg, "dgvDevices").Rows[0].Cells[2].Value = "many";
+                timer.Start();
+                C<Button>(dlg, "btnOK").PerformClick();
+            }
+            Assert.Same(est, Assert.Single(panel.Loops[0].LCEstDevices));
+        }
+
+        [Fact]
         public void FireReportOptionsReachTheReport()
         {
             var panel = FireSiteTests.xPanel(1, xDevice(3, 1, 1, 0));
