@@ -130,9 +130,14 @@ namespace Lorletor.SI.Hybrid
             // version clears its cell.
             if (mAddressIndexToRowIndexMap.ContainsKey(result.AddressIndex))
             {
-                DataGridViewRow row = dgvResults.Rows[mAddressIndexToRowIndexMap[result.AddressIndex]];
-                row.Cells[colHostVer.Index].Value = (result.HostVersion != null) ? result.HostVersion.ToString() : string.Empty;
-                row.Cells[colRFVersion.Index].Value = (result.RFVersion != null) ? result.RFVersion.ToString() : string.Empty;
+                // Sorting can move rows, so the row is looked up by the index column.
+                foreach (DataGridViewRow row in dgvResults.Rows)
+                {
+                    if (!object.Equals(row.Cells[colIndex.Index].Value, result.AddressIndex.ToString())) continue;
+                    row.Cells[colHostVer.Index].Value = (result.HostVersion != null) ? result.HostVersion.ToString() : string.Empty;
+                    row.Cells[colRFVersion.Index].Value = (result.RFVersion != null) ? result.RFVersion.ToString() : string.Empty;
+                    break;
+                }
             }
             else
                 //If it doesn't exist, create a new one.

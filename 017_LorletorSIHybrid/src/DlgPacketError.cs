@@ -14,8 +14,8 @@ namespace Lorletor.SI.Hybrid {
   public class DlgPacketError : Form {
 
     /// <summary>
-    /// Maps a device's address index to its grid row. Rows are never removed, so stored row indices
-    /// stay valid.
+    /// Maps a device's address index to its grid row. Sorting can move rows, so rows are looked up
+    /// by the index column.
     /// </summary>
     Dictionary<int, int> mAddressIndexToRowIndexMap = new Dictionary<int, int>();
     SISettings.HybridSettings mSettings;
@@ -119,10 +119,14 @@ namespace Lorletor.SI.Hybrid {
     /// </summary>
     void xSetRow(int addressIndex, string deviceName, int? hybrid, int? device) {
       if (mAddressIndexToRowIndexMap.ContainsKey(addressIndex)) {
-        var r = dgvResults.Rows[mAddressIndexToRowIndexMap[addressIndex]];
-        if (deviceName != null) r.Cells[colType.Index].Value = deviceName;
-        r.Cells[colAtHybrid.Index].Value = hybrid;
-        r.Cells[colAtDevice.Index].Value = device;
+        // Sorting can move rows, so the row is looked up by the index column.
+        foreach (DataGridViewRow r in dgvResults.Rows) {
+          if (!object.Equals(r.Cells[colIndex.Index].Value, addressIndex.ToString())) { continue; }
+          if (deviceName != null) r.Cells[colType.Index].Value = deviceName;
+          r.Cells[colAtHybrid.Index].Value = hybrid;
+          r.Cells[colAtDevice.Index].Value = device;
+          break;
+        }
       } else {
         mAddressIndexToRowIndexMap[addressIndex] = dgvResults.Rows.Add(addressIndex.ToString(), string.Format(Resources.AddressNumber, addressIndex + 1), deviceName, hybrid, device);
       }
