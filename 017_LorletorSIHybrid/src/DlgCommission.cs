@@ -171,6 +171,10 @@ namespace Lorletor.SI.Hybrid
             {
                 lblStatus.Text = mCommission.Status.ToString();
 
+                // The busy state is read before the results, so a finished task's last results are
+                // always taken before it is disposed.
+                bool busy = mCommission.IsBusyTS;
+
                 //Check for new results.
                 SISettings.DeviceState[] newResults = (SISettings.DeviceState[])mCommission.TakeNewResults();
                 foreach (SISettings.DeviceState ds in newResults)
@@ -196,7 +200,7 @@ namespace Lorletor.SI.Hybrid
 
                 //Check if finished.
                 string failureResult = null;
-                if (!mCommission.IsBusyTS)
+                if (!busy)
                 {
                     //Finished.
                     lblStatus.Text = String.Format(Lorletor.SI.Hybrid.Properties.Resources.TextDashText, Lorletor.SI.Hybrid.Properties.Resources.Finished, mCommission.Status.ToString());
