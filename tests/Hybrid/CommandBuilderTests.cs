@@ -30,5 +30,21 @@ namespace Dallatia.Tests.Hybrid
             Assert.Equal(601, ferr.HybridHz);
             Assert.Equal(-601, ferr.DeviceHz);
         }
+
+        [Fact]
+        public void FrameWithZeroLength_IsDropped_AndTheNextFrameIsBuilt()
+        {
+            Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
+            var builder = new CommandBuilder();
+            byte[] good = { 0xAA, 0x08, 0xAA, 0xDD, 0x01, 0x00, 0x10, 0xFF, 0xF0, 0xC6 };
+
+            builder.AddByte(0xAA);
+            builder.AddByte(0x00);
+            foreach (byte b in good)
+                builder.AddByte(b);
+
+            Assert.True(builder.IsComplete);
+            Assert.IsType<Command.Resp.FERR_EVENT>(builder.ToCommand());
+        }
     }
 }
