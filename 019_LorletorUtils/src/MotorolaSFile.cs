@@ -184,6 +184,7 @@ namespace Lorletor.Utils {
           nCheckSum = 0;
           buffer = "";
           nAddress = position + m_baseAddr;
+          if (nAddress > 0xFFFFFF) throw new Exception("Address does not fit in a 24-bit S2 record.");
 
           while ((position < m_aBuffer.Length) && (m_aBuffer[position] != 0xFF) && (nBytesThisRecord < 16)) {
             nBytesThisRecord++;
