@@ -439,7 +439,7 @@ namespace LoopCalculator
             mPanels.Clear();
             mPanelToSettingsMap.Clear();
 
-            foreach (var control in pnlResults.Controls)
+            foreach (var control in pnlResults.Controls.Cast<Control>().ToList())
                 ((Control)control).Dispose();
 
             pnlResults.Controls.Clear();
