@@ -91,6 +91,14 @@ namespace Dallatia.Tests.Utils
         }
 
         [Fact]
+        public void Clone_KeepsAPlainValue()
+        {
+            var copy = (ValueSetting<int>)new ValueSetting<int>(5).Clone();
+
+            Assert.Equal(5, copy.Value);
+        }
+
+        [Fact]
         public void ChangeCounts_BubbleUpFromChildrenAndLists_UntilReset()
         {
             var root = xTree();
