@@ -155,6 +155,22 @@ namespace Dallatia.Tests.OldGen
         }
 
         [Fact]
+        public void ByteStuffDropsAFrameWithAWrongSum()
+        {
+            var tx = new ByteStuff();
+            tx.EncodePacket(new byte[] { 0x10, 20, 10 });
+            byte[] frame = tx.GetTxPacket();
+            // The sum is the last byte before FF EOT.
+            frame[frame.Length - 3] ^= 1;
+
+            var rx = new ByteStuff();
+            foreach (byte b in frame)
+                rx.OnRxByte(b);
+
+            Assert.False(rx.RxPacket());
+        }
+
+        [Fact]
         public void FanControllerUploadsRulesAndControllers()
         {
             using (IDbConnection db = Database.CreateNew(Path.Combine(mDir, "site.sdf"), false))
