@@ -76,8 +76,8 @@ namespace Lorletor.WPF.EditTree
         private void xDoDisables()
         {
             btAdd.IsEnabled = Unit.SupportsAdd;
-            btDelete.IsEnabled = mSelectedChild != null && mSelectedChild.SupportsDelete;
-            btDuplicate.IsEnabled = mSelectedChild != null && mSelectedChild.SupportsDuplicate;
+            btDelete.IsEnabled = mSelectedChild != null && Unit.SupportsDelete;
+            btDuplicate.IsEnabled = mSelectedChild != null && Unit.SupportsDuplicate;
         }
 
         private void xUpdateAddDelete()
@@ -145,7 +145,7 @@ namespace Lorletor.WPF.EditTree
         private void btDelete_Click(object sender, RoutedEventArgs e)
         {
             // This repeats the button's enable rule, because KeyUp calls this handler directly.
-            if (mSelectedChild == null || !mSelectedChild.SupportsDelete)
+            if (mSelectedChild == null || !Unit.SupportsDelete)
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace Lorletor.WPF.EditTree
 
         private void btDuplicate_Click(object sender, RoutedEventArgs e)
         {
-            if (mSelectedChild == null || !mSelectedChild.SupportsDuplicate)
+            if (mSelectedChild == null || !Unit.SupportsDuplicate)
             {
                 return;
             }
