@@ -116,7 +116,7 @@ namespace Lorletor.WPF.EditTree
           if ( button != null )
           {
             // Buttons are always refreshed at 32, whatever size they were generated with.
-            button.Image = cmd.GenerateImage ( tree, 32 );
+            button.Image = cmd.ImageUri == null ? null : cmd.GenerateImage ( tree, 32 );
             // Only text or a tooltip that is already present is replaced, so an icon-only button
             // stays icon-only.
             if ( !string.IsNullOrEmpty ( button.Text ) )
@@ -129,7 +129,7 @@ namespace Lorletor.WPF.EditTree
             var menuItem = child as System.Windows.Controls.MenuItem;
             if ( menuItem != null )
             {
-              menuItem.Icon = new System.Windows.Controls.Image () { Source = cmd.GenerateImage ( tree, 16 ), Width = 16, Height = 16 };
+              menuItem.Icon = new System.Windows.Controls.Image () { Source = cmd.ImageUri == null ? null : cmd.GenerateImage ( tree, 16 ), Width = 16, Height = 16 };
               menuItem.Header = cmd.Text;
             }
           }
