@@ -137,17 +137,23 @@ namespace Lorletor.WPF.EditTree
 
         public MessageBoxResult PrintError(String msg)
         {
-            return MessageBox.Show(this.GetParentWindow(), msg, Properties.Resources.GeneralError, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            return this.MessageBoxError(msg);
         }
 
         public MessageBoxResult PrintQuestion(String msg, String title, MessageBoxButton buttons)
         {
-            return MessageBox.Show(this.GetParentWindow(), msg, title, buttons, MessageBoxImage.Question);
+            Window owner = this.GetParentWindow();
+            if (owner == null)
+            {
+                return MessageBox.Show(msg, title, buttons, MessageBoxImage.Question);
+            }
+            return MessageBox.Show(owner, msg, title, buttons, MessageBoxImage.Question);
         }
 
         public Boolean? ShowModalWindow(Window dlg)
         {
-            return dlg.ShowDialog(this.GetParentWindow());
+            Window owner = this.GetParentWindow();
+            return owner == null ? dlg.ShowDialog() : dlg.ShowDialog(owner);
         }
 
         public void RefreshAll()
