@@ -208,7 +208,9 @@ namespace Dallatia.Tests.SIFire
                 {
                     timer.Tick += (s, e) =>
                     {
-                        Form top = Application.OpenForms.Cast<Form>().Last();
+                        Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                        if (top == null)
+                            return;
                         if (top is Lorletor.SI.Hybrid.DlgMain && listed < 0)
                         {
                             listed = 0;
