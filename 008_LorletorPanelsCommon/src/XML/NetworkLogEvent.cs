@@ -33,10 +33,7 @@ namespace Lorletor.Panels.Common.XML
             // through SetUniqueEventIDBase. Example: base 1000000 and EventID 42 give 1000042.
             get
             {
-                var baseValue = mEventIDBase;
-                var id = EventID;
-                var result = sCreateUniqueEventID(baseValue, id);
-                return result;
+                return sCreateUniqueEventID(mEventIDBase, EventID);
             }
         }
         [XmlAttribute("imp")]
