@@ -180,17 +180,17 @@ namespace Lorletor.SI.Config
 				protected override void xCopyFrom(Settings obj)
 				{
 					base.xCopyFrom(obj);
-					RSSIInt32 rSSIInt = obj as RSSIInt32;
-					if (rSSIInt == null)
+					RSSIInt32 rhs = obj as RSSIInt32;
+					if (rhs == null)
 					{
 						throw new InvalidCastException();
 					}
-					BgDevice = rSSIInt.BgDevice;
-					BgHybrid = rSSIInt.BgHybrid;
-					RecvDevice = rSSIInt.RecvDevice;
-					RecvHybrid = rSSIInt.RecvHybrid;
-					StrengthDevice = rSSIInt.StrengthDevice;
-					StrengthHybrid = rSSIInt.StrengthHybrid;
+					BgDevice = rhs.BgDevice;
+					BgHybrid = rhs.BgHybrid;
+					RecvDevice = rhs.RecvDevice;
+					RecvHybrid = rhs.RecvHybrid;
+					StrengthDevice = rhs.StrengthDevice;
+					StrengthHybrid = rhs.StrengthHybrid;
 				}
 
 				protected override bool xEquals(Settings obj)
@@ -199,32 +199,32 @@ namespace Lorletor.SI.Config
 					{
 						return xRetNotEqual();
 					}
-					RSSIInt32 rSSIInt = obj as RSSIInt32;
-					if (rSSIInt == null)
+					RSSIInt32 rhs = obj as RSSIInt32;
+					if (rhs == null)
 					{
 						return xRetNotEqual();
 					}
-					if (!BgDevice.Equals(rSSIInt.BgDevice))
+					if (!BgDevice.Equals(rhs.BgDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!BgHybrid.Equals(rSSIInt.BgHybrid))
+					if (!BgHybrid.Equals(rhs.BgHybrid))
 					{
 						return xRetNotEqual();
 					}
-					if (!RecvDevice.Equals(rSSIInt.RecvDevice))
+					if (!RecvDevice.Equals(rhs.RecvDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!RecvHybrid.Equals(rSSIInt.RecvHybrid))
+					if (!RecvHybrid.Equals(rhs.RecvHybrid))
 					{
 						return xRetNotEqual();
 					}
-					if (!StrengthDevice.Equals(rSSIInt.StrengthDevice))
+					if (!StrengthDevice.Equals(rhs.StrengthDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!StrengthHybrid.Equals(rSSIInt.StrengthHybrid))
+					if (!StrengthHybrid.Equals(rhs.StrengthHybrid))
 					{
 						return xRetNotEqual();
 					}
@@ -307,17 +307,17 @@ namespace Lorletor.SI.Config
 				protected override void xCopyFrom(Settings obj)
 				{
 					base.xCopyFrom(obj);
-					RSSIInt64 rSSIInt = obj as RSSIInt64;
-					if (rSSIInt == null)
+					RSSIInt64 rhs = obj as RSSIInt64;
+					if (rhs == null)
 					{
 						throw new InvalidCastException();
 					}
-					BgDevice = rSSIInt.BgDevice;
-					BgHybrid = rSSIInt.BgHybrid;
-					RecvDevice = rSSIInt.RecvDevice;
-					RecvHybrid = rSSIInt.RecvHybrid;
-					StrengthDevice = rSSIInt.StrengthDevice;
-					StrengthHybrid = rSSIInt.StrengthHybrid;
+					BgDevice = rhs.BgDevice;
+					BgHybrid = rhs.BgHybrid;
+					RecvDevice = rhs.RecvDevice;
+					RecvHybrid = rhs.RecvHybrid;
+					StrengthDevice = rhs.StrengthDevice;
+					StrengthHybrid = rhs.StrengthHybrid;
 				}
 
 				protected override bool xEquals(Settings obj)
@@ -326,32 +326,32 @@ namespace Lorletor.SI.Config
 					{
 						return xRetNotEqual();
 					}
-					RSSIInt64 rSSIInt = obj as RSSIInt64;
-					if (rSSIInt == null)
+					RSSIInt64 rhs = obj as RSSIInt64;
+					if (rhs == null)
 					{
 						return xRetNotEqual();
 					}
-					if (!BgDevice.Equals(rSSIInt.BgDevice))
+					if (!BgDevice.Equals(rhs.BgDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!BgHybrid.Equals(rSSIInt.BgHybrid))
+					if (!BgHybrid.Equals(rhs.BgHybrid))
 					{
 						return xRetNotEqual();
 					}
-					if (!RecvDevice.Equals(rSSIInt.RecvDevice))
+					if (!RecvDevice.Equals(rhs.RecvDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!RecvHybrid.Equals(rSSIInt.RecvHybrid))
+					if (!RecvHybrid.Equals(rhs.RecvHybrid))
 					{
 						return xRetNotEqual();
 					}
-					if (!StrengthDevice.Equals(rSSIInt.StrengthDevice))
+					if (!StrengthDevice.Equals(rhs.StrengthDevice))
 					{
 						return xRetNotEqual();
 					}
-					if (!StrengthHybrid.Equals(rSSIInt.StrengthHybrid))
+					if (!StrengthHybrid.Equals(rhs.StrengthHybrid))
 					{
 						return xRetNotEqual();
 					}
@@ -408,9 +408,9 @@ namespace Lorletor.SI.Config
 			{
 				get
 				{
-					foreach (DeviceState mDevice in mDevices)
+					foreach (DeviceState device in mDevices)
 					{
-						if (mDevice != null && mDevice.IsCommissioned)
+						if (device != null && device.IsCommissioned)
 						{
 							return true;
 						}
@@ -432,9 +432,9 @@ namespace Lorletor.SI.Config
 					{
 						return false;
 					}
-					foreach (DeviceState mDevice in mDevices)
+					foreach (DeviceState device in mDevices)
 					{
-						if (mDevice == null || !mDevice.IsRetrieved)
+						if (device == null || !device.IsRetrieved)
 						{
 							return false;
 						}
@@ -452,11 +452,11 @@ namespace Lorletor.SI.Config
 			{
 				get
 				{
-					foreach (DeviceState mDevice in mDevices)
+					foreach (DeviceState device in mDevices)
 					{
-						if (mDevice != null && mDevice.IsCommissioned)
+						if (device != null && device.IsCommissioned)
 						{
-							RFDevices.DEVITECATEGORY category = RFDevices.sGetCategory((int)mDevice.Type);
+							RFDevices.DEVITECATEGORY category = RFDevices.sGetCategory((int)device.Type);
 							if (category == RFDevices.DEVITECATEGORY.Booster)
 							{
 								return true;
@@ -472,12 +472,12 @@ namespace Lorletor.SI.Config
 			{
 				get
 				{
-					foreach (DeviceState mDevice in mDevices)
+					foreach (DeviceState device in mDevices)
 					{
-						if (mDevice != null && mDevice.IsCommissioned)
+						if (device != null && device.IsCommissioned)
 						{
-							RFDevices.DEVITECATEGORY rFDEVITECATEGORY = RFDevices.sGetCategory((int)mDevice.Type);
-							if (rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.Sounder || rFDEVITECATEGORY == RFDevices.DEVITECATEGORY.DetectorAV)
+							RFDevices.DEVITECATEGORY category = RFDevices.sGetCategory((int)device.Type);
+							if (category == RFDevices.DEVITECATEGORY.Sounder || category == RFDevices.DEVITECATEGORY.DetectorAV)
 							{
 								return true;
 							}
@@ -499,9 +499,9 @@ namespace Lorletor.SI.Config
 					{
 						return true;
 					}
-					foreach (DeviceState mDevice in mDevices)
+					foreach (DeviceState device in mDevices)
 					{
-						if (mDevice != null && mDevice.IsRetrieved)
+						if (device != null && device.IsRetrieved)
 						{
 							return true;
 						}
@@ -569,9 +569,9 @@ namespace Lorletor.SI.Config
 			/// </summary>
 			public void ResetRSSI()
 			{
-				foreach (DeviceState mDevice in mDevices)
+				foreach (DeviceState device in mDevices)
 				{
-					mDevice.ResetRSSI();
+					device.ResetRSSI();
 				}
 			}
 

@@ -2026,8 +2026,8 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 	{
 		// The CRC is captured before the checksum packet itself is read, because reading it
 		// appends its own bytes to allData.
-		uint cRC = allData.CRC;
-		if (BitConverter.ToUInt32(readAndChecksum(port, size), 0) != cRC)
+		uint crc = allData.CRC;
+		if (BitConverter.ToUInt32(readAndChecksum(port, size), 0) != crc)
 		{
 			throw new ChecksumInvalidException();
 		}
@@ -2114,23 +2114,23 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		}
 		using IDbCommand dbCommand = Database.createCommand("INSERT INTO tblIntegratedFanControllers(PanelID, CtrlrIndex) VALUES(?, ?)", db, tx);
 		using IDbCommand dbCommand2 = Database.createCommand("INSERT INTO tblIntegratedFanControllerInputs(IfcID, InputIndex, Label,\r\n\t\t\t\t\t\t\tTargetPanelAddr, TargetLoop, TargetAddr,\r\n\t\t\t\t\t\t\tConfirmPanelAddr, ConfirmLoop, ConfirmAddr)\r\n\t\t\t\t\t\tVALUES(?, ?, ?, ?, ?, ?, ?, ?, ?)", db, tx);
-		foreach (KeyValuePair<byte, Panel.IntegratedFanController> iFC in panel.IFCs)
+		foreach (KeyValuePair<byte, Panel.IntegratedFanController> ifc in panel.IFCs)
 		{
 			Database.addParameter(dbCommand, "PanelID", panelID);
-			Database.addParameter(dbCommand, "Index", iFC.Key);
+			Database.addParameter(dbCommand, "Index", ifc.Key);
 			dbCommand.ExecuteNonQuery();
 			dbCommand.Parameters.Clear();
 			int lastUsedID = Database.getLastUsedID(db, tx);
-			foreach (KeyValuePair<byte, Panel.IntegratedFanController.IntegratedFanControllerInput> iFCInput in iFC.Value.IFCInputs)
+			foreach (KeyValuePair<byte, Panel.IntegratedFanController.IntegratedFanControllerInput> ifcInput in ifc.Value.IFCInputs)
 			{
 				Database.addParameter(dbCommand2, "ifcid", lastUsedID);
-				Database.addParameter(dbCommand2, "index", iFCInput.Key);
-				Database.addParameter(dbCommand2, "label", iFCInput.Value.Label);
-				if (iFCInput.Value.TargetAddr.HasValue)
+				Database.addParameter(dbCommand2, "index", ifcInput.Key);
+				Database.addParameter(dbCommand2, "label", ifcInput.Value.Label);
+				if (ifcInput.Value.TargetAddr.HasValue)
 				{
-					Database.addParameter(dbCommand2, "tp", iFCInput.Value.TargetPanel.Value);
-					Database.addParameter(dbCommand2, "tl", iFCInput.Value.TargetLoop.Value);
-					Database.addParameter(dbCommand2, "ta", iFCInput.Value.TargetAddr.Value);
+					Database.addParameter(dbCommand2, "tp", ifcInput.Value.TargetPanel.Value);
+					Database.addParameter(dbCommand2, "tl", ifcInput.Value.TargetLoop.Value);
+					Database.addParameter(dbCommand2, "ta", ifcInput.Value.TargetAddr.Value);
 				}
 				else
 				{
@@ -2138,11 +2138,11 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 					Database.addParameter(dbCommand2, "tl", DBNull.Value);
 					Database.addParameter(dbCommand2, "ta", DBNull.Value);
 				}
-				if (iFCInput.Value.ConfirmAddr.HasValue)
+				if (ifcInput.Value.ConfirmAddr.HasValue)
 				{
-					Database.addParameter(dbCommand2, "cp", iFCInput.Value.ConfirmPanel.Value);
-					Database.addParameter(dbCommand2, "cl", iFCInput.Value.ConfirmLoop.Value);
-					Database.addParameter(dbCommand2, "ca", iFCInput.Value.ConfirmAddr.Value);
+					Database.addParameter(dbCommand2, "cp", ifcInput.Value.ConfirmPanel.Value);
+					Database.addParameter(dbCommand2, "cl", ifcInput.Value.ConfirmLoop.Value);
+					Database.addParameter(dbCommand2, "ca", ifcInput.Value.ConfirmAddr.Value);
 				}
 				else
 				{
@@ -3749,23 +3749,23 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		{
 			offerContext(port, 170, req: true);
 			byte[] array = new byte[14];
-			foreach (Panel.PanelNac nAC in panel.NACs)
+			foreach (Panel.PanelNac nac in panel.NACs)
 			{
-				if (nAC.Silence)
+				if (nac.Silence)
 				{
-					array[0] += Convert.ToByte(Math.Pow(2.0, nAC.Number - 1));
+					array[0] += Convert.ToByte(Math.Pow(2.0, nac.Number - 1));
 				}
-				if (nAC.Fire)
+				if (nac.Fire)
 				{
-					array[1] += Convert.ToByte(Math.Pow(2.0, nAC.Number - 1));
+					array[1] += Convert.ToByte(Math.Pow(2.0, nac.Number - 1));
 				}
-				if (nAC.Aux)
+				if (nac.Aux)
 				{
-					array[3] += Convert.ToByte(Math.Pow(2.0, nAC.Number - 1));
+					array[3] += Convert.ToByte(Math.Pow(2.0, nac.Number - 1));
 				}
-				if (nAC.Supervisory)
+				if (nac.Supervisory)
 				{
-					array[5] += Convert.ToByte(Math.Pow(2.0, nAC.Number - 1));
+					array[5] += Convert.ToByte(Math.Pow(2.0, nac.Number - 1));
 				}
 			}
 			offerAndSendMsg(port, 2, array, req: true, "NAC flags");
@@ -3781,10 +3781,10 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		{
 			offerContext(port, 170, req: true);
 			byte[] array = new byte[4];
-			foreach (Panel.PanelNac nAC in panel.NACs)
+			foreach (Panel.PanelNac nac in panel.NACs)
 			{
 				// Cadence is indexed by NAC number, so only NACs 1 to 4 fit.
-				array[nAC.Number - 1] = nAC.Cadence;
+				array[nac.Number - 1] = nac.Cadence;
 			}
 			offerAndSendMsg(port, 3, array, req: true, "NAC cadence");
 			sendPanelEnd(port);
@@ -3798,38 +3798,38 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		if (panel.IFCs != null && panel.IFCs.Count > 0)
 		{
 			offerContext(port, 3, req: true);
-			foreach (KeyValuePair<byte, Panel.IntegratedFanController> iFC in panel.IFCs)
+			foreach (KeyValuePair<byte, Panel.IntegratedFanController> ifc in panel.IFCs)
 			{
-				offerAndSendMsg(port, 1, new byte[2] { iFC.Key, Convert.ToByte(iFC.Value.IFCInputs.Count) }, req: true, iFC.Value);
-				foreach (KeyValuePair<byte, Panel.IntegratedFanController.IntegratedFanControllerInput> iFCInput in iFC.Value.IFCInputs)
+				offerAndSendMsg(port, 1, new byte[2] { ifc.Key, Convert.ToByte(ifc.Value.IFCInputs.Count) }, req: true, ifc.Value);
+				foreach (KeyValuePair<byte, Panel.IntegratedFanController.IntegratedFanControllerInput> ifcInput in ifc.Value.IFCInputs)
 				{
 					byte[] array = new byte[35];
-					array[0] = iFC.Key;
-					array[1] = iFCInput.Key;
-					Encoding.GetBytes(iFCInput.Value.Label).CopyTo(array, 2);
+					array[0] = ifc.Key;
+					array[1] = ifcInput.Key;
+					Encoding.GetBytes(ifcInput.Value.Label).CopyTo(array, 2);
 					// 0 means no target, 1 means a target only, and 2 means a target and a
 					// confirm. The target and confirm packets follow according to this value.
-					array[32] = (byte)((!iFCInput.Value.TargetAddr.HasValue) ? Convert.ToByte(0u) : (iFCInput.Value.ConfirmAddr.HasValue ? Convert.ToByte(2u) : Convert.ToByte(1u)));
-					offerAndSendMsg(port, 2, array, req: true, iFCInput.Value);
-					if (!iFCInput.Value.TargetAddr.HasValue)
+					array[32] = (byte)((!ifcInput.Value.TargetAddr.HasValue) ? Convert.ToByte(0u) : (ifcInput.Value.ConfirmAddr.HasValue ? Convert.ToByte(2u) : Convert.ToByte(1u)));
+					offerAndSendMsg(port, 2, array, req: true, ifcInput.Value);
+					if (!ifcInput.Value.TargetAddr.HasValue)
 					{
 						continue;
 					}
 					byte[] array2 = new byte[5];
-					array2[0] = iFC.Key;
-					array2[1] = iFCInput.Key;
-					array2[2] = iFCInput.Value.TargetPanel.Value;
-					array2[3] = iFCInput.Value.TargetLoop.Value;
-					array2[4] = iFCInput.Value.TargetAddr.Value;
+					array2[0] = ifc.Key;
+					array2[1] = ifcInput.Key;
+					array2[2] = ifcInput.Value.TargetPanel.Value;
+					array2[3] = ifcInput.Value.TargetLoop.Value;
+					array2[4] = ifcInput.Value.TargetAddr.Value;
 					offerAndSendMsg(port, 3, array2, req: true, null);
-					if (iFCInput.Value.ConfirmAddr.HasValue)
+					if (ifcInput.Value.ConfirmAddr.HasValue)
 					{
 						byte[] array3 = new byte[5];
-						array3[0] = iFC.Key;
-						array3[1] = iFCInput.Key;
-						array3[2] = iFCInput.Value.ConfirmPanel.Value;
-						array3[3] = iFCInput.Value.ConfirmLoop.Value;
-						array3[4] = iFCInput.Value.ConfirmAddr.Value;
+						array3[0] = ifc.Key;
+						array3[1] = ifcInput.Key;
+						array3[2] = ifcInput.Value.ConfirmPanel.Value;
+						array3[3] = ifcInput.Value.ConfirmLoop.Value;
+						array3[4] = ifcInput.Value.ConfirmAddr.Value;
 						offerAndSendMsg(port, 4, array3, req: true, null);
 					}
 				}
