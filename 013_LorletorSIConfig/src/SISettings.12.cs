@@ -381,7 +381,7 @@ namespace Lorletor.SI.Config
 
 			private HybridState mHybrid = new HybridState();
 
-			private SettingsList<DeviceState> mDevices = new SettingsList<DeviceState>(32);
+			private SettingsList<DeviceState> mDevices = new SettingsList<DeviceState>(MAX_DEVICES);
 
 			/// <summary>
 			/// Not serialised, so Port is lost on save and load but is still copied and compared.
@@ -556,9 +556,9 @@ namespace Lorletor.SI.Config
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer(typeof(HybridSettings));
 				HybridSettings hybridSettings = ((!(source is TextReader textReader)) ? (xmlSerializer.Deserialize((Stream)source) as HybridSettings) : (xmlSerializer.Deserialize(textReader) as HybridSettings));
-				if (hybridSettings.Devices.Count > 32)
+				if (hybridSettings.Devices.Count > MAX_DEVICES)
 				{
-					hybridSettings.Devices.RemoveRange(0, hybridSettings.Devices.Count - 32);
+					hybridSettings.Devices.RemoveRange(0, hybridSettings.Devices.Count - MAX_DEVICES);
 				}
 				settings.CopyFrom(hybridSettings);
 			}
@@ -593,7 +593,7 @@ namespace Lorletor.SI.Config
 					// the base settings.
 					xAssignAndRegCollection(ref mDevices, new SettingsList<DeviceState>());
 				}
-				for (int i = mDevices.Count; i < 32; i++)
+				for (int i = mDevices.Count; i < MAX_DEVICES; i++)
 				{
 					DeviceState deviceState = new DeviceState();
 					deviceState.Address = (byte)(i + 1);
