@@ -1918,7 +1918,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 			if (b3 == 5)
 			{
 				NewStage("Getting zone groups");
-				AddProgressBar(250);
+				AddProgressBar(MAX_ZONEGROUP);
 			}
 			int num = 1;
 			try
@@ -1959,9 +1959,9 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 			{
 				// Fills the zone-group bar when fewer than 250 groups arrived or the context
 				// failed part way.
-				if (b3 == 5 && num <= 250)
+				if (b3 == 5 && num <= MAX_ZONEGROUP)
 				{
-					ProgressMade(250);
+					ProgressMade(MAX_ZONEGROUP);
 				}
 			}
 		}
