@@ -30,8 +30,7 @@ namespace Lorletor.SI.Config
             {
                 // XOR of the field hashes; equal objects give equal hashes, but swapping two
                 // equal-hashing fields also gives the same value.
-                int hash = base.xHashCode() ^ Time.GetHashCode() ^ sSafeHash(Content);
-                return hash;
+                return base.xHashCode() ^ Time.GetHashCode() ^ sSafeHash(Content);
             }
 
             #endregion
@@ -119,8 +118,7 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() ^ Created.GetHashCode() ^ sSafeHash(Comment) ^ Collections.GetHashCode(LogEntries);
-                return hash;
+                return base.xHashCode() ^ Created.GetHashCode() ^ sSafeHash(Comment) ^ Collections.GetHashCode(LogEntries);
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
@@ -229,7 +227,7 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() 
+                return base.xHashCode() 
                     ^ DeviceTypeID.GetHashCode() 
                     ^ sSafeHash(ProductCode) 
                     ^ sSafeHash(Config) 
@@ -238,7 +236,6 @@ namespace Lorletor.SI.Config
                     ^ SpurDevicesInAlarm.GetHashCode()
                     ^ Collections.GetHashCode(ExtraProds)
                     ;
-                return hash;
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
@@ -307,11 +304,10 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode()
+                return base.xHashCode()
                     ^ Amount.GetHashCode()
                     ^ sSafeHash(ProductCode)
                     ;
-                return hash;
             }
 
             #endregion
@@ -472,7 +468,7 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() 
+                return base.xHashCode() 
                     ^ AutomaticsMode.GetHashCode() 
                     ^ AutomaticsDelaySecs.GetHashCode() 
                     ^ ManualDelaySecs.GetHashCode() 
@@ -485,7 +481,6 @@ namespace Lorletor.SI.Config
                     ^ Collections.GetHashCode(Slaves)
                     ^ InterlockTimeoutSecs.GetHashCode()
                     ;
-                return hash;
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
@@ -557,11 +552,10 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode()
+                return base.xHashCode()
                     ^ Address.GetHashCode()
                     ^ TypeID.GetHashCode()
                     ;
-                return hash;
             }
 
             #endregion
@@ -677,8 +671,7 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() ^ Collections.GetHashCode(Sets);
-                return hash;
+                return base.xHashCode() ^ Collections.GetHashCode(Sets);
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
@@ -798,8 +791,7 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() ^ Collections.GetHashCode(Sets);
-                return hash;
+                return base.xHashCode() ^ Collections.GetHashCode(Sets);
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
@@ -904,14 +896,13 @@ namespace Lorletor.SI.Config
 
             protected override int xHashCode()
             {
-                int hash = base.xHashCode() 
+                return base.xHashCode() 
                     ^ Number.GetHashCode() 
                     ^ ZoneNumber.GetHashCode()
                     ^ SetZoneName.GetHashCode()
                     ^ Name.GetHashCode()
                     ^ Collections.GetHashCode(Devices)
                     ^ sSafeHash(InputMode);
-                return hash;
             }
 
             protected override IEnumerable<ISettings> xEnumerateSubSettings()
