@@ -101,7 +101,7 @@ namespace Lorletor.SI.Common
             // RequiredDisplyWith.
             ucProps.Width = 0;
             ucProps.IsEnabled = false;
-            btEditView.ToolTip = (String)Lorletor.SI.Common.Properties.Resources.ShowProperties;
+            btEditView.ToolTip = Lorletor.SI.Common.Properties.Resources.ShowProperties;
             (gButtons.RenderTransform as TranslateTransform).X = 0;
 
             //setup data, load layout
@@ -728,7 +728,7 @@ namespace Lorletor.SI.Common
                 };
                 ucProps.BeginAnimation(WidthProperty, anim);
                 ucProps.IsEnabled = false;
-                btEditView.ToolTip = (String)Lorletor.SI.Common.Properties.Resources.ShowProperties;
+                btEditView.ToolTip = Lorletor.SI.Common.Properties.Resources.ShowProperties;
                 xAnimateTranslate(gButtons, 0, 0, secs);
                 mPropsOpening = false;
             }
@@ -741,7 +741,7 @@ namespace Lorletor.SI.Common
                 // The buttons slide left by the panel width so they stay visible beside it.
                 xAnimateTranslate(gButtons, -size, 0, secs);
                 mPropsOpening = true;
-                btEditView.ToolTip = (String)Lorletor.SI.Common.Properties.Resources.HideProperties;
+                btEditView.ToolTip = Lorletor.SI.Common.Properties.Resources.HideProperties;
                 ucProps.IsEnabled = true;
             }
 

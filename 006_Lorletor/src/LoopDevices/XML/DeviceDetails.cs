@@ -17,7 +17,7 @@ namespace Lorletor.LoopDevices.XML {
         /// </summary>
         public void AddData(XmlNode node, string name, object dataSource) {
             // Get a list of implementors of Base
-            foreach (var imp in Reflection.ImplementorsOf((ICollection<Type>) new Type[] { typeof(Base) })) {
+            foreach (var imp in Reflection.ImplementorsOf(new Type[] { typeof(Base) })) {
                 // Create a device of this type
                 var dev = Device.CreateDefault((byte) imp.GetField("DeviceID").GetRawConstantValue(), imp.BaseType);
 
@@ -51,7 +51,7 @@ namespace Lorletor.LoopDevices.XML {
             devices.Columns.Add("Name", typeof(string));
 
             // Get a list of implementors of Base
-            foreach (var imp in Reflection.ImplementorsOf((ICollection<Type>) new Type[] { typeof(Base) })) {
+            foreach (var imp in Reflection.ImplementorsOf(new Type[] { typeof(Base) })) {
                 // Create a device of this type
                 var dev = Device.CreateDefault((byte) imp.GetField("DeviceID").GetRawConstantValue(), typeof(Base));
 

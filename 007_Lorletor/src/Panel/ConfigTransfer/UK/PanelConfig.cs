@@ -36,7 +36,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 
 		public override string ToString()
 		{
-			return string.Format(Resources.ZoneNameNumber, (object)Name, (object)Number);
+			return string.Format(Resources.ZoneNameNumber, Name, Number);
 		}
 
 		public void SanityCheck(bool deMode, List<CheckBase> errors, List<CheckBase> warnings)
@@ -84,7 +84,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 
 		public static string sToString(int Number)
 		{
-			return string.Format(Resources.ZoneGroupNumber, (object)Number);
+			return string.Format(Resources.ZoneGroupNumber, Number);
 		}
 
 		public void SanityCheck(bool deMode, List<CheckBase> errors, List<CheckBase> warnings)
@@ -129,7 +129,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 
 			public override string ToString()
 			{
-				return string.Format(Resources.InputLoopAddressInputTrigger, (object)Loop, (object)Address, (object)SubAddress, (object)Trigger);
+				return string.Format(Resources.InputLoopAddressInputTrigger, Loop, Address, SubAddress, Trigger);
 			}
 		}
 
@@ -380,7 +380,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 
 		public override string ToString()
 		{
-			return string.Format(Resources.PanelLoopDevsInputsIsolatesOutputs, (object)Panel.Address, (object)Number, (object)Devices.Count, (object)Inputs, (object)Isolates, (object)Outputs);
+			return string.Format(Resources.PanelLoopDevsInputsIsolatesOutputs, Panel.Address, Number, Devices.Count, Inputs, Isolates, Outputs);
 		}
 
 		public void SanityCheck(bool deMode, List<CheckBase> errors, List<CheckBase> warnings)
@@ -429,7 +429,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 
 			public override string ToString()
 			{
-				return string.Format(Resources.ZoneBaseAddressPanelNo, (object)PanelAddress);
+				return string.Format(Resources.ZoneBaseAddressPanelNo, PanelAddress);
 			}
 		}
 
@@ -3809,7 +3809,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 					Encoding.GetBytes(ifcInput.Value.Label).CopyTo(array, 2);
 					// 0 means no target, 1 means a target only, and 2 means a target and a
 					// confirm. The target and confirm packets follow according to this value.
-					array[32] = (byte)((!ifcInput.Value.TargetAddr.HasValue) ? Convert.ToByte(0u) : (ifcInput.Value.ConfirmAddr.HasValue ? Convert.ToByte(2u) : Convert.ToByte(1u)));
+					array[32] = (!ifcInput.Value.TargetAddr.HasValue) ? Convert.ToByte(0u) : (ifcInput.Value.ConfirmAddr.HasValue ? Convert.ToByte(2u) : Convert.ToByte(1u));
 					offerAndSendMsg(port, 2, array, req: true, ifcInput.Value);
 					if (!ifcInput.Value.TargetAddr.HasValue)
 					{
