@@ -532,9 +532,9 @@ namespace Lorletor.SI.Common
 
                 foreach (var loop in panel.EnumerateLoops(true))
                 {
-                    foreach (var deice in loop.EnumerateDevices(true))
+                    foreach (var device in loop.EnumerateDevices(true))
                     {
-                        DeviceCache.Set(panel.Address, loop.Number, deice.Address, new PanelDeviceSettings(panel, loop, deice));
+                        DeviceCache.Set(panel.Address, loop.Number, device.Address, new PanelDeviceSettings(panel, loop, device));
                     }
                 }
             }
@@ -550,10 +550,10 @@ namespace Lorletor.SI.Common
             {
                 foreach (var subDevice in deviceHolder.SubDevices)
                 {
-                    PanelDeviceSettings cashedTag;
-                    if (DeviceCache.TryGet(subDevice.Location.Panel, subDevice.Location.Loop, subDevice.Location.Address, out cashedTag)) 
+                    PanelDeviceSettings cachedTag;
+                    if (DeviceCache.TryGet(subDevice.Location.Panel, subDevice.Location.Loop, subDevice.Location.Address, out cachedTag)) 
                     { 
-                        cashedTag.InUse = true;
+                        cachedTag.InUse = true;
                     }
                 }
             }

@@ -30,8 +30,8 @@ namespace Lorletor.Panel.ConfigTransfer.UK
         static LoopRepeaterTextEncoder()
         {
             encodingDictionary = new Dictionary<char, List<byte>>();
-            string[] mines = CodePages.NT3881D_02.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (String item in mines)
+            string[] lines = CodePages.NT3881D_02.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+            foreach (String item in lines)
             {
                 if (item.Length == 0 || item[0] == '#')
                 {
