@@ -57,8 +57,7 @@ namespace Lorletor.Utils
 				if (con == null)
 					return null;
 
-				NetTCP sc = new NetTCP(con, STATE.CONNECTED, this);
-				return sc;
+				return new NetTCP(con, STATE.CONNECTED, this);
 			}
 			catch
 			{
