@@ -81,7 +81,7 @@ namespace Lorletor.SI.Fire
         {
             List<SISettings.SetFireDevice> targets = new List<SISettings.SetFireDevice>();
 
-            foreach (SISettings.AllocatedEntry entry in ((List<object>)ucAllocationList.Allocated).OfType<SISettings.AllocatedEntry>())
+            foreach (SISettings.AllocatedEntry entry in ucAllocationList.Allocated.OfType<SISettings.AllocatedEntry>())
             {
                 // Entries are looked up again by loop number and address, and any whose loop or
                 // device is not found are skipped.

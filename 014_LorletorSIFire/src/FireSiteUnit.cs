@@ -150,7 +150,7 @@ namespace Lorletor.SI.Fire
             if (panel == null)
                 return null;
 
-            var existing = Settings.FindPanel(panel.Address) as SISettings.FirePanel;
+            var existing = Settings.FindPanel(panel.Address);
             if (existing != null)
             {
                 existing.CopyFrom(panel);

@@ -469,10 +469,10 @@ namespace Lorletor.SI.Fire
             {
                 foreach (FireDevice ds in loopSettings.EnumerateFireDevices(true))
                 {
-                    int typeid = (int)ds.TypeID;
-                    int address = (int)ds.Address;
+                    int typeid = ds.TypeID;
+                    int address = ds.Address;
                     int toNext = ds.LCCableLengthToNext;
-                    int sensitivity = ds.Sounder == null ? 0 : (int)ds.Sounder.Volume;
+                    int sensitivity = ds.Sounder == null ? 0 : ds.Sounder.Volume;
                     string prod = ds.LCProductCode;
                     DevCommon.Device.FAILACTION option = DevCommon.Device.FAILACTION.NULL;
                     DevCommon.Device d = DevCommon.Device.sCreateAddress(mPanel.DeviceType, typeid, address, option);

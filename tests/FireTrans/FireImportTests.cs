@@ -84,7 +84,7 @@ namespace Dallatia.Tests.FireTrans
             Assert.Equal((CF3000.TYPEID, 2, "Main", new TimeSpan(7, 30, 0)), (panel.TypeID, panel.Address, panel.Text, panel.DayStart));
             Assert.Equal("Hall", panel.FindZone(3).Text);
             var loop = Assert.Single(panel.Loops);
-            var device = (S.FireDevice)Assert.Single(loop.Devices);
+            var device = Assert.Single(loop.Devices);
             Assert.Equal((5, 3, "Hall detector", OpticalDetector.TYPEID), (device.Address, device.ZoneNumber, device.Text, device.TypeID));
         }
     }

@@ -84,7 +84,7 @@ namespace Dallatia.Tests.FireTrans
             channel.Text = "Fan A";
             channel.Output.StageCount = 1;
             var stage = channel.Output.Stages.First(r => r.Number == 1);
-            stage.Trigger = (int)Lorletor.SI.FireTrigger.AutoZone;
+            stage.Trigger = Lorletor.SI.FireTrigger.AutoZone;
             stage.Delay = 2;
             stage.Allocated.Add(new S.AllocatedEntry { Zone = 7 });
             var send = new FireFCTransfer.Send(fc);
