@@ -1155,7 +1155,7 @@ namespace Lorletor.SI.Fire
                             added.UpdateData(0, prod, pulse);
                             added.TypeDesc = d.DeviceTypeName;
                             added.ProductDesc = prod.ID + ": " + prod.Name;
-                            if (fdev.DeviceTypeID == 14) //is zmu
+                            if (fdev.DeviceTypeID == ZoneMonitorUnit.TYPEID) //is zmu
                             {
                                 xUpdateZMUSubDevices(fdev.ExtraProds, fdev.SpurLength, added);
                             }
@@ -1491,7 +1491,7 @@ namespace Lorletor.SI.Fire
             FireLoop loopSettings = mSettings.FindLoop(mLoopCalc.Number);
             int typeid = Convert.ToInt32(dgvDevices.Rows[e.RowIndex].Cells[colTypeID.Name].Value);
             int address = Convert.ToInt32(dgvDevices.Rows[e.RowIndex].Cells[colAddress.Name].Value);
-            if (typeid == 14 && ds != null)
+            if (typeid == ZoneMonitorUnit.TYPEID && ds != null)
             {
                 try
                 {
@@ -1915,7 +1915,7 @@ namespace Lorletor.SI.Fire
             if (loopSettings == null) { return; }
             // The Edit button is visible only on ZoneMonitorUnit rows. DlgZMU edits a clone of the
             // entry, copied back only on OK.
-            if (row.Device.TypeID == 14) //zmu
+            if (row.Device.TypeID == ZoneMonitorUnit.TYPEID) //zmu
             {
                 try
                 {
