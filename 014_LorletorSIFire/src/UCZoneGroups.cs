@@ -26,19 +26,19 @@ namespace Lorletor.SI.Fire
       var retVal = new List<AllocatedEntry>();
       // Keyed by zone number so repeated numbers give one any-panel entry each, in ascending
       // order; the value is never read.
-      var btbc = new SortedList<int, int>();
+      var anyPanelZones = new SortedList<int, int>();
 
       if ( forZoneGroup != null )
       {
         // The group's own number always gets an any-panel entry, even if no zone uses that number.
-        btbc[ forZoneGroup.Number ] = 1;
+        anyPanelZones[ forZoneGroup.Number ] = 1;
       }
 
       foreach( var panel in site.EnumerateFirePanels( true ) )
       {
         foreach( var zone in panel.EnumerateFireZones( true ) )
         {
-          btbc[ zone.Number ] = 1;
+          anyPanelZones[ zone.Number ] = 1;
 
           var entry = new AllocatedEntry();
           entry.Panel = panel.Address;
@@ -55,7 +55,7 @@ namespace Lorletor.SI.Fire
 
       //add in entry for any panel and zone
 
-      foreach( var zone in btbc.Keys )
+      foreach( var zone in anyPanelZones.Keys )
       {
         var entry = new AllocatedEntry();
         // Panel 0 means any panel.
