@@ -62,10 +62,10 @@ namespace Lorletor.SI.Fire
 
         private void xLoadTab(UCPanelDataTab uc)
         {
-            var foo = new TabItem();
-            foo.Header = uc.Title;
-            foo.Content = uc;
-            tabMain.Items.Add(foo);
+            var tab = new TabItem();
+            tab.Header = uc.Title;
+            tab.Content = uc;
+            tabMain.Items.Add(tab);
         }
     }
 }
