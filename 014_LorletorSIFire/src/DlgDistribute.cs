@@ -69,7 +69,7 @@ namespace Lorletor.SI.Fire
             }
             foreach (FireLoop l in mSettings.EnumerateFireLoops(true))
             {
-                //make sure this is a valid loop, there may be 1-32 loops configured but if we have enough card info only put one valid set of headers on the list, Ticket 15800
+                //make sure this is a valid loop, there may be 1-32 loops configured but if we have enough card info only put one valid set of headers on the list
                 if (l.Number <= iLoopsInUse)
                 {
                     DataGridViewColumn colNew = new DataGridViewColumn(colName.CellTemplate);

@@ -289,7 +289,7 @@ namespace Lorletor.SI.Fire
                 // OK the edited copy is copied back into the live site object rather than
                 // replacing it, so other units holding that reference see the new text.
                 mPanelUnit.SiteUnit.Settings.CopyFrom(f.Settings);
-                //ticket 1102 - adding changed names to unit tree so that new names show
+                //adding changed names to unit tree so that new names show
                 mPanelUnit.SiteUnit.SelectUnit(mPanelUnit.SiteUnit.ID, null);
                 mPanelUnit.SiteUnit.RefreshChildrenReq();
                 // Reselection goes by ID rather than by object because RefreshChildrenReq can
