@@ -304,7 +304,7 @@ namespace Lorletor.SI.Common
 			btRemove.Enabled = ucImageGrid.Selected.Length > 0 && LoopSettings.CountDevices() > 0;
 			btInsert.Enabled = ucImageGrid.Selected.Length > 0 && LoopSettings.CountDevices() > 0 && mEnableAddingAndInsert;
 			btJump.Visible = FloorViewSettings != null && !Defines.AppConfig.GermanMode;
-			btJump.Enabled = haveLoopDevices && selected.Length == 1 && xIsDeviceJumpable((LoopDeviceCell)selected[0]);
+			btJump.Enabled = haveLoopDevices && selected.Length == 1 && xIsDeviceJumpable(selected[0]);
 			mMoveToThisZoneEnabled = selectionMoveableTopZone;
 		}
 

@@ -191,7 +191,7 @@ namespace Lorletor.SI.Fire
                 c.Parent.RefreshCell(c, true);
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Lorletor.SI.Fire
                 }
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
@@ -330,7 +330,7 @@ namespace Lorletor.SI.Fire
                 c.Settings.CopyFrom(dlg.Settings);
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
@@ -400,7 +400,7 @@ namespace Lorletor.SI.Fire
                 c.Parent.RefreshCell(c, true);
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
@@ -480,7 +480,7 @@ namespace Lorletor.SI.Fire
                 c.Parent.RefreshCell(c, true);
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
@@ -554,7 +554,7 @@ namespace Lorletor.SI.Fire
                 c.Parent.RefreshCell(c, true);
 
                 // See if the changed device creates any error tests ..
-                xCheckAndDisplaySanityIssues(fpu, (Config.SISettings.Device)c.Settings);
+                xCheckAndDisplaySanityIssues(fpu, c.Settings);
             }
         }
 
