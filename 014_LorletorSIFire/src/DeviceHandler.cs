@@ -220,18 +220,18 @@ namespace Lorletor.SI.Fire
                     // Either the device is TypeID 16 itself, or it names a source address. A
                     // device with no outputs, or a non-hybrid device with no source, keeps its
                     // outputs exactly as entered.
-                    if (((dlg.Settings.TypeID != 16) && (dlg.Settings.SourceAddress <= 0)) || (dlg.Settings.Outputs.Count <= 0))
+                    if (((dlg.Settings.TypeID != RFHybridAddressable.TYPEID) && (dlg.Settings.SourceAddress <= 0)) || (dlg.Settings.Outputs.Count <= 0))
                         break;
 
                     FireDevice hybridSettings = null;
-                    if (dlg.Settings.TypeID == 16)
+                    if (dlg.Settings.TypeID == RFHybridAddressable.TYPEID)
                         hybridSettings = dlg.Settings;
                     else
                         hybridSettings = dlg.LoopSettings.FindDevice(dlg.Settings.SourceAddress);
                     // A source address that resolves to no device, or to a device that is not
                     // TypeID 16, means this is not a hybrid group. In that case the outputs are
                     // saved unchanged.
-                    if ((hybridSettings == null) || (hybridSettings.TypeID != 16))
+                    if ((hybridSettings == null) || (hybridSettings.TypeID != RFHybridAddressable.TYPEID))
                         break;
 
                     // The propagation only runs when the outputs differ from the stored copy in

@@ -811,7 +811,7 @@ namespace Lorletor.SI.Fire
                             // A device makes a repeater entry only when its type ID matches, it
                             // has repeater settings, and its repeater type is recognised.
                             // Otherwise it is skipped without any notice.
-                            if (device.TypeID == 13 && device.Repeater != null)
+                            if (device.TypeID == Repeater.TYPEID && device.Repeater != null)
                             {
                                 RepeaterType type = RepeaterType.sTryCreate(device.Repeater.Type);
                                 if (type != null)

@@ -1261,7 +1261,7 @@ namespace Lorletor.SI.FireTrans
 
             if (panelVersion >= new Version(3, 3, 51))
             {
-              if (mTranPanel.Panel.TypeID != 10) //does not support zone groups!
+              if (mTranPanel.Panel.TypeID != RF_Panel.TYPEID) //does not support zone groups!
                 xSendZoneGroups();
               xSendZoneBaseAddresses();
               if (mSendPanelData)
@@ -1503,7 +1503,7 @@ namespace Lorletor.SI.FireTrans
             deviceData[1]          = (byte)(s.ZoneNumber);
             deviceData[2]          = (byte)l.Number;
             // Type ID conversion is skipped for panel type 10.
-            if (mTranPanel.Panel.TypeID != 10 && mPanelType != null)
+            if (mTranPanel.Panel.TypeID != RF_Panel.TYPEID && mPanelType != null)
               deviceData[3] = (byte)mPanelType.ConvertDevTypeIdForSendToPanel(s.TypeID);
             else
               deviceData[3]        = (byte)s.TypeID;
