@@ -108,14 +108,7 @@ namespace Lorletor.SI.Fire
 				dgvProducts.Rows[e.RowIndex].Cells[colQty.Name].Value = (iQty = 0).ToString();
 			if (sDevice != null)
 			{
-                // A listed product is stored by its ID. Other text keeps only the part before the
-                // first colon; with no colon, or one at the start, the whole text is kept.
-                int iPos = sDevice.IndexOf(':');
-				int iProd = colDevice.Items.IndexOf(sDevice);
-				if (iProd >= 0 && iProd < mProductsCache.Count)
-					sDevice = mProductsCache[iProd].ID;
-				else if (iPos > 0)
-					sDevice = sDevice.Substring(0, iPos);
+				sDevice = FireDefines.sProductCode(sDevice, colDevice.Items, mProductsCache);
 			}
 			else
 			{

@@ -110,15 +110,8 @@ namespace Lorletor.SI.Fire
                 dgvProducts.Rows[e.RowIndex].Cells[colQty.Name].Value = (iQty = 0).ToString();
             if (sDevice != null)
             {
-                // The combo text has the form "ProductID: Name". Everything before the first colon
-                // is stored, and text with no colon, or a leading one, is stored whole.
-                // A listed product is stored by its ID instead.
-                int iPos = sDevice.IndexOf(':');
-                int iProd = colDevice.Items.IndexOf(sDevice);
-                if (iProd >= 0 && iProd < mProductsCache.Count)
-                    sDevice = mProductsCache[iProd].ID;
-                else if (iPos > 0)
-                    sDevice = sDevice.Substring(0, iPos);
+                // The combo text has the form "ProductID: Name".
+                sDevice = FireDefines.sProductCode(sDevice, colDevice.Items, mProductsCache);
             }
             else
             {

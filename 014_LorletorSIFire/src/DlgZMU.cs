@@ -135,19 +135,7 @@ namespace Lorletor.SI.Fire
             }
             if (prod != null)
             {
-                // A listed product is stored by its ID. Other text keeps the part before the first
-                // colon, so "1234: Name" gives "1234". With a leading colon or no colon, the whole
-                // text is kept.
-                int idx = prod.IndexOf(':');
-                int pIdx = colDevice.Items.IndexOf(prod);
-                if (pIdx >= 0 && pIdx < mProductsCache.Count)
-                {
-                    prod = mProductsCache[pIdx].ID;
-                }
-                else if (idx > 0)
-                {
-                    prod = prod.Substring(0, idx);
-                }
+                prod = FireDefines.sProductCode(prod, colDevice.Items, mProductsCache);
             }
             else prod = "";
             fa.ProductCode = prod;

@@ -1803,12 +1803,7 @@ namespace Lorletor.SI.Fire
                 }
                 if (prod != null)
                 {
-                    // A listed product is stored by its ID.
-                    int ind = prod.IndexOf(':');
-                    int pi = ((DataGridViewComboBoxCell)dgvEstDevices.Rows[e.RowIndex].Cells[colEstProd.Name]).Items.IndexOf(prod);
-                    List<OrderProduct> products = xGetDevicesProducts(row.Device);
-                    if (pi >= 0 && pi < products.Count) { prod = products[pi].ID; }
-                    else if (ind > 0) { prod = prod.Substring(0, ind); }
+                    prod = FireDefines.sProductCode(prod, ((DataGridViewComboBoxCell)dgvEstDevices.Rows[e.RowIndex].Cells[colEstProd.Name]).Items, xGetDevicesProducts(row.Device));
                 }
                 row.Settings.ProductCode = prod;
                 // Config is stored as the 0-based level. SubType held it 1-based only for the
