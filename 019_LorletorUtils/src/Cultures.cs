@@ -92,23 +92,15 @@ namespace Lorletor.Utils
         /// <returns>true if we have a satellite assembly for ci.</returns>
         public static bool WeHaveASatelliteForCulture( CultureInfo ci )
         {
-            try
-            {
-                // Probes by loading; any exception, for example when no satellite is found, counts
-                // as not having one.
-                Assembly.GetEntryAssembly().GetSatelliteAssembly( ci );
-                return true;
-            }
-            catch
-            {
-                return false;
-            }
+            return AssemblyHasSatelliteForCulture( Assembly.GetEntryAssembly() , ci );
         }
 
         private static bool AssemblyHasSatelliteForCulture( Assembly ass , CultureInfo ci )
         {
             try
             {
+                // Probes by loading; any exception, for example when no satellite is found, counts
+                // as not having one.
                 ass.GetSatelliteAssembly( ci );
                 return true;
             }
