@@ -505,7 +505,7 @@ namespace Lorletor.SI.Fire
                                 for (int idx = 0; idx < temp.Length; ++idx)
                                 {
                                     AllocatedEntry ae = temp[idx];
-                                    if (!zg.Allocated.Any(x => ReferenceEquals(x, ae)))
+                                    if (zg.Allocated.IndexOfByRef(ae) < 0)
                                     {
                                         continue;
                                     }
