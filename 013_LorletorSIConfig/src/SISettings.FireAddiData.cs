@@ -820,7 +820,6 @@ namespace Lorletor.SI.Config
                 this.IgnoreCommandsPanels = new List<int>();
                 for (int i = 1; i <= 128; i++)
                 {
-                    bool s = (l[(i - 1) / 8] & (1 << ((i - 1) % 8))) > 0;
                     // A panel is listed here when its bit in the second bitmap (bytes 16-31) is
                     // set, whatever its bit in the status bitmap (bytes 0-15). Example: panel 9
                     // reads bit 0 of byte 17; value 1 puts it in the list.

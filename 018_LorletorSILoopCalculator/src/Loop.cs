@@ -63,8 +63,7 @@ namespace Lorletor.SI.LoopCalculator
         {
             // Only values compared by Equals are mixed in; the device list adds its count, so equal
             // loops hash the same.
-            return 0
-                ^ Number.GetHashCode() ^ Voltage.GetHashCode()
+            return Number.GetHashCode() ^ Voltage.GetHashCode()
                 ^ CableType.GetHashCode()
                 ^ LEDsIlluminated.GetHashCode()
                 ^ LengthToFirst.GetHashCode() ^ MaxSounders.GetHashCode()

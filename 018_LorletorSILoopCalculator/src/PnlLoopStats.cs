@@ -462,8 +462,8 @@ namespace Lorletor.SI.LoopCalculator
             {
                 Device d = mLoop.Devices[x];
                 /*Prep the outgoing values as negatives.*/
-                decimal spurDropIdle = (decimal)-1;
-                decimal spurDropAlarm = (decimal)-1;
+                decimal spurDropIdle = -1;
+                decimal spurDropAlarm = -1;
                 if (d.SpurDevices.Count > 0)
                 {
                     //Find separate lines.

@@ -440,7 +440,7 @@ namespace LoopCalculator
             mPanelToSettingsMap.Clear();
 
             foreach (var control in pnlResults.Controls.Cast<Control>().ToList())
-                ((Control)control).Dispose();
+                control.Dispose();
 
             pnlResults.Controls.Clear();
         }

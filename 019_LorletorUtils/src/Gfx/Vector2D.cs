@@ -127,7 +127,7 @@ namespace Lorletor.Utils.Gfx
 		{
 			// Symmetric XOR, so (a,b) and (b,a) hash the same; equal vectors still give equal
 			// hashes.
-			return( 0 ^ this.I.GetHashCode() ^ this.J.GetHashCode() );
+			return( this.I.GetHashCode() ^ this.J.GetHashCode() );
 		}
 
 		/// <summary>
