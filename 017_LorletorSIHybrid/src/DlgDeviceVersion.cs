@@ -117,9 +117,9 @@ namespace Lorletor.SI.Hybrid
 
         /// <summary>
         /// Maps a device's address index to its grid row, so later results update that row in
-        /// place.
+        /// place. The row itself is kept, as sorting can move it.
         /// </summary>
-        Dictionary<int, int> mAddressIndexToRowIndexMap = new Dictionary<int, int>();
+        Dictionary<int, DataGridViewRow> mAddressIndexToRowMap = new Dictionary<int, DataGridViewRow>();
 
         void xAddResult(HybridTask.RetrFirmware.RESULT result)
         {
@@ -128,16 +128,11 @@ namespace Lorletor.SI.Hybrid
 
             // An existing row keeps its device name. Only the versions are overwritten, and a null
             // version clears its cell.
-            if (mAddressIndexToRowIndexMap.ContainsKey(result.AddressIndex))
+            if (mAddressIndexToRowMap.ContainsKey(result.AddressIndex))
             {
-                // Sorting can move rows, so the row is looked up by the index column.
-                foreach (DataGridViewRow row in dgvResults.Rows)
-                {
-                    if (!object.Equals(row.Cells[colIndex.Index].Value, result.AddressIndex.ToString())) continue;
-                    row.Cells[colHostVer.Index].Value = (result.HostVersion != null) ? result.HostVersion.ToString() : string.Empty;
-                    row.Cells[colRFVersion.Index].Value = (result.RFVersion != null) ? result.RFVersion.ToString() : string.Empty;
-                    break;
-                }
+                DataGridViewRow row = mAddressIndexToRowMap[result.AddressIndex];
+                row.Cells[colHostVer.Index].Value = (result.HostVersion != null) ? result.HostVersion.ToString() : string.Empty;
+                row.Cells[colRFVersion.Index].Value = (result.RFVersion != null) ? result.RFVersion.ToString() : string.Empty;
             }
             else
                 //If it doesn't exist, create a new one.
@@ -151,12 +146,12 @@ namespace Lorletor.SI.Hybrid
         /// </summary>
         void xAddRow(int addressIndex, string deviceName, System.Version host, System.Version rf)
         {
-            mAddressIndexToRowIndexMap[addressIndex] = dgvResults.Rows.Add(
+            mAddressIndexToRowMap[addressIndex] = dgvResults.Rows[dgvResults.Rows.Add(
                 new object[] { addressIndex.ToString(), String.Format(Properties.Resources.AddressNumber, addressIndex + 1),
                     deviceName,
                     (host != null) ? host.ToString() : string.Empty,
                     (rf != null) ? rf.ToString() : string.Empty
-                });
+                })];
 
         }
 

@@ -11,10 +11,10 @@ namespace Lorletor.SI.Hybrid {
   public class DlgFreqError : Form {
 
     /// <summary>
-    /// Maps a device's address index to its grid row. Sorting can move rows, so rows are looked up
-    /// by the index column.
+    /// Maps a device's address index to its grid row. The row itself is kept, as sorting can move
+    /// it.
     /// </summary>
-    Dictionary<int, int> mAddressIndexToRowIndexMap = new Dictionary<int, int>();
+    Dictionary<int, DataGridViewRow> mAddressIndexToRowMap = new Dictionary<int, DataGridViewRow>();
     SISettings.HybridSettings mSettings;
     HybridCom mCom;
     HybridTask.RetrFreqError.MODE mMode;
@@ -94,13 +94,10 @@ namespace Lorletor.SI.Hybrid {
 
     void xAddResult(HybridTask.RetrFreqError.RESULT result) {
       if (result == null) { return; }
-      if (mAddressIndexToRowIndexMap.ContainsKey(result.AddressIndex)) {
-        foreach (DataGridViewRow r in dgvResults.Rows) {
-          if (!object.Equals(r.Cells[colIndex.Index].Value, result.AddressIndex.ToString())) { continue; }
-          r.Cells[colAtHybrid.Index].Value = xHzIt(result.HybridHz);
-          r.Cells[colAtDevice.Index].Value = xHzIt(result.DeviceHz);
-          break;
-        }
+      if (mAddressIndexToRowMap.ContainsKey(result.AddressIndex)) {
+        var r = mAddressIndexToRowMap[result.AddressIndex];
+        r.Cells[colAtHybrid.Index].Value = xHzIt(result.HybridHz);
+        r.Cells[colAtDevice.Index].Value = xHzIt(result.DeviceHz);
       } else {
         // An address with no row gets one typed as unknown. It is mapped at once, so later results
         // update that row.
@@ -110,7 +107,7 @@ namespace Lorletor.SI.Hybrid {
 
     void xAddRow(int addressIndex, string deviceName, int? hybrid, int? device) {
       // The second column shows the address one-based, so index 4 is shown as address 5.
-      mAddressIndexToRowIndexMap[addressIndex] = dgvResults.Rows.Add(addressIndex.ToString(), string.Format(Resources.AddressNumber, addressIndex + 1), deviceName, xHzIt(hybrid), xHzIt(device));
+      mAddressIndexToRowMap[addressIndex] = dgvResults.Rows[dgvResults.Rows.Add(addressIndex.ToString(), string.Format(Resources.AddressNumber, addressIndex + 1), deviceName, xHzIt(hybrid), xHzIt(device))];
     }
 
     string xHzIt(int? val) {

@@ -14,10 +14,10 @@ namespace Lorletor.SI.Hybrid {
   public class DlgPacketError : Form {
 
     /// <summary>
-    /// Maps a device's address index to its grid row. Sorting can move rows, so rows are looked up
-    /// by the index column.
+    /// Maps a device's address index to its grid row. The row itself is kept, as sorting can move
+    /// it.
     /// </summary>
-    Dictionary<int, int> mAddressIndexToRowIndexMap = new Dictionary<int, int>();
+    Dictionary<int, DataGridViewRow> mAddressIndexToRowMap = new Dictionary<int, DataGridViewRow>();
     SISettings.HybridSettings mSettings;
     HybridCom mCom;
     HybridTask.RetrPEC.MODE mMode;
@@ -109,7 +109,7 @@ namespace Lorletor.SI.Hybrid {
 
     void xAddResult(HybridTask.RetrPEC.RESULT result) {
       if (result == null) { return; }
-      string name = mAddressIndexToRowIndexMap.ContainsKey(result.AddressIndex) ? null : Resources.Unknown;
+      string name = mAddressIndexToRowMap.ContainsKey(result.AddressIndex) ? null : Resources.Unknown;
       this.xSetRow(result.AddressIndex, name, result.HybridCount, result.DeviceCount);
     }
 
@@ -118,17 +118,13 @@ namespace Lorletor.SI.Hybrid {
     /// a new row, mapped at once.
     /// </summary>
     void xSetRow(int addressIndex, string deviceName, int? hybrid, int? device) {
-      if (mAddressIndexToRowIndexMap.ContainsKey(addressIndex)) {
-        // Sorting can move rows, so the row is looked up by the index column.
-        foreach (DataGridViewRow r in dgvResults.Rows) {
-          if (!object.Equals(r.Cells[colIndex.Index].Value, addressIndex.ToString())) { continue; }
-          if (deviceName != null) r.Cells[colType.Index].Value = deviceName;
-          r.Cells[colAtHybrid.Index].Value = hybrid;
-          r.Cells[colAtDevice.Index].Value = device;
-          break;
-        }
+      if (mAddressIndexToRowMap.ContainsKey(addressIndex)) {
+        var r = mAddressIndexToRowMap[addressIndex];
+        if (deviceName != null) r.Cells[colType.Index].Value = deviceName;
+        r.Cells[colAtHybrid.Index].Value = hybrid;
+        r.Cells[colAtDevice.Index].Value = device;
       } else {
-        mAddressIndexToRowIndexMap[addressIndex] = dgvResults.Rows.Add(addressIndex.ToString(), string.Format(Resources.AddressNumber, addressIndex + 1), deviceName, hybrid, device);
+        mAddressIndexToRowMap[addressIndex] = dgvResults.Rows[dgvResults.Rows.Add(addressIndex.ToString(), string.Format(Resources.AddressNumber, addressIndex + 1), deviceName, hybrid, device)];
       }
     }
     #endregion
