@@ -75,12 +75,11 @@ namespace Lorletor.SI.Fire
 			ZoneSettings = panelSettings.FindZone( settings.ZoneNumber );
 			Settings = settings;
 			Device = device;
-			// Both values are read before InitializeComponent runs, so they hold the form's size
-			// at that moment.
+			InitializeComponent( );
+
+			// Both values are read after InitializeComponent, so they hold the designed size.
 			mReqHeight = Height;
 			mReqWidth = Width;
-
-			InitializeComponent( );
 
 			// A device whose zone number matches no zone gets one more lookup after the panel's
 			// zones are normalized; the zone text below needs a non-null result.

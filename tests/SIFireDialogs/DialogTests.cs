@@ -100,6 +100,27 @@ namespace Dallatia.Tests.SIFireDialogs
         }
 
         [Fact]
+        public void DeviceDetailsKeepTheirDesignedHeightOnceFadedIn()
+        {
+            var device = xDevice(3, 7, 0, 0);
+            var panel = FireSiteTests.xPanel(2, device);
+            panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
+            using (var dlg = new DlgDeviceDetails(ConfigTests.sSite(panel), panel, panel.Loops[0], device, xCreate(3)))
+            {
+                int designed = dlg.Height;
+                dlg.Show();
+                var fade = C<Timer>(dlg, "tmrFadeIn");
+                for (int i = 0; i < 300 && fade.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.False(fade.Enabled);
+                Assert.Equal(designed, dlg.Height);
+            }
+        }
+
+        [Fact]
         public void SelectZoneInSingleModeHandsBackTheSelectedZone()
         {
             using (var dlg = new DlgSelectZone("Zone", "Zones", null, 1, 3, false))
