@@ -555,6 +555,8 @@ namespace Lorletor.SI.Fire
             if (rt == null)
                 return;
 
+            xCreateSourcesIfReq();
+
             // Each channel number is used as a zone number, so the highest zone must fit: zone 20
             // on a type with 16 outputs is refused.
             int maxZ = 0;
