@@ -1148,6 +1148,7 @@ namespace Lorletor.SI.Fire
                             added.Count = 1;
                             added.IsSounder = d is ISounderType;
                             added.IsIO = d is IIOType;
+                            added.IsZMU = d is IZMUType;
                             OrderProduct.ALARM pulse = OrderProduct.ALARM.Med;
                             if (sens == 0) { pulse = OrderProduct.ALARM.Low; }
                             else if (sens == 1) { pulse = OrderProduct.ALARM.Med; }

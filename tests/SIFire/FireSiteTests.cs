@@ -235,5 +235,28 @@ namespace Dallatia.Tests.SIFire
                 Assert.Equal(4, listed);
             }
         }
+
+        [Fact]
+        public void AnEstimatedLoopCountsItsZoneMonitorUnits()
+        {
+            var panel = xPanel(1);
+            panel.LCCalculationMode = (int)S.FirePanel.LCMODE.UseEst;
+            panel.Loops[0].LCEstDevices.Add(new S.FireLCEstDevice { DeviceTypeID = Lorletor.Devices.Fire.ZoneMonitorUnit.TYPEID, Amount = 2 });
+            var products = FireDefines.AllProducts;
+            FireDefines.AllProducts = Lorletor.SI.LoopCalculator.OrderProducts.sLoad(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Products", "defaultproducts.xml"));
+            try
+            {
+                using (var calc = new PnlLoopCalc(new CF3000(), xSite(panel), panel, false))
+                {
+                    calc.BecomeActive(null);
+                    calc.BecomeDeactive();
+                    Assert.Equal(2, calc.LoopStats.Single().ZMUDeviceCount);
+                }
+            }
+            finally
+            {
+                FireDefines.AllProducts = products;
+            }
+        }
     }
 }
