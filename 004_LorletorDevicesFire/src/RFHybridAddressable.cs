@@ -58,11 +58,11 @@ namespace Lorletor.Devices.Fire
       get
       {
         // Only bits 0 to 2 are tested, per the table above, and any one of them set gives
-        // INACTIVE. For example 0x05 & 7 = 5 gives INACTIVE, while 0x08 & 7 = 0 gives ACTIVE
-        // because higher bits are ignored.
+        // FAULT, as on the conventional hybrid. For example 0x05 & 7 = 5 gives FAULT, while
+        // 0x08 & 7 = 0 gives ACTIVE because higher bits are ignored.
         if ( ( AnalogueValue0 & 7 ) > 0 )
         {
-          return DeviceState.Inactive;
+          return DeviceState.Fault;
         }
         return DeviceState.Active;
       }

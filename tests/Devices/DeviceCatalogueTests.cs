@@ -108,5 +108,15 @@ namespace Dallatia.Tests.Devices
             Assert.Equal("Flags: Battery fault OK", battery.StatusText);
             Assert.Equal(Device.DeviceState.Alarm, new Repeater(1, Repeater.TYPEID, 0x48, 0).State);
         }
+
+        [Fact]
+        public void RFHybridFaultBitsReportFault()
+        {
+            // A blown fuse (bit 0) or an output fault (bit 1) is a fault on both hybrid variants.
+            Assert.Equal(Device.DeviceState.Fault, new RFHybridConventional(1, RFHybridConventional.TYPEID, 0x01, 0).State);
+            Assert.Equal(Device.DeviceState.Fault, new RFHybridAddressable(1, RFHybridAddressable.TYPEID, 0x01, 0).State);
+            Assert.Equal(Device.DeviceState.Fault, new RFHybridAddressable(1, RFHybridAddressable.TYPEID, 0x02, 0).State);
+            Assert.Equal(Device.DeviceState.Active, new RFHybridAddressable(1, RFHybridAddressable.TYPEID, 0x08, 0).State);
+        }
     }
 }
