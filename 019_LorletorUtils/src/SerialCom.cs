@@ -316,6 +316,8 @@ namespace Lorletor.Utils
 							Array.Resize(ref res, block * 128);
 							Array.Copy(buffer, 3, res, (block - 1) * 128, 128);
 							UpdateStage(string.Format(Properties.Resources.LogRetrProgress, res.Length, block));
+							block++;
+							blockCheck++;
 						}
 						else if (buffer[1] > block) {
 							//lost the plot!
@@ -327,8 +329,6 @@ namespace Lorletor.Utils
 
 						//sync next packet
 						serialport.Write(new byte[] { 0x06 }, 0, 1);
-						block++;
-						blockCheck++;
 					}
 					serialport.Write(new byte[] { 0x06 }, 0, 1);
 				}

@@ -99,6 +99,8 @@ namespace Lorletor.Utils {
 							mFile.Data.Add(Rx_buffer[i]);
 						}
 						mCtrl.RecordDone(string.Format(Properties.Resources.LogRetrProgress, mFile.Data.Count, Seqnum), false);
+						Seqnum += 1;
+						Cur_sequence += 1;
 					} else if (Rx_buffer[1] > Seqnum) {// If we get a block that is ahead of where we are, someone dropped a block. Give up.
 						for (int i = 0; i < 10; i++) {
 							xSendByte(21);//NAK x10
@@ -106,10 +108,8 @@ namespace Lorletor.Utils {
 						throw new Exception(Properties.Resources.LogDownloadCorrupted);
 					}
 					// A valid block with an earlier number, such as a resend after a lost ACK, is
-					// acknowledged without storing its data, but both counters still go up.
+					// acknowledged without storing its data, and the expected block stays the same.
 					xSendByte(6);//ACK
-					Seqnum += 1;
-					Cur_sequence += 1;
 				}
 			}
 			//We got an EOT, send a final ACK so the other end knows it's done

@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
+using Dallatia.Stubs.PanelSim;
 using Lorletor.Utils;
 using Xunit;
 
@@ -31,6 +37,73 @@ namespace Dallatia.Tests.FireTrans
             string text = Encoding.ASCII.GetString(file.Data.ToArray()).TrimEnd('\x1A');
             Assert.Contains("bytes=" + text.Length + " ", line);
             Assert.Contains("<td>Panel started</td>", text);
+        }
+
+        /// <summary>
+        /// The panel sends block 1 twice, as it does when the ACK to it is lost on the line, then
+        /// block 2. Each XModem receiver acknowledges the resent block, drops it and keeps block 2.
+        /// The panel's end is played here, over a pseudo-terminal pair of this test's own.
+        /// </summary>
+        [Fact]
+        public void ResentBlockIsAcknowledgedAndDropped()
+        {
+            byte[] log = Encoding.ASCII.GetBytes(new string('a', 128) + new string('b', 128));
+            var receivers = new Dictionary<string, Func<string, byte[]>>
+            {
+                { "XModem", port =>
+                    {
+                        var xmodem = new XModem("Event log");
+                        xmodem.SetPort(port);
+                        xmodem.Start();
+                        StandInLink.WaitFor(() => xmodem.Result != null, 30);
+                        return (xmodem.Result?.SuccessResult as XModem.RecvFile)?.Data.ToArray();
+                    } },
+                { "XModemRecv", port => { var recv = new XModemRecv(port); recv.Begin(); return recv.Content; } },
+                { "XModemRecvOld", port => { var recv = new SerialOld.XModemRecvOld(port); recv.Begin(); return recv.Content; } },
+            };
+
+            PtyModem.Install();
+            string dir = Path.Combine(Path.GetTempPath(), "xmodem-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string panelPort = Path.Combine(dir, "panel"), pcPort = Path.Combine(dir, "pc");
+            var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={panelPort} pty,raw,echo=0,link={pcPort}") { UseShellExecute = false });
+            try
+            {
+                StandInLink.WaitFor(() => File.Exists(panelPort) && File.Exists(pcPort), 5);
+                using (var panel = new Link(panelPort))
+                {
+                    foreach (var receiver in receivers)
+                    {
+                        var send = Task.Run(() =>
+                        {
+                            panel.Await((byte)'C', 10000);
+                            foreach (int number in new[] { 1, 1, 2 })
+                            {
+                                var block = new byte[133];
+                                block[0] = 1;
+                                block[1] = (byte)number;
+                                block[2] = (byte)~block[1];
+                                Array.Copy(log, (number - 1) * 128, block, 3, 128);
+                                ushort crc = Sums.Crc16(block.Skip(3).Take(128));
+                                block[131] = (byte)(crc >> 8);
+                                block[132] = (byte)crc;
+                                panel.Write(block);
+                                Assert.Equal(6, panel.Read());
+                            }
+                            panel.Write(4);
+                            panel.Await(6, 10000);
+                        });
+                        byte[] data = receiver.Value(pcPort);
+                        send.Wait(TimeSpan.FromSeconds(30));
+                        Assert.True(log.SequenceEqual(data ?? new byte[0]), receiver.Key + " kept " + (data == null ? "nothing" : data.Length + " bytes"));
+                    }
+                }
+            }
+            finally
+            {
+                try { socat.Kill(); socat.WaitForExit(5000); } catch { }
+                try { Directory.Delete(dir, true); } catch { }
+            }
         }
     }
 }
