@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace Lorletor.Utils
 {
@@ -125,11 +126,12 @@ namespace Lorletor.Utils
 
         /// <summary>
         /// Lines not starting with "sent" or "recv" (case-insensitive) are ignored, and a direction
-        /// change flushes the bytes gathered so far.
+        /// change flushes the bytes gathered so far. A leading "HH:mm:ss: " time stamp, which
+        /// SerialCom writes before each sent line, is skipped first.
         /// </summary>
         private void xProcessLine(string line, ref List<byte> currentPacket, ref bool isRetrieve)
         {
-            line = line.Trim();
+            line = Regex.Replace(line.Trim(), @"^\d\d\D\d\d\D\d\d:\s*", string.Empty);
 
             if (line.StartsWithI("sent"))
             {
