@@ -224,11 +224,13 @@ namespace Lorletor.Utils
                     }
                 }
                 var updateCells = new List<Cell>();
+                var change = false;
                 foreach (var cell in mCells) {
                     if (ids.Contains(cell.Index)) {
                         if (!cell.Selected) {
                             cell.Selected = true;
                             mSelected.Add(cell);
+                            change = true;
                             if (cell.OnSelected()) {
                                 updateCells.Add(cell);
                             }
@@ -238,19 +240,20 @@ namespace Lorletor.Utils
                         if (cell.Selected) {
                             cell.Selected = false;
                             mSelected.Remove(cell);
+                            change = true;
                             if (cell.OnUnselected()) {
                                 updateCells.Add(cell);
                             }
                         }
                     }
                 }
-                // OnSelectionChange fires only when some cell asked to be redrawn. A change where
-                // every hook returns false raises no event.
+                // OnSelectionChange fires whenever a cell's selection changed, even when no hook
+                // asked for a redraw.
                 if (updateCells.Count > 0) {
                     RefreshCells(updateCells);
-                    if (OnSelectionChange != null) {
-                        OnSelectionChange(this);
-                    }
+                }
+                if (change && OnSelectionChange != null) {
+                    OnSelectionChange(this);
                 }
             }
         }
@@ -498,10 +501,12 @@ namespace Lorletor.Utils
         public void SelectAll()
         {
             var updateCells = new List<Cell>();
+            var change = false;
             foreach (var cell in mCells) {
                 if (!cell.Selected) {
                     cell.Selected = true;
                     mSelected.Add(cell);
+                    change = true;
                     if (cell.OnSelected()) {
                         updateCells.Add(cell);
                     }
@@ -509,9 +514,9 @@ namespace Lorletor.Utils
             }
             if (updateCells.Count > 0) {
                 RefreshCells(updateCells);
-                if (OnSelectionChange != null) {
-                    OnSelectionChange(this);
-                }
+            }
+            if (change && OnSelectionChange != null) {
+                OnSelectionChange(this);
             }
         }
         
@@ -606,12 +611,12 @@ namespace Lorletor.Utils
                         if (cell.Selected) {
                             cell.Selected = false;
                             mSelected.Remove(cell);
+                            change = true;
                             // needsUpdate keeps a cell from being added to updateCells twice in
                             // one call.
                             if (cell.OnUnselected() && !needsUpdate) {
                                 updateCells.Add(cell);
                                 needsUpdate = true;
-                                change = true;
                             }
                         }
                     }
@@ -619,10 +624,10 @@ namespace Lorletor.Utils
                         if (!cell.Selected) {
                             cell.Selected = true;
                             mSelected.Add(cell);
+                            change = true;
                             if (cell.OnSelected() && !needsUpdate) {
                                 updateCells.Add(cell);
                                 needsUpdate = true;
-                                change = true;
                             }
                         }
                     }

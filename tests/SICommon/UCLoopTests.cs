@@ -111,5 +111,28 @@ namespace Dallatia.Tests.SICommon
                 Assert.Equal(1, mZoneChanges);
             }
         }
+
+        [Fact]
+        public void SelectionChangesAreReportedAlsoForCellsThatAskNoRedraw()
+        {
+            using (var form = new Form { Width = 400, Height = 300 })
+            {
+                var grid = new UCImageGrid { Dock = DockStyle.Fill };
+                int changes = 0;
+                grid.OnSelectionChange += g => changes++;
+                form.Controls.Add(grid);
+                // Blank cells keep the hooks' default, which asks for no redraw.
+                grid.LoadCells(Enumerable.Range(0, 3).Select(i => (UCImageGrid.Cell)new UCImageGrid.Cell.Blank(50, 50, System.Drawing.Color.White)));
+                form.Show();
+
+                grid.Selected = new[] { grid.GetCell(1) };
+                Assert.Equal(1, changes);
+                grid.SelectAndTarget(grid.GetCell(2));
+                Assert.Equal(2, changes);
+                grid.SelectAll();
+                Assert.Equal(3, changes);
+                Assert.Equal(3, grid.Selected.Length);
+            }
+        }
     }
 }
