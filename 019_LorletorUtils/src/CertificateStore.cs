@@ -120,12 +120,14 @@ namespace Lorletor.Utils {
 				}
 				// A new GUID name keeps two certificates from sharing a file name.
 				string filename = Guid.NewGuid().ToString() + EXTENSION;
-				// The entry is added before the save and stays in memory even if the save fails,
-				// so it is lost on the next Open.
+				// The entry is added before the save; if the save fails it is taken out again and
+				// the error is passed on to the caller.
 				xAdd(cert, filename);
 				try {
 					Certificates.sSaveCert(xGetFullPath(filename), cert);
 				} catch {
+					mCerts.RemoveAt(mCerts.Count - 1);
+					throw;
 				}
 			}
 		}
