@@ -90,15 +90,16 @@ namespace Lorletor.Utils
             var store = new Pkcs12StoreBuilder().Build();
 
             // With a key, the certificates are stored as that key's chain under friendlyName.
-            // Without one, each certificate is stored under the same alias.
+            // Without one, the first certificate is stored under friendlyName and each later one
+            // under friendlyName followed by its number, e.g. "Name 2", so none overwrites another.
             if (privateKey != null)
             {
                 store.SetKeyEntry(friendlyName, new AsymmetricKeyEntry(privateKey), certChain);
             }
             else
             {
-                foreach (var certEntry in certChain)
-                    store.SetCertificateEntry(friendlyName, certEntry);
+                for (int i = 0; i < certChain.Length; ++i)
+                    store.SetCertificateEntry((i == 0) ? friendlyName : friendlyName + " " + (i + 1), certChain[i]);
             }
 
             // File.Create overwrites any existing file at outPath.

@@ -33,6 +33,22 @@ namespace Dallatia.Tests.Utils
         }
 
         [Fact]
+        public void ConvertingPemsWithoutAKeyKeepsEveryCertificate()
+        {
+            string pem1 = Path.Combine(mDir, "one.pem"), pem2 = Path.Combine(mDir, "two.pem"), p12 = Path.Combine(mDir, "out.p12");
+            Certificates.sSaveCertPEM(pem1, sMakeCert("one"));
+            Certificates.sSaveCertPEM(pem2, sMakeCert("two"));
+
+            Certificates.sConvertPEMsToP12(p12, "Site", "pw", pem1, pem2);
+
+            var store = new Pkcs12StoreBuilder().Build();
+            using (var stream = File.OpenRead(p12))
+                store.Load(stream, "pw".ToCharArray());
+            var names = store.Aliases.Cast<string>().Select(a => store.GetCertificate(a).Certificate.SubjectDN.GetValueList(Org.BouncyCastle.Asn1.X509.X509Name.CN)[0]);
+            Assert.Equal(new[] { "one", "two" }, names.Cast<string>().OrderBy(n => n));
+        }
+
+        [Fact]
         public void AddingToAStoreWhoseFolderIsGoneFailsAndKeepsNothing()
         {
             var cert = new System.Security.Cryptography.X509Certificates.X509Certificate(sMakeCert("host").GetEncoded());
