@@ -135,6 +135,31 @@ namespace Dallatia.Tests.OldGen
         }
 
         [Fact]
+        public void OutputPacketsCarryThreeStages()
+        {
+            using (IDbConnection db = Database.CreateNew(Path.Combine(mDir, "site.sdf"), false))
+            {
+                PanelConfig site = sSite(db);
+                var outputs = site.panel.Loops[1].Devices[2].Outputs;
+                for (byte zone = 1; zone <= 3; zone++)
+                {
+                    var stage = new PanelConfig.Device.Output.Stage { Pulsing = true, ListType = PanelConfig.Device.Output.AddressListType.Zones };
+                    stage.Addresses.AddRange(Enumerable.Repeat(zone, 16));
+                    outputs[1].Stages.Add(stage);
+                }
+                // A stageless output goes out with the count bits at 11, so the panel reports it
+                // as four stages.
+                outputs[2].Stages.Clear();
+                mSim.Run(() => site.SaveToPanel(mSim.PcPort, false), "receive-config");
+
+                var back = new PanelConfig();
+                Assert.StartsWith("ok send-config", mSim.Run(() => back.DownloadFromPanel(mSim.PcPort), "send-config"));
+                outputs[1].Stages.RemoveAt(3);
+                Assert.Equal(sDump(outputs[1]), sDump(back.panel.Loops[1].Devices[2].Outputs[1]));
+            }
+        }
+
+        [Fact]
         public void DF6KLogoUploadsItsPixels()
         {
             var upload = new ImageUploadDF6K(sLogo());

@@ -1631,14 +1631,14 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 			output.Loop = array[0];
 			output.Address = array[1];
 			output.SubAddress = array[2];
-			// The top two bits of the first flag byte hold the stage count minus one, so a packet
-			// carries one to four stages. For example 0xC0 >> 6 = 3 gives four stages.
-			int num3 = (array[3] >> 6) + 1;
+			// The top two bits of the first flag byte hold the stage count minus one. They can say
+			// four, but the packet holds three stages, so 0xC0 >> 6 = 3 is read as three.
+			int num3 = Math.Min((array[3] >> 6) + 1, 3);
 			for (int j = 0; j < num3; j++)
 			{
 				Device.Output.Stage stage = new Device.Output.Stage();
 				// Each stage uses a three-byte control group starting at offset 3, so stage j
-				// reads bytes 3j+3 to 3j+5. Stage 3 ends at byte 14.
+				// reads bytes 3j+3 to 3j+5. Stage 2 ends at byte 11.
 				stage.Continuous = (array[j * 3 + 3] & 1) > 0;
 				stage.Pulsing = (array[j * 3 + 3] & 2) > 0;
 				stage.DelayDurationNonZero = (array[j * 3 + 3] & 8) > 0;
@@ -1665,8 +1665,8 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 				for (int k = 0; k < 16; k++)
 				{
 					// Each stage also has sixteen address bytes starting at offset 12, so stage j
-					// reads bytes 16j+12 to 16j+27. Stage 3 ends at byte 75, past the 60-byte
-					// packet that sendPacketSizes announces.
+					// reads bytes 16j+12 to 16j+27. Stage 2 ends at byte 59, the last of the
+					// 60-byte packet that sendPacketSizes announces.
 					byte b = array[j * 16 + k + 12];
 					switch (b)
 					{
@@ -3461,7 +3461,9 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 					array[0] = value4.Loop;
 					array[1] = value4.Address;
 					array[2] = value4.SubAddress;
-					for (int i = 0; i < value4.Stages.Count; i++)
+					// The packet holds three stages, as getOutputs reads it. Any further stages are
+					// left out.
+					for (int i = 0; i < Math.Min(value4.Stages.Count, 3); i++)
 					{
 						Device.Output.Stage stage = value4.Stages[i];
 						if (stage.Continuous)
@@ -3522,7 +3524,7 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 					// This runs after the per-stage loop, which also writes byte 3 for stage 0, so
 					// the count is ORed in on top. An output with no stages gives -1 << 6, which
 					// does not fit in a byte.
-					array[3] |= (byte)((value4.Stages.Count - 1) << 6);
+					array[3] |= (byte)((Math.Min(value4.Stages.Count, 3) - 1) << 6);
 					writeAndChecksum(port, array, value4);
 					ProgressMade(num3);
 					num3++;
