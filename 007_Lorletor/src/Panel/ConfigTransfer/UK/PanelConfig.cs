@@ -1416,9 +1416,9 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 		byte[] array = readAndChecksum(port, PanelPacketSize);
 		panel = new Panel();
 		panel.Address = array[0];
-		// The code page sits at bytes 59 and 60 only in 60-byte or longer packets. Shorter packets
+		// The code page sits at bytes 59 and 60 only in 61-byte or longer packets. Shorter packets
 		// from older firmware fall back to the system default encoding.
-		if (array.Length >= 60)
+		if (array.Length >= 61)
 		{
 			CodePage = BitConverter.ToInt16(array, 59);
 		}
