@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using Lorletor.Panel.ConfigTransfer.UK;
 using Lorletor.Utils;
 using Database = Lorletor.Panel.ConfigTransfer.UK.Database;
@@ -160,6 +162,28 @@ namespace Dallatia.Tests.OldGen
             Assert.Equal("Car park fan", fan.Label);
             Assert.Equal((byte?)7, fan.TargetAddr);
             Assert.Null(fan.ConfirmAddr);
+        }
+
+        [Fact]
+        public void RepeaterLoadFillsTheMissingLoopNumbers()
+        {
+            PanelConfig pc = new PanelConfig();
+            pc.panel = new PanelConfig.Panel { Address = 1, Name = "Main", PanelTypeID = 1 };
+            foreach (byte number in new byte[] { 1, 3 }) {
+                pc.panel.Loops[number] = new PanelConfig.Loop(pc.panel) { Number = number, Devices = new Dictionary<byte, PanelConfig.Device>() };
+            }
+
+            string path = Path.Combine(mDir, "panel.sdf");
+            int pid;
+            using (IDbConnection db = Database.CreateNew(path, false)) {
+                pid = pc.SaveToDatabase(db);
+            }
+
+            PanelConfig back = new PanelConfig();
+            using (IDbConnection db = Database.OpenExisting(path, false, false)) {
+                Assert.True(Task.Run(() => back.LoadFromDatabase(db, pid, true)).Wait(TimeSpan.FromSeconds(30)));
+            }
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, back.panel.Loops.Keys.OrderBy(n => n).ToArray());
         }
     }
 }

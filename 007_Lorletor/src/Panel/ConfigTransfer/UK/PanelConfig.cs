@@ -5,6 +5,7 @@ using Utils.Threads;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.IO.Ports;
 using System.Reflection;
 using System.Text;
@@ -2746,12 +2747,12 @@ public class PanelConfig : LongRunningTaskOld, IAmCancellable, IAmCheckable
 			loop.Number = Convert.ToByte(dataReader["LoopNumber"]);
 			panel.Loops[loop.Number] = loop;
 		}
-		// Repeater targets are padded to at least four loops, numbered from Count+1. Existing loop
-		// numbers that are not contiguous can make a padded number collide.
+		// Repeater targets are padded to at least four loops, each added loop taking the lowest
+		// loop number not yet used.
 		while (panel.Loops.Count < 4 & targetIsRepeater)
 		{
 			Loop loop2 = new Loop(panel);
-			loop2.Number = (byte)(panel.Loops.Count + 1);
+			loop2.Number = (byte)Enumerable.Range(1, 4).First(n => !panel.Loops.ContainsKey((byte)n));
 			panel.Loops[loop2.Number] = loop2;
 		}
 	}
