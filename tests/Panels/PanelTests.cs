@@ -175,6 +175,16 @@ namespace Dallatia.Tests.Panels
         }
 
         [Fact]
+        public void LocationsOfKindsWithTheSameLowTypeByteAreDistinct()
+        {
+            // Loop 3 on panel 2 of network 1, and line 3 on board 2 of panel 1 of network 0.
+            var loop = new FlexLocation(new FlexLocationType.NetworkPanelLoop()) { NetworkAddress = 1, PanelAddress = 2, LoopNumber = 3 };
+            var line = new FlexLocation(new FlexLocationType.NetworkPanelBoardLine()) { NetworkAddress = 0, PanelAddress = 1, Board = 2, LineNumber = 3 };
+
+            Assert.False(loop.EqualsIgnoreExtras(line));
+        }
+
+        [Fact]
         public void LogSearchByEventTypeKeepsEventsOfThatType()
         {
             var search = new NetworkLogSearch { EventType = NetworkLog.EVENTTYPE.InAlarm };

@@ -29,7 +29,7 @@ namespace Lorletor.Panels.Common.XML
             protected override long xCreateUniqueID56Bit(int[] values)
             {
                 // This kind has no levels, so its packed part is always 0 and the full ID is only
-                // the type byte.
+                // the type code.
                 return 0;
             }
 
@@ -597,10 +597,10 @@ namespace Lorletor.Panels.Common.XML
 
         public long CreateUniqueID(int[] values)
         {
-            //required 56-bits (7-bytes) is all we need to fit in a ulong with 1 byte to identify type 
-            //(56+8=64) which will create a ULong (64-bit/8-byte) value
-            long r = xCreateUniqueID56Bit(values) << 8;
-            long id = (values[0] & 0x0000_00FF); //get type byte
+            //the packed levels take at most 40 bits (5 bytes), which leaves 24 bits for the whole
+            //type code (40+24=64), as kinds can share its low byte
+            long r = xCreateUniqueID56Bit(values) << 24;
+            long id = (values[0] & 0x00FF_FFFF); //get type code
             return r | id;
         }
 
