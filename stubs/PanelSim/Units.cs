@@ -414,6 +414,24 @@ namespace Dallatia.Stubs.PanelSim
         }
 
         /// <summary>
+        /// XModem block number (from 1) of data: SOH, number, its complement, the 128 bytes at
+        /// (number - 1) * 128 padded with 0x1A, and their CRC-16, high byte first.
+        /// </summary>
+        public static byte[] XModemBlock(byte[] data, int number)
+        {
+            var block = new byte[133];
+            block[0] = 1;
+            block[1] = (byte)number;
+            block[2] = (byte)~block[1];
+            for (int i = 0; i < 128; i++)
+                block[3 + i] = (number - 1) * 128 + i < data.Length ? data[(number - 1) * 128 + i] : (byte)0x1A;
+            ushort crc = Sums.Crc16(block.Skip(3).Take(128));
+            block[131] = (byte)(crc >> 8);
+            block[132] = (byte)crc;
+            return block;
+        }
+
+        /// <summary>
         /// XModem with CRC: on 'C', blocks of SOH, number, its complement, 128 bytes and the
         /// CRC-16 (high byte first), each sent again on NAK; EOT ends.
         /// </summary>
@@ -424,15 +442,7 @@ namespace Dallatia.Stubs.PanelSim
             int blocks = (log.Length + 127) / 128, naks = 0;
             for (int b = 0; b < blocks; b++)
             {
-                var block = new byte[133];
-                block[0] = 1;
-                block[1] = (byte)(b + 1);
-                block[2] = (byte)~block[1];
-                for (int i = 0; i < 128; i++)
-                    block[3 + i] = b * 128 + i < log.Length ? log[b * 128 + i] : (byte)0x1A;
-                ushort crc = Sums.Crc16(block.Skip(3).Take(128));
-                block[131] = (byte)(crc >> 8);
-                block[132] = (byte)crc;
+                byte[] block = XModemBlock(log, b + 1);
                 for (int tries = 0; ; tries++)
                 {
                     mLink.Write(block);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -62,47 +60,26 @@ namespace Dallatia.Tests.FireTrans
                 { "XModemRecvOld", port => { var recv = new SerialOld.XModemRecvOld(port); recv.Begin(); return recv.Content; } },
             };
 
-            PtyModem.Install();
-            string dir = Path.Combine(Path.GetTempPath(), "xmodem-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string panelPort = Path.Combine(dir, "panel"), pcPort = Path.Combine(dir, "pc");
-            var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={panelPort} pty,raw,echo=0,link={pcPort}") { UseShellExecute = false });
-            try
+            using (var cable = new PtyPair("xmodem"))
+            using (var panel = new Link(cable.StandInPort))
             {
-                StandInLink.WaitFor(() => File.Exists(panelPort) && File.Exists(pcPort), 5);
-                using (var panel = new Link(panelPort))
+                foreach (var receiver in receivers)
                 {
-                    foreach (var receiver in receivers)
+                    var send = Task.Run(() =>
                     {
-                        var send = Task.Run(() =>
+                        panel.Await((byte)'C', 10000);
+                        foreach (int number in new[] { 1, 1, 2 })
                         {
-                            panel.Await((byte)'C', 10000);
-                            foreach (int number in new[] { 1, 1, 2 })
-                            {
-                                var block = new byte[133];
-                                block[0] = 1;
-                                block[1] = (byte)number;
-                                block[2] = (byte)~block[1];
-                                Array.Copy(log, (number - 1) * 128, block, 3, 128);
-                                ushort crc = Sums.Crc16(block.Skip(3).Take(128));
-                                block[131] = (byte)(crc >> 8);
-                                block[132] = (byte)crc;
-                                panel.Write(block);
-                                Assert.Equal(6, panel.Read());
-                            }
-                            panel.Write(4);
-                            panel.Await(6, 10000);
-                        });
-                        byte[] data = receiver.Value(pcPort);
-                        send.Wait(TimeSpan.FromSeconds(30));
-                        Assert.True(log.SequenceEqual(data ?? new byte[0]), receiver.Key + " kept " + (data == null ? "nothing" : data.Length + " bytes"));
-                    }
+                            panel.Write(Units.XModemBlock(log, number));
+                            Assert.Equal(6, panel.Read());
+                        }
+                        panel.Write(4);
+                        panel.Await(6, 10000);
+                    });
+                    byte[] data = receiver.Value(cable.PcPort);
+                    send.Wait(TimeSpan.FromSeconds(30));
+                    Assert.True(log.SequenceEqual(data ?? new byte[0]), receiver.Key + " kept " + (data == null ? "nothing" : data.Length + " bytes"));
                 }
-            }
-            finally
-            {
-                try { socat.Kill(); socat.WaitForExit(5000); } catch { }
-                try { Directory.Delete(dir, true); } catch { }
             }
         }
     }

@@ -15,28 +15,20 @@ namespace Dallatia.Tests.FireTrans
     /// </summary>
     public abstract class StandInLink : IDisposable
     {
-        private readonly string mDir;
-        private readonly Process mSocat;
+        private readonly PtyPair mCable;
         protected readonly Process mStandIn;
 
         public readonly string PcPort;
 
         protected StandInLink(string program, bool redirectError)
         {
-            // Mono's SerialPort sets modem lines a pseudo-terminal lacks (see stubs/PanelSim/ptymodem.c);
-            // this process opens its end through Mono's SerialPort too.
-            PtyModem.Install();
             Reflection.InitReflection(AppDomain.CurrentDomain.BaseDirectory);
 
-            mDir = Path.Combine(Path.GetTempPath(), program.ToLowerInvariant() + "-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(mDir);
-            string standInPort = Path.Combine(mDir, "standin");
-            PcPort = Path.Combine(mDir, "pc");
-            mSocat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={standInPort} pty,raw,echo=0,link={PcPort}") { UseShellExecute = false });
-            WaitFor(() => File.Exists(standInPort) && File.Exists(PcPort), 5);
+            mCable = new PtyPair(program.ToLowerInvariant());
+            PcPort = mCable.PcPort;
 
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program + ".exe");
-            mStandIn = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" \"{standInPort}\"")
+            mStandIn = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" \"{mCable.StandInPort}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -77,6 +69,37 @@ namespace Dallatia.Tests.FireTrans
                     mStandIn.Kill();
             }
             catch { }
+            mCable.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The cable alone: socat's pseudo-terminal pair in a folder of its own, for a test that plays
+    /// the far end itself on StandInPort.
+    /// </summary>
+    public sealed class PtyPair : IDisposable
+    {
+        private readonly string mDir;
+        private readonly Process mSocat;
+
+        public readonly string StandInPort;
+        public readonly string PcPort;
+
+        public PtyPair(string name)
+        {
+            // Mono's SerialPort sets modem lines a pseudo-terminal lacks (see stubs/PanelSim/ptymodem.c);
+            // this process opens its end through Mono's SerialPort too.
+            PtyModem.Install();
+            mDir = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mDir);
+            StandInPort = Path.Combine(mDir, "standin");
+            PcPort = Path.Combine(mDir, "pc");
+            mSocat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={StandInPort} pty,raw,echo=0,link={PcPort}") { UseShellExecute = false });
+            StandInLink.WaitFor(() => File.Exists(StandInPort) && File.Exists(PcPort), 5);
+        }
+
+        public void Dispose()
+        {
             try { mSocat.Kill(); mSocat.WaitForExit(5000); } catch { }
             try { Directory.Delete(mDir, true); } catch { }
         }
