@@ -75,6 +75,25 @@ namespace Dallatia.Tests.OldGen
             Assert.Throws<FileNotFoundException>(() => Database.OpenExisting(Path.Combine(mDir, "none.sdf"), true, false));
         }
 
+        /// <summary>
+        /// Saves the panel to a new database and loads it back (padded as a repeater's target when
+        /// asked); a load that does not end within 30 seconds fails.
+        /// </summary>
+        private PanelConfig xSaveAndLoad(PanelConfig pc, bool targetIsRepeater)
+        {
+            string path = Path.Combine(mDir, "panel.sdf");
+            int pid;
+            using (IDbConnection db = Database.CreateNew(path, false)) {
+                pid = pc.SaveToDatabase(db);
+            }
+
+            PanelConfig back = new PanelConfig();
+            using (IDbConnection db = Database.OpenExisting(path, false, false)) {
+                Assert.True(Task.Run(() => back.LoadFromDatabase(db, pid, targetIsRepeater)).Wait(TimeSpan.FromSeconds(30)));
+            }
+            return back;
+        }
+
         [Fact]
         public void PanelConfigSurvivesSaveAndLoad()
         {
@@ -114,16 +133,7 @@ namespace Dallatia.Tests.OldGen
             ifc.IFCInputs[2] = new PanelConfig.Panel.IntegratedFanController.IntegratedFanControllerInput { Index = 2, Label = "Car park fan", TargetPanel = 1, TargetLoop = 1, TargetAddr = 7 };
             pc.panel.IFCs[0] = ifc;
 
-            string path = Path.Combine(mDir, "panel.sdf");
-            int pid;
-            using (IDbConnection db = Database.CreateNew(path, false)) {
-                pid = pc.SaveToDatabase(db);
-            }
-
-            PanelConfig back = new PanelConfig();
-            using (IDbConnection db = Database.OpenExisting(path, false, false)) {
-                back.LoadFromDatabase(db, pid, false);
-            }
+            PanelConfig back = xSaveAndLoad(pc, false);
 
             Assert.Equal("Main", back.panel.Name);
             Assert.Equal(TimeSpan.FromHours(7), back.panel.DayStart);
@@ -173,16 +183,7 @@ namespace Dallatia.Tests.OldGen
                 pc.panel.Loops[number] = new PanelConfig.Loop(pc.panel) { Number = number, Devices = new Dictionary<byte, PanelConfig.Device>() };
             }
 
-            string path = Path.Combine(mDir, "panel.sdf");
-            int pid;
-            using (IDbConnection db = Database.CreateNew(path, false)) {
-                pid = pc.SaveToDatabase(db);
-            }
-
-            PanelConfig back = new PanelConfig();
-            using (IDbConnection db = Database.OpenExisting(path, false, false)) {
-                Assert.True(Task.Run(() => back.LoadFromDatabase(db, pid, true)).Wait(TimeSpan.FromSeconds(30)));
-            }
+            PanelConfig back = xSaveAndLoad(pc, true);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, back.panel.Loops.Keys.OrderBy(n => n).ToArray());
         }
     }

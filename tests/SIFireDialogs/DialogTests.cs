@@ -89,23 +89,26 @@ namespace Dallatia.Tests.SIFireDialogs
             }
         }
 
-        [Fact]
-        public void DeviceDetailsShowWhereTheDeviceSits()
+        /// <summary>The details of a type 3 device at address 7 on loop 1 of panel 2, in zone 1.</summary>
+        private static DlgDeviceDetails xDeviceDetails()
         {
             var device = xDevice(3, 7, 0, 0);
             var panel = FireSiteTests.xPanel(2, device);
             panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
-            using (var dlg = new DlgDeviceDetails(ConfigTests.sSite(panel), panel, panel.Loops[0], device, xCreate(3)))
+            return new DlgDeviceDetails(ConfigTests.sSite(panel), panel, panel.Loops[0], device, xCreate(3));
+        }
+
+        [Fact]
+        public void DeviceDetailsShowWhereTheDeviceSits()
+        {
+            using (var dlg = xDeviceDetails())
                 Assert.EndsWith(" 2, loop 1, address 7", C<Label>(dlg, "txtLocation").Text);
         }
 
         [Fact]
         public void DeviceDetailsKeepTheirDesignedHeightOnceFadedIn()
         {
-            var device = xDevice(3, 7, 0, 0);
-            var panel = FireSiteTests.xPanel(2, device);
-            panel.Zones.Add(new S.FireZone { Number = 1, Text = "Hall" });
-            using (var dlg = new DlgDeviceDetails(ConfigTests.sSite(panel), panel, panel.Loops[0], device, xCreate(3)))
+            using (var dlg = xDeviceDetails())
             {
                 int designed = dlg.Height;
                 dlg.Show();
