@@ -116,7 +116,7 @@ namespace Lorletor.Devices.Fire
             {
                 // The raw reading is shown as a panel number. For example, a reading of 3 formats
                 // the PanelNumber text with 3. A zero reading shows panel 0 while State reports
-                // FAULT.
+                // Fault.
                 return string.Format(Properties.Resources.PanelNumber, AnalogueValue0);
             }
         }
